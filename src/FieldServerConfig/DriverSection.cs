@@ -1,0 +1,14 @@
+namespace FieldServerConfig
+{
+    /// <summary>
+    /// As a struct, copies share the section objects these reference fields point to.
+    /// </summary>
+    public struct DriverSection
+    {
+        public IConnectionSection ConnectionSection;
+
+        public INodeSection NodeSection;
+
+        public MapDescriptionSectionComposer MapDescriptionSection;
+    }
+}
