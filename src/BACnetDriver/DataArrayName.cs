@@ -3,7 +3,7 @@
  * with underscores. For example, category PA with device 01 yields DA_B_IO_W_PA_01.
  */
 using FieldServerDataType;
-using Providers.CSV;
+using static Providers.CSV;
 
 namespace BACnetDriver
 {

@@ -3,7 +3,7 @@
  * joined by underscores. For example, PA, 01 and SEt give SMD_PA_01_SEt, with the label's case
  * kept as given.
  */
-using Providers.CSV;
+using static Providers.CSV;
 
 namespace BACnetDriver
 {

@@ -64,7 +64,7 @@ namespace LandeTec
 		/// <summary>
 		/// A colour left as Color.Empty in Style means the existing colour in CellStyle is kept.
 		/// </summary>
-		public static void ApplyColorToGridStyle( DataGridViewCellStyle CellStyle, DataGridViewCellStyle Style ) {
+		public static void ApplyColorToGridStyle( this DataGridViewCellStyle CellStyle, DataGridViewCellStyle Style ) {
 			if( !( Style.ForeColor.IsEmpty ) ) {
 				CellStyle.ForeColor = Style.ForeColor;
 			}
@@ -180,7 +180,7 @@ namespace LandeTec
 		}
 
 
-		public static void PatchForInvisibleRowSelection(DataGridView grd) {
+		public static void PatchForInvisibleRowSelection(this DataGridView grd) {
 			// The instance is reachable only through the grid's event subscriptions, which keep it
 			// alive as long as the grid is.
 			new TPatchForInvisibleRowSelection( grd );

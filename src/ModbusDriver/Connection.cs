@@ -1,5 +1,4 @@
 using System.IO;
-using Quick_Functions;
 using FieldServerConfig;
 using FieldServerDataType;
 

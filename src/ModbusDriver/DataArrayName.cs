@@ -1,5 +1,5 @@
 using FieldServerDataType;
-using Providers.CSV;
+using static Providers.CSV;
 
 namespace ModbusDriver
 {

@@ -7,7 +7,7 @@
  */
 using FieldServerConfig;
 using FieldServerDataType;
-using Providers.CSV;
+using static Providers.CSV;
 using System;
 using System.IO;
 
@@ -59,7 +59,7 @@ namespace ModbusDriver
         /// <param name="modbusBaseAddress"></param>
         /// <param name="registerToRead">Total number of registers to read.</param>
         /// <param name="offset"></param>
-        public void AddBulk(int modbusBaseAddress, int registerToRead, int offset)
+        public void AddBulk(int modbusBaseAddress, int registerToRead, int offset = 0)
 		{
             // A zero or negative count adds no rows. Example: base 100, 70 registers and offset 0
             // give three rows: address 100 at offset 0 with length 30, address 130 at offset 30

@@ -1,7 +1,6 @@
-using Quick_Functions;
 using FieldServerConfig;
 using FieldServerDataType;
-using Providers.CSV;
+using static Providers.CSV;
 
 namespace SNMPdriver
 {

@@ -1,8 +1,7 @@
 using System.IO;
 using FieldServerConfig;
 using FieldServerDataType;
-using Providers.CSV;
-using Quick_Functions;
+using static Providers.CSV;
 
 namespace SNMPdriver
 {

@@ -1,4 +1,4 @@
-using Providers.CSV;
+using static Providers.CSV;
 
 namespace SNMPdriver
 {

@@ -2,9 +2,7 @@ using System.IO;
 using System.Collections.Generic;
 using FieldServerConfig;
 using FieldServerDataType;
-using Quick_Functions;
 using MCXShape;
-using MCXShape.ConversionIO;
 using Trees;
 
 namespace SNMPdriver

@@ -1,10 +1,8 @@
 using System.IO;
 using System.Collections.Generic;
-using Quick_Functions;
 using FieldServerConfig;
 using FieldServerDataType;
 using MCXShape;
-using MCXShape.ConversionIO;
 
 namespace SNMPdriver
 {

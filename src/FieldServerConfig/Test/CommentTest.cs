@@ -6,7 +6,7 @@ namespace FieldServerConfig.Test {
     public class CommentTest
     {
         /// <summary>
-        /// Comment lines carry the "// " prefix and end in CRLF.
+        /// Comment lines carry the "// " prefix and end in the platform newline (CRLF on Windows).
         /// </summary>
         [Test]
         public void Comments()
@@ -15,7 +15,7 @@ namespace FieldServerConfig.Test {
             {
                 Comment comment = new Comment(ostream);
                 comment.Write("This is a comment");
-                Assert.AreEqual("// This is a comment\r\n", ostream.ToString());
+                Assert.AreEqual("// This is a comment\r\n".Replace("\r\n", System.Environment.NewLine), ostream.ToString());
             }
         }
     }

@@ -22,7 +22,7 @@ namespace FieldServerConfig.Test {
                                                     },
                                                     ostream);
                 table.Serialize();                
-                Assert.AreEqual("Data_Arrays\r\nData_Array_Name,Data_Format,Data_Array_Length\r\n",
+                Assert.AreEqual("Data_Arrays\r\nData_Array_Name,Data_Format,Data_Array_Length\r\n".Replace("\r\n", System.Environment.NewLine),
                                 ostream.ToString());
                 // Output is cleared because the second Serialize repeats title and header before
                 // the new row.
@@ -31,7 +31,7 @@ namespace FieldServerConfig.Test {
                 string[] items = new string[] { "DA_M_IO_W_PA_01", "Sint16", "17" };
                 table.Add(items);
                 table.Serialize();
-                Assert.AreEqual("Data_Arrays\r\nData_Array_Name,Data_Format,Data_Array_Length\r\nDA_M_IO_W_PA_01,Sint16,17\r\n",
+                Assert.AreEqual("Data_Arrays\r\nData_Array_Name,Data_Format,Data_Array_Length\r\nDA_M_IO_W_PA_01,Sint16,17\r\n".Replace("\r\n", System.Environment.NewLine),
                                 ostream.ToString());
             }
         }

@@ -20,13 +20,13 @@ namespace Providers.Test {
                 List<string> items = new List<string> { "Lorem", "ipsum", "dolor", "sit", "amet"};
                 csv.Insert(items);
 
-                Assert.AreEqual("Lorem,ipsum,dolor,sit,amet\r\n",ostreamer.ToString());
+                Assert.AreEqual("Lorem,ipsum,dolor,sit,amet\r\n".Replace("\r\n", System.Environment.NewLine),ostreamer.ToString());
                 // Clearing the builder lets the second assertion see only the second row.
                 StringBuilder SBuilder = ostreamer.GetStringBuilder();
                 SBuilder.Remove(0,SBuilder.Length);
                 string[] items2 = new string[] { "amet", "sit", "dolor", "ipsum", "Lorem" };
                 csv.Insert(items2);
-                Assert.AreEqual("amet,sit,dolor,ipsum,Lorem\r\n", ostreamer.ToString());
+                Assert.AreEqual("amet,sit,dolor,ipsum,Lorem\r\n".Replace("\r\n", System.Environment.NewLine), ostreamer.ToString());
             }
         }
     }

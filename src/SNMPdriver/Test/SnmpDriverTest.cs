@@ -26,9 +26,9 @@ namespace SNMPdriver.Test
                 hierarchySection.Add(expectedDorrevia);
                 hierarchySection.Serialize();
 
-                // Rows use CRLF endings; a root's parent column shows "-".
+                // Rows end in the platform newline (CRLF on Windows); a root's parent column shows "-".
                 Assert.AreEqual(
-                    "Map_Descriptors\r\nMap_Descriptor_Name,Data_Array_Name,Data_Array_Offset,Function,Node_Name,Length,SNMP_OID,Parent_Map_Descriptor,Data_Type\r\nprivate,DUMMY,0,Passive,SNMPServer,1,4,-,-\r\nenterprises,DUMMY,0,Passive,SNMPServer,1,1,private,-\r\nDorrevia A/S,DUMMY,0,Passive,SNMPServer,1,9615,enterprises,-\r\n",
+                    "Map_Descriptors\r\nMap_Descriptor_Name,Data_Array_Name,Data_Array_Offset,Function,Node_Name,Length,SNMP_OID,Parent_Map_Descriptor,Data_Type\r\nprivate,DUMMY,0,Passive,SNMPServer,1,4,-,-\r\nenterprises,DUMMY,0,Passive,SNMPServer,1,1,private,-\r\nDorrevia A/S,DUMMY,0,Passive,SNMPServer,1,9615,enterprises,-\r\n".Replace("\r\n", System.Environment.NewLine),
                     stream.ToString());
             }
         }
