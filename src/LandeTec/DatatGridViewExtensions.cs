@@ -180,6 +180,17 @@ namespace LandeTec
 		}
 
 
+		/// <summary>
+		/// Index of the cell's value in the items of its combo box, -1 when it is not one of them.
+		/// </summary>
+		public static int GetComboBoxSelectedIndex( this DataGridViewCell cell ) {
+			return ( (DataGridViewComboBoxCell)cell ).Items.IndexOf( cell.Value );
+		}
+
+		public static void SetComboBoxSelectedIndex( this DataGridViewCell cell, int index ) {
+			cell.Value = ( (DataGridViewComboBoxCell)cell ).Items[index];
+		}
+
 		public static void PatchForInvisibleRowSelection(this DataGridView grd) {
 			// The instance is reachable only through the grid's event subscriptions, which keep it
 			// alive as long as the grid is.

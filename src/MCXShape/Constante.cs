@@ -53,6 +53,12 @@ namespace MCXShape
         CloseControlFamily,
         PC550Family,
         UserInterface_v4,
+        // Names of the same families used by the code; the values stored in the files stay 0..4.
+        MCXType = Standard,
+        RC102 = PC550Family,
+        GateWay = PC550Family,
+        EKC = UserInterface_v4,
+        AK2PC = UserInterface_v4,
     }
 
     public enum IOCategoryEnum
@@ -67,6 +73,7 @@ namespace MCXShape
     public enum TCopyType
     {
         NoCopy,
+        Ignore = NoCopy,
         Clone,
         CopySettings,
     }

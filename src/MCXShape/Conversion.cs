@@ -408,12 +408,12 @@ namespace MCXShape
 
         SW.WriteLine("");
         SW.WriteLine("//Unit definitions");
-        foreach (MeasurementUnit item in MUnits)
+        foreach (MeasurementUnit mUnit in MUnits)
         {
-          tmpStr = "#define " + item.Name;
+          tmpStr = "#define " + mUnit.Name;
           tmpStr = tmpStr.PadRight(34);
-          tmpStr = tmpStr + item.Index.ToString().PadLeft(3);
-          tmpStr = tmpStr + "    // " + item.Descr;
+          tmpStr = tmpStr + mUnit.Index.ToString().PadLeft(3);
+          tmpStr = tmpStr + "    // " + mUnit.Descr;
           SW.WriteLine(tmpStr);
         }
         SW.WriteLine("");

@@ -96,7 +96,7 @@ namespace MCXShape
             // rejected.
             return 0;
         }
-        public static string GetEDFDeviceSpecificTag(MCXShapeData mcxdata, string cTagName, string cDefault)
+        public static string GetEDFDeviceSpecificTag(MCXShapeData mcxdata, string cTagName, string cDefault = "")
         {
             EDFTagListItem item2 = GetAnyEDFTag(mcxdata, cTagName);
             if (item2 != null)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using DIOAList = System.Collections.Generic.List<MCXShape.IOFunction>;
 
 namespace MCXShape
 {

@@ -824,7 +824,8 @@ namespace MCXShape
             // 
             // imgLst
             // 
-            this.imgLst.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imgLst.ImageStream")));
+            // Mono cannot read an ImageListStreamer: the list is filled from the single images of the resources.
+            foreach (string key in new string[] { "Mondo.ico", "Casa.ico", "Strada.ICO", "Archivio.ICO", "UtilityText.ico", "repair.ico", "otheroptions.ico", "DALVIREX - GD - Icona MCXShape 16x16.ico", "DALVIREX - GD - Icona menu 16x16..ico", "DALVIREX - GD - Icona parametro 16x16.ico", "MainMenuSphere.ico", "MenuBlue.ico", "ParamViolet.ico", "ParamLink.ico", "Alarm_16x16.png", "I_O_16x16.png", "CMD_16x16.png" }) this.imgLst.Images.Add(key, (System.Drawing.Image)resources.GetObject(key));
             this.imgLst.TransparentColor = System.Drawing.Color.Transparent;
             this.imgLst.Images.SetKeyName(0, "Mondo.ico");
             this.imgLst.Images.SetKeyName(1, "Casa.ico");

@@ -660,7 +660,7 @@ namespace MCXShape
 			}
 		}
 		
-		public string GetEnumDescr(TUIMenuItem x, string cLangCode, bool UseDefaultTranslation = true)
+		public string GetEnumDescr(TUIMenuItem x, string cLangCode = null, bool UseDefaultTranslation = true)
 		{
 			if (x == null)
 				return null;

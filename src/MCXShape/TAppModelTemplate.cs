@@ -6,7 +6,6 @@ using System.IO;
 using System.Text;
 using System.ComponentModel;
 using LandeTec;
-using TreeViewTexts;
 
 namespace MCXShape
 {

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using LandeTec;
-using TColorTheme;
+using static MCXShape.TColorTheme;
 
 #endregion
 

@@ -1,5 +1,7 @@
 using System.Xml.Serialization;
 
+using TPAC8 = MCXShape;
+
 namespace MCXShape
 {
     /// <summary>

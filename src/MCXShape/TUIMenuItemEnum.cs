@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
 
+using TPAC8 = MCXShape;
+using Welteza = MCXShape;
+
 namespace MCXShape
 {
     /// <summary>

@@ -1,5 +1,7 @@
 using System;
 
+using TPAC8 = MCXShape;
+
 namespace MCXShape
 {
     /// <summary>

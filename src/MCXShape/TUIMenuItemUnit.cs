@@ -1,3 +1,5 @@
+using TPAC8 = MCXShape;
+
 namespace MCXShape
 {
     /// <summary>

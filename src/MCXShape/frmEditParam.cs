@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Globalization;
-using TColorTheme;
+using static MCXShape.TColorTheme;
 
 
 namespace MCXShape

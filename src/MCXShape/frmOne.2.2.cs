@@ -8,7 +8,6 @@ using System.Threading;
 using System.IO;
 using LandeTec;
 using ExportPlugin.FieldServer;
-using ExportPlugin.MCXRenewableExport;
 
 
 namespace MCXShape

@@ -6,7 +6,6 @@ namespace MCXShape
   using System.Web;
   using Excel = Microsoft.Office.Interop.Excel;
   using System.Threading;
-using NUnit.Framework;
 
   public partial class frmOne : Form
   {

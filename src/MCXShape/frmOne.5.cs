@@ -19,7 +19,6 @@ namespace MCXShape
     public partial class frmOne : Form
     {
         #region VARIABLES ====================================================================================
-        public System.Windows.Forms.DataGridView dataGridViewParam;
 
         bool ExternalInterface = false;
         string m_XlsImportFilename = string.Empty;

@@ -15,61 +15,6 @@ namespace MCXShape
 {
     public partial class frmOne : Form
     {
-        private Excel.Application objExcel;
-        private Excel.Workbook theWorkbook;
-        private Excel.Sheets theSheets;
-        private Excel.Application objExcelLanguage;
-        private Excel.Workbook theWorkbookLanguage;
-        private Excel.Sheets theSheetsLanguage;
-        private Excel.Worksheet worksheetLanguage;
-        private int p_CurrRowParam = -1;
-        private int p_CurrColParam = -1;
-        public MCXShapeData mcxData;
-        private ShapeInterface_v2 mcxs_v2 = new ShapeInterface_v2();
-        private MCXShapeAppCfg mcxAppCfg = new MCXShapeAppCfg();
-        private int m_SelectedMenuItemID;
-        private int m_SelectedParamID;
-        private int m_PermissionLevel;
-        public DataGridView dataGridViewParam;
-        private TextBox textBoxAppName;
-        private ToolStripMenuItem newProjectToolStripMenuItem;
-        private ComboBox comboBoxLanguages;
-        private ToolStripMenuItem toolStripMenuAlarmsAdd;
-        private ToolStripMenuItem toolStripMenuAlarmsCopy;
-        private ToolStripMenuItem toolStripMenuAlarmsPaste;
-        private ToolStripMenuItem toolStripMenuAlarmsRemove;
-        private ToolStripMenuItem toolStripMenuAlarmsInsert;
-        private ComboBox comboBoxParam;
-        private ToolStripMenuItem toolStripMenuAlarmsCopyDesc;
-        private ToolStripMenuItem ImportToolStripMenuItem;
-        private ToolStripMenuItem mergeXLStoolStripMenuItem;
-        private ToolStripMenuItem toolStripMenuItemResetModbusAddressForParameters;
-        private ToolStripMenuItem toolStripMenuItemResetModbusAddressForAlarms;
-        private ToolStripMenuItem mnuEditLanguages;
-        private ToolStripMenuItem mnuEditEDFSettings;
-        private ToolStripMenuItem mnuEditMUnit;
-        private ToolStripMenuItem mnuEditVRFunctions;
-        private ToolStripMenuItem mnuImportAK2project;
-        private MenuHierarchyTreeView tvMenuTree;
-        private ToolStripMenuItem mnuAddParam;
-        private ToolStripMenuItem mnuCreateNewMenu;
-        private ToolStripMenuItem mnuRemove;
-        private ToolStripMenuItem mnuEdit;
-        private ToolStripMenuItem mnuCreateNewParameter;
-        private ToolStripMenuItem mnuShowEDF;
-        private ToolStripMenuItem mnuEnableDevMode;
-        private ToolStripMenuItem mnuEditIOTypes;
-        private DataGridViewTextBoxColumn ColumnValue;
-        private ToolStripMenuItem mnuEditProductCodes;
-        private string m_XlsImportFilename = null;
-        private string m_CurrentWorkDirectory = null;
-        private string m_CurrentXmlFile = null;
-        private string m_CurrentCompilePath = null;
-        private bool m_IsLoadingParamCombo = false;
-        private bool m_ChangeValueGridParameters = false;
-        private string m_OptionsCompileBatchFileName = null;
-        private byte m_CurrentImageMCX = 0;
-        private byte m_CurrentDescriptionLanguage = 0;
 
 
         /// <summary>

@@ -10,10 +10,7 @@
 namespace MCXShape
 {
     using LandeTec;
-    using EmbedGuiDesigner;
     using Microsoft.Win32;
-    using MCXShape.EADataBaseAccess;
-    using MCXShape.EAImporters;
     using MCXShape.Views;
     using System;
     using System.Collections.Generic;
@@ -121,7 +118,7 @@ namespace MCXShape
             // The cell text goes through TranslateRule with mode 0 before the dialog opens, and
             // the result goes through mode 1 before it is written back; the two calls must stay
             // paired.
-            ConversionBasic.TranslateRule(mcxs_v2, useVarList, (byte)0, out useVarList);
+            ConversionBasic.TranslateRule(mcxs_v2, useVarList, (byte)0, ref useVarList);
 
             DialogResult RetVal;
             // Only the alarm info column allows several variables to be picked; every other column
@@ -135,7 +132,7 @@ namespace MCXShape
             if (RetVal == DialogResult.OK)
             {
                 string useVarList1 = null; 
-                ConversionBasic.TranslateRule(mcxs_v2, useVarList, (byte)1, out useVarList1);
+                ConversionBasic.TranslateRule(mcxs_v2, useVarList, (byte)1, ref useVarList1);
                 grid.CurrentCell.Value = useVarList1;
             }
         }

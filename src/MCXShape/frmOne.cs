@@ -9,7 +9,6 @@ using Microsoft.Office.Interop.Excel;
 using System.Threading;
 using Microsoft.Reporting.WinForms;
 using System.Security.Cryptography;
-using DEITAlphanumeric;
 using System.Xml.Serialization;
 using System.Linq;
 

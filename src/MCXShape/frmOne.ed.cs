@@ -6,8 +6,7 @@ using System.Drawing;
 using LandeTec;
 using System.Globalization;
 
-using TColorTheme;
-using LorleTix.MCXShape;
+using static MCXShape.TColorTheme;
 
 namespace MCXShape
 {
@@ -395,13 +394,13 @@ namespace MCXShape
                 sListText = mcxs_v2.GetEnumDescr(m, null, true);
 
             
-            List<LandeTec.ParamTextValue> splitList = Conversion.SplitEnumList(sListText);
+            List<ParamTextValue> splitList = Conversion.SplitEnumList(sListText);
             if (splitList != null && splitList.Count > 0)
             {
                 // The default is truncated to an integer to match an enum index, e.g. "2.7" gives
                 // 2. A default that matches no entry is shown as the bare number.
                 int defaultValue = (int)Convert.ToSingle(p.DefaultValue);
-                LandeTec.ParamTextValue ptv = splitList.Find(delegate(LandeTec.ParamTextValue x) { return x.StartIndex == defaultValue; });
+                ParamTextValue ptv = splitList.Find(delegate(ParamTextValue x) { return x.StartIndex == defaultValue; });
                 if(ptv != null)
                     row.Cells[ColumnValue.Index].Value = ptv.StartIndex.ToString() + " = " + ptv.TextValue;
                 else

@@ -12,8 +12,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Briroto.Plus;
-using Briroto.Plus.ComTypeForms;
 #endregion
 
 namespace MCXShape

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using LandeTec;
-using TColorTheme;
+using static MCXShape.TColorTheme;
 using System.Globalization;
 
 namespace MCXShape.Views

@@ -1,0 +1,15 @@
+/*
+ * Stand-in for Excel's interop (Microsoft.Office.Interop.Excel) over NPOI: only the members MCXShape
+ * calls. Excel itself is not started; the workbooks are read and written by NPOI.
+ */
+
+namespace Microsoft.Office.Interop.Excel
+{
+    /// <summary>
+    /// The file format asked of Workbook.SaveAs; only the member MCXShape uses, with Excel's value.
+    /// </summary>
+    public enum XlFileFormat
+    {
+        xlHtml = 44
+    }
+}
