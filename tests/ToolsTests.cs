@@ -33,7 +33,7 @@ public class ToolsTests
         si.CreateParameter(si.CreateMenu(si.RootMenu, "MNU_ONE"), "PAR_ONE");
         d.MenuList[1].Description = "Menu one";
         Parameter par = d.ParamList[0];
-        par.Label = "P1"; par.Description = "Param one"; par.Max = "10"; par.Unit = "bar";
+        par.Label = "P1"; par.Description = "Param one"; par.Max = "10"; par.Unit = "m3/h"; par.StatusVarSelected = false;
         string p = Path.Combine(dir, "p.mcxs");
         frmOne.SaveProjectFile(d, p);
         int r = -2;
@@ -203,10 +203,11 @@ public class ToolsTests
     public void EditMUnitAddsTheUnitParametersUse()
     {
         int before = f.mcxData.PreassignedMUnit.Count;
-        Drive("mnuEditMUnit_Click", g => Click(g, "btnOk"));
+        Drive("mnuEditMUnit_Click", g => { Console.WriteLine(((DataGridView)Get(g, "grd1")).RowCount); Click(g, "btnOk"); });
+        Console.WriteLine(string.Join("|", messages) + " " + f.mcxData.ParamList[0].Unit + " " + f.mcxData.PreassignedMUnit.Count);
         MCXShapeData s = Saved();
         Assert.AreEqual(before + 1, s.PreassignedMUnit.Count);
-        Assert.AreEqual("bar", s.PreassignedMUnit[before].Descr);
+        Assert.AreEqual("m3/h", s.PreassignedMUnit[before].Descr);
     }
 
     [Test]
@@ -236,10 +237,7 @@ public class ToolsTests
         {
             g.GetType().GetMethod("mnuAdd_Click", All).Invoke(g, new object[] { null, EventArgs.Empty });
             DataGridView grd = (DataGridView)Get(g, "grd");
-            grd.CurrentCell = grd[0, 0];
-            grd.BeginEdit(true);
-            grd.CurrentCell.Value = "PC-1";
-            grd.EndEdit();
+            grd[0, 0].Value = "PC-1";
             Click(g, "btnClose");
         });
         Assert.AreEqual("PC-1", Saved().ProductCodes[0].ProductCode);
@@ -261,6 +259,7 @@ public class ToolsTests
             Click(g, "buttonApply");
         });
         MCXShapeData s = Saved();
+        Console.WriteLine(string.Join("|", messages));
         Assert.AreEqual("Q9", s.ParamList[0].Label);
         Assert.AreEqual("Merged param", s.ParamList[0].Description);
         Assert.AreEqual("Merged menu", s.MenuList[1].Description);

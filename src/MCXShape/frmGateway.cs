@@ -43,6 +43,7 @@ namespace MCXShape
             // five characters in the "d;p;s" layout.
             BacnetSerialSettings = tmpGatewayData.BacnetSerialSettings;
             BacnetSerialNumberEDE = tmpGatewayData.BacnetSerialNumberEDE;
+            SWeWonSelection = tmpGatewayData.SWeWonSelection;
 
             BacnetEnableMultiUnit = tmpGatewayData.BacnetEnableMultiUnit;
             // The unit list is carried as free text; this form never parses or checks it.
@@ -337,9 +338,7 @@ namespace MCXShape
             comboBaudrate.Text = BacnetSerialBaudrate;
 
 
-            // The selection always starts at index 0 ("6.x"), because SWeWonSelection is never
-            // loaded from the configuration.
-            comboBoxEWonSW.SelectedIndex = 0;
+            comboBoxEWonSW.SelectedIndex = SWeWonSelection;
 
 
             //load the serial setting 
