@@ -38,7 +38,6 @@ public class ToolsTests
         frmOne.SaveProjectFile(d, p);
         int r = -2;
         Drive(() => r = f.LoadProjectFile(p));
-        File.AppendAllText("/tmp/tools_trace.txt", string.Join("|", messages) + "\n");
         Assert.AreEqual(0, r);
     }
 
@@ -67,8 +66,9 @@ public class ToolsTests
     }
 
     /// <summary>
-    /// Runs each step on the next window the handler opens (a message box answers OK and its text is
-    /// kept in messages), then the handler named. With TOOLS_SHOTS set, each window is captured once.
+    /// Runs the handler and, from a timer, each step on the next window it opens; a message box gets
+    /// its first button and its text is kept in messages. With TOOLS_SHOTS set, each kind of window
+    /// is captured once into that folder.
     /// </summary>
     void Drive(string handler, params Action<Form>[] steps)
     {
@@ -80,11 +80,11 @@ public class ToolsTests
         HashSet<Form> seen = new HashSet<Form>();
         int i = 0;
         Form last = null;
+        Exception failure = null;
         Timer t = new Timer() { Interval = 300 };
         Action Tick = () =>
         {
             Form top = null;
-            File.AppendAllText("/tmp/tools_trace.txt", "tick " + Application.OpenForms.Count + "\n");
             foreach (Form g in Application.OpenForms)
                 if (g != f && g.Visible && !seen.Contains(g)) top = g;
             // Back to a window seen before, once the window of the last step has closed.
@@ -103,19 +103,20 @@ public class ToolsTests
             if (top.GetType().Name == "MessageBoxForm")
             {
                 messages.Add((string)Get(top, "msgbox_text"));
-                top.BeginInvoke(new Action(() => { try { ((Button[])Get(top, "buttons"))[0].PerformClick(); } catch (Exception ex) { File.AppendAllText("/tmp/tools_trace.txt", ex + "\n"); } }));
+                top.BeginInvoke(new Action(() => ((Button[])Get(top, "buttons"))[0].PerformClick()));
             }
             else if (i < steps.Length)
             {
                 Action<Form> step = steps[i++];
-                top.BeginInvoke(new Action(() => step(top)));
+                // A failed check closes the window and fails the test once the handler returns.
+                top.BeginInvoke(new Action(() => { try { step(top); } catch (Exception ex) { failure = ex; top.Close(); } }));
             }
         };
-        t.Tick += (s, e) => { try { Tick(); } catch (Exception ex) { File.AppendAllText("/tmp/tools_trace.txt", ex + "\n"); } };
+        t.Tick += (s, e) => Tick();
         t.Start();
-        File.AppendAllText("/tmp/tools_trace.txt", "run\n");
         try { run(); }
         finally { t.Stop(); }
+        if (failure != null) throw failure;
     }
 
     static void Click(Form g, string button)
@@ -200,11 +201,17 @@ public class ToolsTests
     }
 
     [Test]
-    public void EditMUnitAddsTheUnitParametersUse()
+    public void EditMUnitAddsTheUnitAParameterUses()
     {
         int before = f.mcxData.PreassignedMUnit.Count;
-        Drive("mnuEditMUnit_Click", g => { Console.WriteLine(((DataGridView)Get(g, "grd1")).RowCount); Click(g, "btnOk"); });
-        Console.WriteLine(string.Join("|", messages) + " " + f.mcxData.ParamList[0].Unit + " " + f.mcxData.PreassignedMUnit.Count);
+        // The unit a parameter uses is listed; given a macro name it is kept.
+        Drive("mnuEditMUnit_Click", g =>
+        {
+            DataGridView grd = (DataGridView)Get(g, "grd1");
+            Assert.AreEqual("m3/h", grd[1, before].Value);
+            grd[2, before].Value = "UNITS_M3H";
+            Click(g, "btnOk");
+        });
         MCXShapeData s = Saved();
         Assert.AreEqual(before + 1, s.PreassignedMUnit.Count);
         Assert.AreEqual("m3/h", s.PreassignedMUnit[before].Descr);
@@ -248,8 +255,8 @@ public class ToolsTests
     {
         MCXShapeData other = LandeTec.Utils.LoadXMLParams<MCXShapeData>(Path.Combine(dir, "p.mcxs"), null);
         other.ParamList[0].Label = "Q9";
-        other.ParamList[0].Description = "Merged param";
-        other.MenuList[1].Description = "Merged menu";
+        other.ParamList[0].LanguageDescriptionList[0].Description = "Merged param";
+        other.MenuList[1].LanguageDescriptionList[0].Description = "Merged menu";
         string m = Path.Combine(dir, "other.mcxs");
         frmOne.SaveProjectFile(other, m);
         Drive("mergeToolStripMenuItem_Click", g =>
@@ -259,10 +266,10 @@ public class ToolsTests
             Click(g, "buttonApply");
         });
         MCXShapeData s = Saved();
-        Console.WriteLine(string.Join("|", messages));
         Assert.AreEqual("Q9", s.ParamList[0].Label);
-        Assert.AreEqual("Merged param", s.ParamList[0].Description);
-        Assert.AreEqual("Merged menu", s.MenuList[1].Description);
+        Assert.AreEqual("Merged param", s.ParamList[0].LanguageDescriptionList[0].Description);
+        Assert.AreEqual("Merged menu", s.MenuList[1].LanguageDescriptionList[0].Description);
+        Assert.AreEqual(1, Directory.GetFiles(dir, "Merge_*.log").Length);
     }
 
     [Test]
