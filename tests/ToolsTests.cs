@@ -173,14 +173,20 @@ public class ToolsTests
     }
 
     [Test]
-    public void EDFSettingsOkWritesTheFamilyName()
+    public void EDFSettingsOnTheStartProjectStoreModelAndFamily()
     {
+        // The project the window starts with has no EDF tag list yet.
+        typeof(frmOne).GetMethod("InitializeNewProject", All).Invoke(f, null);
         Drive("mnuEditEDFSettings_Click", g =>
         {
             ((TextBox)Get(g, "txtFamilyName")).Text = "FAM1";
+            ((TextBox)Get(g, "txtModel")).Text = "MC071234";
             Click(g, "btnOk");
         });
-        Assert.AreEqual("FAM1", Saved().AppFamilyName);
+        MCXShapeData s = Saved();
+        Assert.AreEqual("FAM1", s.AppFamilyName);
+        Assert.AreEqual("MC071234", EDFUtils.GetAnyEDFTag(s, "MODEL").VarList);
+        Assert.AreEqual("7", s.AppID);
     }
 
     [Test]
