@@ -1143,7 +1143,7 @@ namespace MCXShape
                     if (!UsefulFunctions.IsValidForDependence(mcxData, f.Dependence)) continue;
 
                     IOFunction nf = new IOFunction();
-                    nf = f;
+                    nf = (IOFunction)f.Clone();
                     nf.FunctionID = i;
                     AIFunctionList.Add(nf);
                     i++;
@@ -1506,7 +1506,7 @@ namespace MCXShape
                     if (!UsefulFunctions.IsValidForDependence(mcxData, f.Dependence)) continue;
 
                     IOFunction nf = new IOFunction();
-                    nf = f;
+                    nf = (IOFunction)f.Clone();
                     nf.FunctionID = i;
                     AOFunctionList.Add(nf);
                     i++;
@@ -1788,7 +1788,7 @@ namespace MCXShape
                     if (!UsefulFunctions.IsValidForDependence(mcxData, f.Dependence)) continue;
 
                     IOFunction nf = new IOFunction();
-                    nf = f;
+                    nf = (IOFunction)f.Clone();
                     nf.FunctionID = i;
                     DIFunctionList.Add(nf);
                     i++;
@@ -2048,7 +2048,7 @@ namespace MCXShape
                     if (!UsefulFunctions.IsValidForDependence(mcxData, f.Dependence)) continue;
 
                     IOFunction nf = new IOFunction();
-                    nf = f;
+                    nf = (IOFunction)f.Clone();
                     nf.FunctionID = i;
                     DOFunctionList.Add(nf);
                     i++;

@@ -973,7 +973,8 @@ namespace MCXShape  {
       else {
         if (!int.TryParse(cText, out iRes)) {
           TUIMenuItem mres = mcxs.GetItemByName(cText);
-          if (mres != null && (!mres.IsEnabled || !mcxs.IsActive(mres))) {
+          if (mres == null) iRes = 0;
+          else if (!mres.IsEnabled || !mcxs.IsActive(mres)) {
             iRes = (int)mres.Default;
           }
           else {

@@ -81,6 +81,8 @@ namespace MCXShape
                     commandConsole.Close();
                 }
             }
+            if (result < 0)
+                return false;
             BatchAutomation.DeleteDir(Path.Combine(cOutputPath, "temp_zip"));
             Directory.CreateDirectory(Path.Combine(cOutputPath, "temp_zip"));
             File.Copy(cOutputPath + @"\Visib.vr", cOutputPath + @"\temp_zip\Visib.vr");
@@ -131,8 +133,6 @@ namespace MCXShape
             File.Delete(cOutputPath + @"\Visib.vr");
             File.Delete(cOutputPath + @"\Visib.vr.sym");
 
-            if (result < 0)
-                return false;
             if (!Error)
                 return true;
 

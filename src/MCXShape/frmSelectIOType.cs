@@ -49,26 +49,20 @@ namespace MCXShape
         /// <summary>
         /// Bit mask of the allowed types: bit n is set for the type whose TypeID is n (the value
         /// its define stands for). AllowedTypes holds define names or type codes separated by ','
-        /// or ';'; an empty list allows every type of TypeList. Names not found in TypeList and
-        /// TypeIDs outside 0..31 add no bit.
+        /// or ';'; an empty list allows every type and gives 0xFFFFFFFF, as the generators write
+        /// for "all". Names not found in TypeList and TypeIDs outside 0..31 add no bit.
         /// </summary>
         public static uint GetIOTypeFilter(List<IOType> TypeList, string AllowedTypes)
         {
             uint mask = 0;
+            string[] names = (AllowedTypes ?? "").Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries);
+            if (names.Length == 0)
+                return 0xFFFFFFFF;
             if (TypeList == null)
                 return mask;
 
-            string[] names = (AllowedTypes ?? "").Split(new char[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries);
-            if (names.Length == 0)
-            {
-                foreach (IOType t in TypeList)
-                    mask |= TypeBit(t);
-            }
-            else
-            {
-                foreach (string s in names)
-                    mask |= TypeBit(GetIOTypeFromString(TypeList, s.Trim()));
-            }
+            foreach (string s in names)
+                mask |= TypeBit(GetIOTypeFromString(TypeList, s.Trim()));
             return mask;
         }//GetIOTypeFilter
 

@@ -31,14 +31,14 @@ namespace ExportPlugin.McxShapeFilter
 
             foreach (var aoConfig in mcxShapeData.AnalogOutputInstance.AOConfigList)
             {
-                // Unused outputs are skipped entirely and take no address, so later outputs shift
-                // down to stay contiguous.
+                // Unused outputs get no descriptor but keep their register, so every output
+                // keeps its positional address.
                 if (aoConfig.VariableName != "" && aoConfig.VariableName != "AO_Not_Used")
                 {
                     var description = Utils1.GetIODescr(mcxShapeData.AnalogOutputInstance.AOFunctionList, aoConfig.VariableName);
                     modbusMapDescriptionSplitter.Insert (aoConfig.VariableName, description, modbusIndex, true);
-                    modbusIndex++;
                 }
+                modbusIndex++;
             }
 
 			modbusMapDescriptionSplitter.Flush();
