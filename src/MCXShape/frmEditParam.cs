@@ -557,7 +557,7 @@ namespace MCXShape
         {
             List<string> TS = new List<string>();
 
-            foreach (TEnum e in mcxData.Enums)
+            foreach (TEnum e in mcxData.Enums ?? new List<TEnum>())
             {
                 List<TEnumItem> il = e.EnumItems;
                 if (il != null)
