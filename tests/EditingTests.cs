@@ -21,6 +21,10 @@ public class EditingTests
         f = new frmOne();
         f.Show();
         Application.DoEvents();
+        // Copy in the menu tree starts from NewProjectTemplate.mcxs beside the exe; while the
+        // build does not bring one, an empty project of the window's own stands in for it.
+        string template = Path.Combine(Path.GetDirectoryName(typeof(frmOne).Assembly.Location), "NewProjectTemplate.mcxs");
+        if (!File.Exists(template)) f.SaveProjectFile(template);
     }
 
     [TearDown]
@@ -57,7 +61,7 @@ public class EditingTests
             foreach (Form d in Application.OpenForms)
                 if (d != f && d.Visible && d.Modal)
                 {
-                    if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel;
+                    Console.WriteLine("dialog: " + d.Text); if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel;
                     break;
                 }
         };
@@ -91,19 +95,116 @@ public class EditingTests
         return File.ReadAllText(file);
     }
 
-    [Test, Timeout(60000)]
+    /// <summary>
+    /// Answers a message box (or any dialog) with its Yes or OK button.
+    /// </summary>
+    static void Yes(Form d)
+    {
+        foreach (Control c in d.Controls)
+            if (c is Button && (c.Text.Replace("&", "") == "Yes" || c.Text.Replace("&", "") == "OK")) { ((Button)c).PerformClick(); return; }
+        d.DialogResult = DialogResult.Yes;
+    }
+
+    /// <summary>
+    /// Answers the find box with a text.
+    /// </summary>
+    static Action<Form> Find(string text)
+    {
+        return d => { SetText(d, "m_txtText", text); d.DialogResult = DialogResult.OK; };
+    }
+
+    /// <summary>
+    /// Runs a context-menu handler as if the menu had been opened on target.
+    /// </summary>
+    void ClickOn(Control target, ToolStripItem item, string handler, Action<Form> answer = null)
+    {
+        ContextMenuStrip menu = (ContextMenuStrip)item.Owner;
+        menu.Show(target, new System.Drawing.Point(5, 5));
+        menu.Close();
+        Timer t = new Timer() { Interval = 200 };
+        t.Tick += delegate
+        {
+            foreach (Form d in Application.OpenForms)
+                if (d != f && d.Visible && d.Modal) { if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel; break; }
+        };
+        t.Start();
+        try { Call(f, handler, item, EventArgs.Empty); }
+        finally { t.Stop(); t.Dispose(); }
+        Application.DoEvents();
+    }
+
+    MCXShapeData Data { get { return (MCXShapeData)Get(f, "mcxData"); } }
+    ShapeInterface_v2 Mcxs { get { return (ShapeInterface_v2)Get(f, "mcxs_v2"); } }
+    DataGridView Grid(string name) { return (DataGridView)Get(f, name); }
+
+    /// <summary>
+    /// Menu tree: add a menu and a parameter through their dialogs, edit both, refuse a minimum
+    /// above the maximum, copy and paste, move, expand/collapse, remove, find; all in the file.
+    /// </summary>
+    [Test, Timeout(120000)]
     public void MenuTree()
     {
         TreeView tv = Tree;
         tv.SelectedNode = tv.Nodes[0];
         Click("mnuCreateNewMenu_Click");
-        Dump(tv.Nodes);
+        Click("mnuCreateNewMenu_Click");
+        Assert.AreEqual(2, tv.Nodes[0].Nodes.Count);
+        Assert.AreEqual("New menu #2", tv.Nodes[0].Nodes[0].Text);
+
         tv.SelectedNode = tv.Nodes[0].Nodes[0];
-        Click("mnuCreateNewParameter_Click", d => { Console.WriteLine(d.GetType().Name); SetText(d, "txtVariableName", "pTest"); SetText(d, "txtMax", "10"); SetText(d, "txtDefault", "5"); Press(d, "bntOk"); });
+        Click("mnuEdit_Click", d => { SetText(d, "txtLabel", "M1"); ((DataGridView)Get(d, "grdLanguages"))[1, 0].Value = "Setup"; Press(d, "btnOk"); });
+        Assert.AreEqual("M1 - Setup", tv.Nodes[0].Nodes[0].Text);
+
+        tv.SelectedNode = tv.Nodes[0].Nodes[0];
+        Click("mnuCreateNewParameter_Click", d => { SetText(d, "txtVariableName", "pSet"); SetText(d, "txtDescrEN", "Setpoint"); SetText(d, "txtMax", "10"); SetText(d, "txtDefault", "5"); Press(d, "bntOk"); });
+        TUIMenuItem p = Mcxs.GetItemByName("pSet");
+        Assert.IsNotNull(p);
+        Assert.AreEqual(10, p.Max);
         Dump(tv.Nodes);
-        DataGridView g = (DataGridView)Get(f, "dataGridViewParam");
-        foreach (DataGridViewRow r in g.Rows) Console.WriteLine(r.Tag + " " + r.Cells[0].Value + " " + r.Cells[1].Value);
-        Console.WriteLine(Save());
+        DataGridView g = Grid("dataGridViewParam");
+        bool shown = false;
+        foreach (DataGridViewRow r in g.Rows) if ("Setpoint".Equals(r.Cells[1].Value)) shown = true;
+        Assert.IsTrue(shown, "parameter in the grid");
+
+        // Minimum above maximum: the editor comes back with the fields marked; cancel keeps the old limits.
+        tv.SelectedNode = tv.Nodes[0].Nodes[0].Nodes[0];
+        int opened = 0;
+        Click("mnuEdit_Click", d => { if (opened++ == 0) { SetText(d, "txtMin", "20"); Press(d, "bntOk"); } else { Assert.AreEqual(TColorTheme.ColorTheme.InvalidValue, ((Control)Get(d, "txtMin")).BackColor); Press(d, "btnCancel"); } });
+        Assert.AreEqual(2, opened);
+        Assert.AreEqual(0, p.Min);
+
+        // Copy the menu and paste it into the second one.
+        tv.SelectedNode = tv.Nodes[0].Nodes[0];
+        Click("mnuTreeCopy_Click");
+        tv.SelectedNode = tv.Nodes[0].Nodes[1];
+        Click("mnuTreePaste_Click");
+        Dump(tv.Nodes);
+        Assert.AreEqual(1, tv.Nodes[0].Nodes[1].Nodes.Count);
+
+        tv.SelectedNode = tv.Nodes[0].Nodes[1];
+        Click("mnuMoveUp_Click");
+        Assert.AreEqual("New menu #3", tv.Nodes[0].Nodes[0].Text);
+        Click("mnuMoveDown_Click");
+        Assert.AreEqual("New menu #3", tv.Nodes[0].Nodes[1].Text);
+
+        tv.SelectedNode = tv.Nodes[0];
+        Click("mnuCollapseNode_Click");
+        Assert.IsFalse(tv.Nodes[0].IsExpanded);
+        Click("mnuExpandNode_Click");
+        Assert.IsTrue(tv.Nodes[0].Nodes[0].IsExpanded);
+
+        tv.SelectedNode = tv.Nodes[0];
+        Click("mnuFindInTree_Click", Find("Setpoint"));
+        Assert.AreEqual("pSet", tv.SelectedNode.Name);
+
+        tv.SelectedNode = tv.Nodes[0].Nodes[1];
+        Click("mnuRemove_Click", Yes);
+        Assert.AreEqual(1, tv.Nodes[0].Nodes.Count);
+
+        string xml = Save();
+        StringAssert.Contains("<Label>M1</Label>", xml);
+        StringAssert.Contains("pSet", xml);
+        StringAssert.DoesNotContain("MNU_3", xml);
     }
 
     [Test, Timeout(60000)]
