@@ -102,6 +102,7 @@ public class EditingTests
     {
         foreach (Control c in d.Controls)
             if (c is Button && (c.Text.Replace("&", "") == "Yes" || c.Text.Replace("&", "") == "OK")) { ((Button)c).PerformClick(); return; }
+        Console.WriteLine("no button in " + d.GetType().FullName + " " + d.Controls.Count);
         d.DialogResult = DialogResult.Yes;
     }
 
@@ -119,8 +120,10 @@ public class EditingTests
     void ClickOn(Control target, ToolStripItem item, string handler, Action<Form> answer = null)
     {
         ContextMenuStrip menu = (ContextMenuStrip)item.Owner;
+        // Under Mono only a right click sets SourceControl; Show does not.
+        MethodInfo source = typeof(ContextMenuStrip).GetMethod("SetSourceControl", BindingFlags.NonPublic | BindingFlags.Instance);
+        if (source != null) source.Invoke(menu, new object[] { target });
         menu.Show(target, new System.Drawing.Point(5, 5));
-        menu.Close();
         Timer t = new Timer() { Interval = 200 };
         t.Tick += delegate
         {
@@ -129,7 +132,7 @@ public class EditingTests
         };
         t.Start();
         try { Call(f, handler, item, EventArgs.Empty); }
-        finally { t.Stop(); t.Dispose(); }
+        finally { t.Stop(); t.Dispose(); menu.Close(); }
         Application.DoEvents();
     }
 
@@ -205,6 +208,158 @@ public class EditingTests
         StringAssert.Contains("<Label>M1</Label>", xml);
         StringAssert.Contains("pSet", xml);
         StringAssert.DoesNotContain("MNU_3", xml);
+    }
+
+    /// <summary>
+    /// A project in English and Italian with menu "Setup" holding parameters pA (0..10) and pB.
+    /// </summary>
+    void MakeProject()
+    {
+        Data.LanguageList.Add(new LanguageElement() { Code = "IT", Name = "Italiano" });
+        ConvertFromOlderFormat.FixMissingDescriptions(Data);
+        Call(f, "DrawMcxData");
+        TUIMenuItem menu = Mcxs.CreateMenu(Mcxs.RootMenu, "MNU_SETUP");
+        Mcxs.SetDescr(menu, "EN", "Setup");
+        Mcxs.SetDescr(menu, "IT", "Impostazioni");
+        TUIMenuItem a = Mcxs.CreateParameter(menu, "pA");
+        Mcxs.SetDescr(a, "EN", "Alpha");
+        a.Max = 10;
+        TUIMenuItem b = Mcxs.CreateParameter(menu, "pB");
+        Mcxs.SetDescr(b, "EN", "Beta");
+        b.Max = 100;
+        a.Param.StatusVarSelected = b.Param.StatusVarSelected = false;
+        Call(f, "DrawMcxData");
+    }
+
+    int ParamRow(string label)
+    {
+        DataGridView g = Grid("dataGridViewParam");
+        foreach (DataGridViewRow r in g.Rows) if (label.Equals(r.Cells[1].Value)) return r.Index;
+        return -1;
+    }
+
+    /// <summary>
+    /// Parameter grid: a default above the maximum is clamped to it; gateway select/unselect,
+    /// Modbus reset, find, copy to clipboard and the language combo.
+    /// </summary>
+    [Test, Timeout(60000)]
+    public void ParameterGrid()
+    {
+        MakeProject();
+        DataGridView g = Grid("dataGridViewParam");
+        int r = ParamRow("Alpha");
+        Assert.GreaterOrEqual(r, 0);
+        int colValue = ((DataGridViewColumn)Get(f, "ColumnValue")).Index;
+        g[colValue, r].Value = "50";
+        Parameter pA = Data.ParamList.Find(x => x.VariableName == "pA");
+        Assert.AreEqual("10", pA.DefaultValue);
+        Assert.AreEqual("10", g[colValue, ParamRow("Alpha")].Value);
+
+        Click("toolStripMenuItemSelectAllParam_Click");
+        Assert.IsTrue(Data.ParamList.TrueForAll(x => x.GatewaySelected));
+        Click("toolStripMenuItemUnselectAllParam_Click");
+        Assert.IsTrue(Data.ParamList.TrueForAll(x => !x.GatewaySelected));
+
+        Data.ParamList.ForEach(x => x.ModbusIndex = 0);
+        Click("toolStripMenuItemResetModbusAddressForParameters_Click", Yes);
+        Assert.AreEqual(Data.BaseParamIndex + 1, Data.ParamList[0].ModbusIndex);
+        Assert.AreEqual(Data.BaseParamIndex + 2, Data.ParamList[1].ModbusIndex);
+
+        g.CurrentCell = g[1, 0];
+        Click("toolStripMenuItemSearchParam_Click", Find("Beta"));
+        Assert.AreEqual(ParamRow("Beta"), g.CurrentCell.RowIndex);
+
+        ToolStripItem copy = (ToolStripItem)Get(f, "mnuCopyAllToClipboard");
+        ClickOn(g, copy, "mnuCopyAllToClipboard_Click");
+        StringAssert.Contains("Beta", Clipboard.GetText());
+
+        ComboBox lang = (ComboBox)Get(f, "comboBoxLanguages");
+        lang.SelectedIndex = 1;
+        Application.DoEvents();
+        Assert.AreEqual("Impostazioni", Tree.Nodes[0].Nodes[0].Text);
+
+        string xml = Save();
+        StringAssert.Contains("<SelectedLanguage>1</SelectedLanguage>", xml);
+        StringAssert.Contains("<ModbusIndex>" + (Data.BaseParamIndex + 2) + "</ModbusIndex>", xml);
+    }
+
+    /// <summary>
+    /// Alarm grid: add, insert a copy, copy/paste a row, copy the description to the languages,
+    /// Modbus reset, remove; the notes keep their own column.
+    /// </summary>
+    [Test, Timeout(60000)]
+    public void AlarmGrid()
+    {
+        MakeProject();
+        DataGridView g = Grid("dataGridViewAlarms");
+        Click("toolStripMenuAlarmsAdd_Click");
+        Click("toolStripMenuAlarmsAdd_Click");
+        Assert.AreEqual(2, Data.AlarmList.Count);
+        Assert.AreEqual(2, g.Rows.Count);
+
+        int notes = ((DataGridViewColumn)Get(f, "AlarmGridColumnNotes")).Index;
+        g[1, 0].Value = "High pressure";
+        g[notes, 0].Value = "check the valve";
+        g.CurrentCell = g[1, 0];
+        Click("toolStripMenuAlarmsCopyDesc_Click");
+        Alarm a0 = Data.AlarmList[0];
+        Assert.AreEqual("check the valve", a0.Notes);
+        Assert.AreEqual("High pressure", a0.LanguageDescriptionList[1].Description);
+        Assert.AreEqual("check the valve", g[notes, 0].Value);
+
+        g.CurrentCell = g[1, 0];
+        Click("toolStripMenuAlarmsCopy_Click");
+        g.CurrentCell = g[1, 1];
+        Click("toolStripMenuAlarmsPaste_Click");
+        Assert.AreEqual("High pressure", Data.AlarmList[1].Description);
+
+        g.CurrentCell = g[1, 1];
+        Click("toolStripMenuAlarmsInsert_Click");
+        Assert.AreEqual(3, Data.AlarmList.Count);
+
+        g.CurrentCell = g[1, 2];
+        Click("toolStripMenuAlarmsRemove_Click", Yes);
+        Assert.AreEqual(2, Data.AlarmList.Count);
+
+        Data.AlarmList.ForEach(x => x.ModbusIndex = 0);
+        Click("toolStripMenuItemResetModbusAddressForAlarms_Click", Yes);
+        Assert.AreNotEqual(Data.AlarmList[0].ModbusIndex, Data.AlarmList[1].ModbusIndex);
+
+        g.CurrentCell = g[1, 0];
+        Click("toolStripMenuFindAlarm_Click", Find(Data.AlarmList[1].VariableName));
+        Assert.AreEqual(1, g.CurrentCell.RowIndex);
+
+        Click("mnuShow32BitModbusAddress_Click");
+        Assert.IsTrue(((ToolStripMenuItem)Get(f, "mnuShow32BitModbusAddress")).Checked);
+
+        ClickOn(g, (ToolStripItem)Get(f, "toolStripMenuItem2"), "mnuCopyAllToClipboard_Click");
+        StringAssert.Contains("High pressure", Clipboard.GetText());
+
+        string xml = Save();
+        StringAssert.Contains("<Notes>check the valve</Notes>", xml);
+    }
+
+    /// <summary>
+    /// Functionalities: switching one on is stored; a locked one stays read-only; find.
+    /// </summary>
+    [Test, Timeout(60000)]
+    public void Functionalities()
+    {
+        Data.DefineList.Add(new DefineElement() { Name = "F_FAN", Description = "Fan", Available = true, Value = "" });
+        Data.DefineList.Add(new DefineElement() { Name = "F_PUMP", Description = "Pump", Available = true, Value = "", Dependence = "F_FAN", LockedFromDependence = true });
+        Call(f, "DrawMcxData");
+        DataGridView g = Grid("dataGridViewFunctionalities");
+        Assert.IsTrue(g.Rows[1].ReadOnly);
+        g.CurrentCell = g[1, 0];
+        g[1, 0].Value = true;
+        Call(f, "dataGridViewFunctionalities_CellContentClick", g, new DataGridViewCellEventArgs(1, 0));
+        Assert.IsTrue(Data.DefineList[0].Enabled);
+
+        g.CurrentCell = g[0, 0];
+        Click("toolStripMenuFindFunct_Click", Find("Pump"));
+        Assert.AreEqual(1, g.CurrentCell.RowIndex);
+
+        StringAssert.IsMatch("<Name>F_FAN</Name>\\s*<Value />\\s*<Description>Fan</Description>\\s*<Enabled>true</Enabled>", Save());
     }
 
     [Test, Timeout(60000)]

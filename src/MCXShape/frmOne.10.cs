@@ -339,10 +339,7 @@ namespace MCXShape
             if ((s = ChangedCellText(row, colAlarmInfo.Index, shown)) != null)
                 alarm.VarList = ConversionBasic.TranslateRule(mcxs_v2, s, (byte)0);
 
-            // While the first language column shares its index with the Notes column, that cell
-            // holds a description, not the notes.
-            if (AlarmGridColumnNotes.Index < m_AlarmFirstLanguageCol)
-                if ((s = ChangedCellText(row, AlarmGridColumnNotes.Index, alarm.Notes)) != null) alarm.Notes = s;
+            if ((s = ChangedCellText(row, AlarmGridColumnNotes.Index, alarm.Notes)) != null) alarm.Notes = s;
 
             for (int i = 0; i < mcxData.LanguageList.Count && i < alarm.LanguageDescriptionList.Count; i++)
             {

@@ -65,7 +65,7 @@ namespace MCXShape
         public List<DeviceSettings> m_ExpansionSettingList = new List<DeviceSettings>();       //List of expansion inizialite from Device.ini file and NO expansion       
         bool m_IsLoadingDeviceCombo = false;
         bool m_IsLoadingExpansionCombo = false;
-        int m_AlarmFirstLanguageCol = 21;
+        int m_AlarmFirstLanguageCol = 22;
         /// <summary>
         /// extension field for user menu parameters.
         /// </summary>

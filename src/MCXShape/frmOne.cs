@@ -128,7 +128,7 @@ namespace MCXShape
         /// <summary>
         /// The first of the language columns. Its index moves if any column is inserted before it.
         /// </summary>
-        public const byte ALM_COL_START_LANGUAGES_ID = 21;
+        public const byte ALM_COL_START_LANGUAGES_ID = 22;
         #endregion
 
         /// <summary>
