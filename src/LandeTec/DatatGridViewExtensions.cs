@@ -236,9 +236,10 @@ namespace LandeTec
 
 				int HiddenRow = TargetRow;
 				TargetRow = -1;
-				// The target row is hidden again only when an edit recorded a cell to revert to;
-				// otherwise it stays visible.
-				if(RevertToCell != null ) {
+				// The target row is hidden again only when an edit recorded a cell to revert to
+				// that is still in the grid (a redraw removes the old rows); otherwise it stays
+				// visible.
+				if(RevertToCell != null && RevertToCell.DataGridView == grd ) {
 					grd.CurrentCell = RevertToCell;
 					RevertToCell = null;
 				}else {

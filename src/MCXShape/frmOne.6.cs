@@ -263,6 +263,8 @@ namespace MCXShape
 
 
             DrawMenuTreeView();
+            // The trees show their texts in the working language, which may have just changed.
+            ApplyStringsForLanguage();
 
             DrawParameterGrid();
             DrawDIFunctionsGrid(true);
