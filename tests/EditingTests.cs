@@ -362,6 +362,94 @@ public class EditingTests
         StringAssert.IsMatch("<Name>F_FAN</Name>\\s*<Value />\\s*<Description>Fan</Description>\\s*<Enabled>true</Enabled>", Save());
     }
 
+    /// <summary>
+    /// Answers the variable or menu picker by selecting the item named name.
+    /// </summary>
+    static Action<Form> Pick(string name)
+    {
+        return d =>
+        {
+            TreeView tv = (TreeView)Get(d, "lstSelectVar");
+            TreeNode n = FindNode(tv.Nodes, name);
+            Assert.IsNotNull(n, name + " in the picker");
+            n.Checked = true;
+            tv.SelectedNode = n;
+            Press(d, "btnOk");
+        };
+    }
+
+    static TreeNode FindNode(TreeNodeCollection nodes, string name)
+    {
+        foreach (TreeNode n in nodes)
+        {
+            TUIMenuItem item = n.Tag as TUIMenuItem;
+            if (item != null && item.VariableName == name) return n;
+            TreeNode found = FindNode(n.Nodes, name);
+            if (found != null) return found;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Drops node on target as a mouse drag would; keys are the drag's key state bits.
+    /// </summary>
+    void Drop(TreeNode node, TreeNode target, int keys = 0)
+    {
+        TreeView tv = Tree;
+        System.Drawing.Point pt = tv.PointToScreen(new System.Drawing.Point(target.Bounds.X + 5, target.Bounds.Y + target.Bounds.Height / 2));
+        DataObject data = new DataObject(node);
+        Timer t = new Timer() { Interval = 200 };
+        t.Tick += delegate { foreach (Form d in Application.OpenForms) if (d != f && d.Visible && d.Modal) { Console.WriteLine("dialog: " + d.Text); Yes(d); break; } };
+        t.Start();
+        try { Call(Get(f, "tvMenuTree"), "lstMenuTree_DragDrop", tv, new DragEventArgs(data, keys, pt.X, pt.Y, DragDropEffects.All, DragDropEffects.Move)); }
+        finally { t.Stop(); t.Dispose(); }
+        Application.DoEvents();
+    }
+
+    /// <summary>
+    /// Menu tree: add an existing parameter through the picker, drag a parameter to
+    /// another menu (a menu dropped on a parameter is refused), cut, Show EDF menu.
+    /// </summary>
+    [Test, Timeout(60000)]
+    public void MenuTreePickDragCut()
+    {
+        MakeProject();
+        TreeView tv = Tree;
+        tv.SelectedNode = tv.Nodes[0];
+        Click("mnuCreateNewMenu_Click");
+        TUIMenuItem setup = Mcxs.GetItemByName("MNU_SETUP");
+        TUIMenuItem empty = Mcxs.RootMenu.SubItems.Find(x => x != setup);
+
+        tv.SelectedNode = FindNode(tv.Nodes, empty.VariableName);
+        Click("mnuAddParam_Click", Pick("pA"));
+        Assert.IsNotNull(empty.GetSubItem("pA"), "pA referenced in the new menu");
+        Assert.IsNotNull(setup.GetSubItem("pA"), "pA still in Setup");
+
+        Drop(FindNode(tv.Nodes, "pB"), FindNode(tv.Nodes, empty.VariableName));
+        Assert.IsNotNull(empty.GetSubItem("pB"));
+        Assert.IsNull(setup.GetSubItem("pB"));
+
+        // A menu dropped on its own parent moves to the end.
+        Drop(FindNode(tv.Nodes, "MNU_SETUP"), tv.Nodes[0]);
+        Assert.AreEqual(new[] { empty, setup }, Mcxs.RootMenu.SubItems.ToArray());
+
+        tv.ExpandAll();
+        int before = setup.SubItems.Count;
+        Drop(FindNode(tv.Nodes, empty.VariableName), FindNode(FindNode(tv.Nodes, "MNU_SETUP").Nodes, "pA"));
+        Assert.AreEqual(before, setup.SubItems.Count, "menu onto a parameter refused");
+
+        tv.SelectedNode = FindNode(FindNode(tv.Nodes, empty.VariableName).Nodes, "pA");
+        Click("mnuTreeCut_Click", Yes);
+        Assert.IsNull(empty.GetSubItem("pA"));
+        Assert.IsTrue(Clipboard.ContainsData("MCXShapeData"));
+
+        Click("mnuShowEDF_Click");
+        Assert.IsTrue(((ToolStripMenuItem)Get(f, "mnuShowEDF")).Checked);
+
+        string xml = Save();
+        StringAssert.Contains("pB", xml);
+    }
+
     [Test, Timeout(60000)]
     public void Smoke()
     {

@@ -622,8 +622,9 @@ namespace MCXShape
                     else
                     {
                         // Without the modifier, the menu becomes a child of the target menu. Any
-                        // copy of it already there is removed, so the menu appears once. SubItems
-                        // is created when the target has none.
+                        // copy of it already there is removed, so the menu appears once (dropped on
+                        // its own parent, it moves to the end). SubItems is created when the target
+                        // has none.
                         if (TargetItem != null)
                             FoundIdx = TargetMenu.SubItems.FindIndex((TUIMenuItem x) => { return x.VariableName == TargetItem.VariableName; });
                         int iN = -1;
@@ -632,7 +633,7 @@ namespace MCXShape
                         int ii = OldMenu.SubItems.FindIndex((TUIMenuItem x) => { return x.VariableName == Item.VariableName; });
                         if (iN >= 0)
                             TargetMenu.SubItems.RemoveAt(iN);
-                        if (ii >= 0)
+                        if (ii >= 0 && OldMenu != TargetMenu)
                             OldMenu.SubItems.RemoveAt(ii);
                         if (FoundIdx < 0)
                         {
