@@ -407,7 +407,7 @@ public class EditingTests
     }
 
     /// <summary>
-    /// Menu tree: add an existing parameter through the picker, drag a parameter to
+    /// Menu tree: add an existing parameter and menu through the picker, drag a parameter to
     /// another menu (a menu dropped on a parameter is refused), cut, Show EDF menu.
     /// </summary>
     [Test, Timeout(60000)]
@@ -428,6 +428,10 @@ public class EditingTests
         Drop(FindNode(tv.Nodes, "pB"), FindNode(tv.Nodes, empty.VariableName));
         Assert.IsNotNull(empty.GetSubItem("pB"));
         Assert.IsNull(setup.GetSubItem("pB"));
+
+        tv.SelectedNode = FindNode(tv.Nodes, empty.VariableName);
+        Click("mnuAddMenu_Click", Pick("MNU_SETUP"));
+        Assert.IsTrue(empty.SubItems.Exists(x => x.IsMenu), "copy of Setup added");
 
         // A menu dropped on its own parent moves to the end.
         Drop(FindNode(tv.Nodes, "MNU_SETUP"), tv.Nodes[0]);

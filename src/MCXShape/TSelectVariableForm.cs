@@ -310,6 +310,21 @@ namespace MCXShape
         }
 
         /// <summary>
+        /// Under Mono a closed dialog's tree view loses its selection with its handle, while the
+        /// Show methods read lstSelectVar.SelectedNode after ShowDialog; the selection is put back.
+        /// </summary>
+        private new DialogResult ShowDialog()
+        {
+            TreeNode kept = null;
+            FormClosingEventHandler keep = delegate { kept = lstSelectVar.SelectedNode; };
+            FormClosing += keep;
+            DialogResult dr = base.ShowDialog();
+            FormClosing -= keep;
+            if (kept != null) lstSelectVar.SelectedNode = kept;
+            return dr;
+        }
+
+        /// <summary>
         /// The Cancel button also carries DialogResult.Cancel and is the form's CancelButton, so
         /// Escape closes the dialog with the same result.
         /// </summary>
