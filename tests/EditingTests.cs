@@ -115,9 +115,9 @@ public class EditingTests
     }
 
     /// <summary>
-    /// Runs a context-menu handler as if the menu had been opened on target.
+    /// Clicks a context-menu item with its menu opened on target.
     /// </summary>
-    void ClickOn(Control target, ToolStripItem item, string handler, Action<Form> answer = null)
+    void ClickOn(Control target, ToolStripItem item, Action<Form> answer = null)
     {
         ContextMenuStrip menu = (ContextMenuStrip)item.Owner;
         // Under Mono only a right click sets SourceControl; Show does not.
@@ -128,13 +128,21 @@ public class EditingTests
         t.Tick += delegate
         {
             foreach (Form d in Application.OpenForms)
-                if (d != f && d.Visible && d.Modal) { if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel; break; }
+                if (d != f && d.Visible && d.Modal) { Console.WriteLine("dialog: " + d.Text); if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel; break; }
         };
         t.Start();
-        try { Call(f, handler, item, EventArgs.Empty); }
+        try { item.PerformClick(); }
         finally { t.Stop(); t.Dispose(); menu.Close(); }
         Application.DoEvents();
     }
+
+    void ShowTab(string page)
+    {
+        ((TabControl)Get(f, "tabControlMcx")).SelectedTab = (TabPage)Get(f, page);
+        Application.DoEvents();
+    }
+
+    IOFunction AILast { get { return Data.AnalogInputInstance.AIFunctionList[Data.AnalogInputInstance.AIFunctionList.Count - 1]; } }
 
     MCXShapeData Data { get { return (MCXShapeData)Get(f, "mcxData"); } }
     ShapeInterface_v2 Mcxs { get { return (ShapeInterface_v2)Get(f, "mcxs_v2"); } }
@@ -270,7 +278,7 @@ public class EditingTests
         Assert.AreEqual(ParamRow("Beta"), g.CurrentCell.RowIndex);
 
         ToolStripItem copy = (ToolStripItem)Get(f, "mnuCopyAllToClipboard");
-        ClickOn(g, copy, "mnuCopyAllToClipboard_Click");
+        ClickOn(g, copy);
         StringAssert.Contains("Beta", Clipboard.GetText());
 
         ComboBox lang = (ComboBox)Get(f, "comboBoxLanguages");
@@ -332,7 +340,7 @@ public class EditingTests
         Click("mnuShow32BitModbusAddress_Click");
         Assert.IsTrue(((ToolStripMenuItem)Get(f, "mnuShow32BitModbusAddress")).Checked);
 
-        ClickOn(g, (ToolStripItem)Get(f, "toolStripMenuItem2"), "mnuCopyAllToClipboard_Click");
+        ClickOn(g, (ToolStripItem)Get(f, "toolStripMenuItem2"));
         StringAssert.Contains("High pressure", Clipboard.GetText());
 
         string xml = Save();
@@ -369,6 +377,7 @@ public class EditingTests
     {
         return d =>
         {
+            if (!(d is TSelectVariableForm)) { Yes(d); return; }
             TreeView tv = (TreeView)Get(d, "lstSelectVar");
             TreeNode n = FindNode(tv.Nodes, name);
             Assert.IsNotNull(n, name + " in the picker");
@@ -452,6 +461,183 @@ public class EditingTests
 
         string xml = Save();
         StringAssert.Contains("pB", xml);
+    }
+
+    DataGridView Inner(string name) { return (DataGridView)Get(Get(f, name), "grd"); }
+
+    int Col(string name, string col) { return ((DataGridViewColumn)Get(Get(f, name), col)).Index; }
+
+    /// <summary>
+    /// Types text into a cell the way a user does: begin the edit, type, end it.
+    /// </summary>
+    static void Edit(DataGridView g, int col, int row, string text)
+    {
+        g.CurrentCell = g[col, row];
+        Application.DoEvents();
+        Assert.IsTrue(g.BeginEdit(true), "cell editable");
+        // Mono at times starts no editor for a second edit in a virtual grid; the typed value
+        // then goes in the way the editor would push it.
+        if (g.EditingControl == null)
+            g[col, row].Value = text;
+        else
+        {
+            g.EditingControl.Text = text;
+            g.EndEdit();
+        }
+        Application.DoEvents();
+    }
+
+    static TEnumItem Item(int value, string text)
+    {
+        return new TEnumItem() { Value = value, Description = text };
+    }
+
+    /// <summary>
+    /// Enums: find, select (its values show), value edits (a duplicate value is marked),
+    /// auto-assign, move, edit the texts (frmEditList), remove.
+    /// </summary>
+    [Test, Timeout(60000)]
+    public void Enums()
+    {
+        MakeProject();
+        Data.Enums = new System.Collections.Generic.List<TEnum>();
+        Data.Enums.Add(new TEnum() { Name = "ENUM_MODE", EnumItems = new System.Collections.Generic.List<TEnumItem>() { Item(0, "Off"), Item(1, "On"), Item(2, "Auto") } });
+        Data.Enums.Add(new TEnum() { Name = "ENUM_FAN", EnumItems = new System.Collections.Generic.List<TEnumItem>() { Item(0, "Low"), Item(5, "High") } });
+        ConvertFromOlderFormat.FixMissingDescriptions(Data);
+        Call(f, "DrawMcxData");
+        ShowTab("tabPageEnums");
+        TreeView tv = (TreeView)Get(Get(f, "tvEnums"), "lstMenuTree");
+        Dump(tv.Nodes);
+
+        tv.SelectedNode = tv.Nodes[0];
+        Click("mnuFindEnum_Click", Find("ENUM_FAN"));
+        Assert.AreEqual("ENUM_FAN", tv.SelectedNode.Name);
+        Click("mnuFindEnumNext_Click", Yes);
+        Assert.AreEqual("ENUM_FAN", tv.SelectedNode.Name);
+
+        tv.SelectedNode = FindNode(tv.Nodes, "ENUM_MODE");
+        DataGridView g = Inner("grdEnumItems");
+        Assert.AreEqual(3, g.RowCount);
+        int colValue = Col("grdEnumItems", "colValue");
+        Edit(g, colValue, 2, "7");
+        Assert.AreEqual(7, Data.Enums[0].EnumItems[2].Value);
+        Edit(g, colValue, 1, "0");
+        object shown = g[colValue, 1].Value;
+        Assert.AreEqual(TColorTheme.ColorTheme.InvalidValue, g[colValue, 1].Style.BackColor, "duplicate value marked");
+
+        Click("mnuAutoAssignValue_Click", Yes);
+        Assert.AreEqual(new[] { 0, 1, 2 }, Data.Enums[0].EnumItems.ConvertAll(x => x.Value).ToArray());
+
+        tv.SelectedNode = FindNode(FindNode(tv.Nodes, "ENUM_MODE").Nodes, Data.Enums[0].EnumItems[0].Name ?? "");
+        Console.WriteLine("value node " + tv.SelectedNode);
+        Click("mnuEnumsMoveDown_Click");
+        Assert.AreEqual("On", Data.Enums[0].EnumItems[0].Description);
+
+        tv.SelectedNode = FindNode(tv.Nodes, "ENUM_MODE");
+        Click("mnuEditEnum_Click", d =>
+        {
+            DataGridView e = (DataGridView)Get(d, "grd1");
+            e[e.Columns.Count - 1, 0].Value = "Acceso";
+            Press(d, "btnOk");
+        });
+        StringAssert.Contains("Acceso", Mcxs.GetEnumDescr(Mcxs.GetItemByName("ENUM_MODE"), "IT", false));
+
+        tv.SelectedNode = FindNode(tv.Nodes, "ENUM_FAN");
+        Click("mnuRemoveEnum_Click", Yes);
+        Assert.IsNull(FindNode(tv.Nodes, "ENUM_FAN"));
+
+        string xml = Save();
+        StringAssert.Contains("Acceso", xml);
+        StringAssert.DoesNotContain("ENUM_FAN", xml);
+    }
+
+    /// <summary>
+    /// Quick settings: add a parameter (tree) and an assignment (grid), expressions, remove.
+    /// </summary>
+    [Test, Timeout(60000)]
+    public void QuickSettings()
+    {
+        Data.ApplicationType = (byte)ConversionTypeEnum.EKC;
+        MakeProject();
+        ShowTab("tabPageQS");
+        MenuHierarchyTreeView qs = (MenuHierarchyTreeView)Get(f, "tvQuickSettings");
+        TreeView tv = (TreeView)Get(qs, "lstMenuTree");
+        ToolStripItem add = (ToolStripItem)Get(f, "mnuQSAdd");
+        ClickOn(qs, add, Pick("pA"));
+        Assert.AreEqual("pA", Data.QuickSettings[0].ParamName);
+        Assert.AreEqual("pA", qs.SelectedItem.VariableName);
+
+        DataGridView g = Grid("grdQuickSettings");
+        ClickOn(g, add, Pick("pA"));
+        Assert.AreEqual(0, Data.QuickSettings[0].Assignments.Count, "own variable refused");
+        ClickOn(g, add, Pick("pB"));
+        Assert.AreEqual("pB", Data.QuickSettings[0].Assignments[0].VarName);
+
+        Click("mnuSelectEnum_Click");
+        Assert.IsTrue(((ToolStripMenuItem)Get(f, "mnuFullExpressions")).Checked);
+
+        StringAssert.Contains("<VarName>pB</VarName>", Save());
+
+        tv.SelectedNode = FindNode(tv.Nodes, "pA");
+        ClickOn(qs, (ToolStripItem)Get(f, "mnuQSDel"));
+        Assert.IsNull(Data.QuickSettings);
+    }
+
+    /// <summary>
+    /// Application strings and I/O: string and I/O grid edits, a name already in use refused,
+    /// supported I/O types through frmSelectIOType, model, application name, version, description.
+    /// </summary>
+    [Test, Timeout(60000)]
+    public void StringsAndIO()
+    {
+        Data.ApplicationType = 2;
+        Call(f, "DrawMcxData");
+        Mcxs.CreateString("STR_HELLO", "Hello");
+        Mcxs.CreateString("STR_BYE", "Bye");
+        Call(f, "DrawMcxData");
+
+        ShowTab("tabPageAppStrings");
+        DataGridView s = Inner("grdStrings");
+        Assert.AreEqual(2, s.RowCount);
+        Edit(s, Col("grdStrings", "colDescr"), 0, "Hello world");
+        Assert.AreEqual("Hello world", Data.GeneralStringsInstance.AppStringList[0].Name);
+        Edit(s, Col("grdStrings", "colVariableName"), 0, "STR_BYE");
+        Assert.AreEqual("STR_HELLO", Data.GeneralStringsInstance.AppStringList[0].VariableName, "name in use refused");
+
+        ShowTab("tabPageAI");
+        DataGridView io = Inner("grdVirtualAI");
+        ClickOn(io, (ToolStripItem)Get(Get(f, "grdVirtualAI"), "mnuGrid_Add"));
+        Console.WriteLine("AI rows " + io.RowCount + " config " + Inner("grdAIConfig").RowCount);
+        Edit(io, Col("grdVirtualAI", "colDescr"), 0, "Room probe");
+        Assert.AreEqual("Room probe", AILast.FunctionDescription);
+        int sup = Col("grdVirtualAI", "colSupportedIO");
+        Timer t = new Timer() { Interval = 200 };
+        t.Tick += delegate
+        {
+            foreach (Form d in Application.OpenForms)
+                if (d is frmSelectIOType) { CheckedListBox l = (CheckedListBox)Get(d, "lstTypes"); l.SetItemChecked(0, true); Press(d, "btnOk"); break; }
+        };
+        t.Start();
+        io.CurrentCell = io[sup, 0];
+        io.BeginEdit(true);
+        t.Stop();
+        Application.DoEvents();
+        Assert.IsFalse(string.IsNullOrEmpty(AILast.IOTypeAllowed));
+
+        ((TextBox)Get(f, "textBoxAppName")).Text = "Chiller";
+        ((TextBox)Get(f, "textBoxAppVersion")).Text = "2.1.0";
+        ((TextBox)Get(f, "textBoxAppDescription")).Text = "Test unit";
+        ComboBox model = (ComboBox)Get(f, "comboBoxMcxModel");
+        Console.WriteLine("models " + model.Items.Count + " " + model.Text);
+        model.SelectedIndex = model.Items.Count - 1;
+        string picked = model.Text;
+        string xml = Save();
+        StringAssert.Contains("<AppName>Chiller</AppName>", xml);
+        StringAssert.Contains("<AppVersion>2.1.0</AppVersion>", xml);
+        StringAssert.Contains("<AppDescription>Test unit</AppDescription>", xml);
+        StringAssert.Contains("<MCXModel>" + picked + "</MCXModel>", xml);
+        StringAssert.Contains("Hello world", xml);
+        StringAssert.Contains("Room probe", xml);
     }
 
     [Test, Timeout(60000)]
