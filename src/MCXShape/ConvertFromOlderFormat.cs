@@ -754,8 +754,9 @@ namespace MCXShape
         {
             if (EDFTag == null) return;
             if (EDFTag.VarList == cOldName) EDFTag.VarList = cNewName;
-            foreach(EDFTagListItem sTag in EDFTag.SubTags)
-                UpdateVariableNameInTags(sTag, cOldName, cNewName);
+            if (EDFTag.SubTags != null)
+                foreach(EDFTagListItem sTag in EDFTag.SubTags)
+                    UpdateVariableNameInTags(sTag, cOldName, cNewName);
         }
 
         /// <summary>
@@ -1360,7 +1361,7 @@ namespace MCXShape
                 }
 
                 //remove tags that are not defined for the current class or duplicated
-                for (int i = tags.Count - 1; i >= 1; i--)
+                for (int i = tags.Count - 1; i >= 0; i--)
                 {
                     if (tags[i].TagName == "TO_BE_DELETED")
                     {

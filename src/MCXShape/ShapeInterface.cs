@@ -956,9 +956,7 @@ namespace MCXShape
                 {
                     x = new TVisibilityRule();
                     x.VRIndex = i++;
-                    // The name uses i after the increment, so the rule at index 1 is named "VR_2".
-                    // Names are one ahead of indexes from there on.
-                    x.VRName = "VR_" + (i);
+                    x.VRName = "VR_" + x.VRIndex;
                     x.VRExpression = c;
                     VisibilityRules.Add(x);
                 }

@@ -1449,8 +1449,11 @@ namespace MCXShape
 					RetSrc.IsCommand = MenuSrc.IsCommand;
 					RetSrc.IsEnabled = MenuSrc.IsEnabled;
 					RetSrc.IsPersistent = MenuSrc.IsPersistent;
-					RetSrc.Min = MenuSrc.Min;
-					RetSrc.Max = MenuSrc.Max;
+					// A symbolic limit lives in DynamicMin/DynamicMax; the numeric setters would overwrite it.
+					if (MenuSrc.DynamicMin == null)
+						RetSrc.Min = MenuSrc.Min;
+					if (MenuSrc.DynamicMax == null)
+						RetSrc.Max = MenuSrc.Max;
 					RetSrc.Label = MenuSrc.Label;
 					RetSrc.ModbusAddress = MenuSrc.ModbusAddress;
 					RetSrc.ModbusAddressBit = MenuSrc.ModbusAddressBit;
