@@ -747,8 +747,7 @@ namespace MCXShape
         
         /// <summary>
         /// Walks the tag tree depth first and replaces only an exact, whole VarList match; a name
-        /// inside a ';'-separated list is not replaced. SubTags must not be null on any visited
-        /// tag.
+        /// inside a ';'-separated list is not replaced.
         /// </summary>
         internal static void UpdateVariableNameInTags(EDFTagListItem EDFTag, string cOldName, string cNewName)
         {
