@@ -1194,7 +1194,7 @@ namespace MCXShape
     public List<TProductCodeInfo> ProductCodes;
 
     //Added for Enums
-    public List<TEnum> Enums;
+    public List<TEnum> Enums = new List<TEnum>();
     public string CustomVRFunctions;
 
     //Added for Quick Settings
