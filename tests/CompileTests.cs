@@ -35,6 +35,7 @@ public class CompileTests
         Directory.CreateDirectory(dir);
         d = (MCXShapeData)Get(f, "mcxData");
         d.AppName = "CmpApp";
+        // A new project's main menu is not enabled, and the generator leaves out every menu under it.
         d.MenuList[0].Enabled = true;
         MenuElement m = new MenuElement() { MenuID = 2, ParentID = 1, Label = "CFG", Description = "Regulator setup", Enabled = true };
         m.LanguageDescriptionList.Add(new LanguageDescription() { LanguageID = "EN", Description = m.Description });
@@ -47,6 +48,7 @@ public class CompileTests
         Set(f, "m_CurrentCompilePath", dir);
         // The program's folder (with Devices.ini and the programs it starts) is the test folder.
         Set(f, "m_CurrentWorkDirectory", exeDir);
+        // The device list is read once per process: read it again from there.
         typeof(DeviceSettings).GetField("di", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Call(f, "ReadDeviceSettingsFromIni");
         f.DrawMcxData();
