@@ -75,6 +75,7 @@ namespace MCXShape
             // Menu IDs start at 1. ParentID 0 marks the main menu as the top of the tree.
             element.MenuID = 1; // ID parte da 1
             element.ParentID = 0;
+            element.Enabled = true;
             element.LanguageDescriptionList.Clear();
             // Every language gets its own description entry, and each one starts as the same "MAIN
             // MENU" text. The index i is turned into the language code.
