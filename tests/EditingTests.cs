@@ -21,16 +21,13 @@ public class EditingTests
         f = new frmOne();
         f.Show();
         Application.DoEvents();
-        // Copy in the menu tree starts from NewProjectTemplate.mcxs beside the exe; while the
-        // build does not bring one, an empty project of the window's own stands in for it.
-        string template = Path.Combine(Path.GetDirectoryName(typeof(frmOne).Assembly.Location), "NewProjectTemplate.mcxs");
-        if (!File.Exists(template)) f.SaveProjectFile(template);
     }
 
     [TearDown]
     public void Close()
     {
         f.Dispose();
+        Program.RunningAsDeveloper = false;
     }
 
     static object Get(object o, string name)
@@ -61,7 +58,7 @@ public class EditingTests
             foreach (Form d in Application.OpenForms)
                 if (d != f && d.Visible && d.Modal)
                 {
-                    Console.WriteLine("dialog: " + d.Text); if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel;
+                    if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel;
                     break;
                 }
         };
@@ -72,11 +69,6 @@ public class EditingTests
     }
 
     TreeView Tree { get { return (TreeView)Get(Get(f, "tvMenuTree"), "lstMenuTree"); } }
-
-    static void Dump(TreeNodeCollection nodes, string indent = "")
-    {
-        foreach (TreeNode n in nodes) { Console.WriteLine(indent + n.Text + " [" + n.Name + "]"); Dump(n.Nodes, indent + "  "); }
-    }
 
     static void SetText(Form d, string field, string text)
     {
@@ -100,10 +92,14 @@ public class EditingTests
     /// </summary>
     static void Yes(Form d)
     {
+        if (!Answer(d, "Yes") && !Answer(d, "OK")) d.DialogResult = DialogResult.Yes;
+    }
+
+    static bool Answer(Form d, string button)
+    {
         foreach (Control c in d.Controls)
-            if (c is Button && (c.Text.Replace("&", "") == "Yes" || c.Text.Replace("&", "") == "OK")) { ((Button)c).PerformClick(); return; }
-        Console.WriteLine("no button in " + d.GetType().FullName + " " + d.Controls.Count);
-        d.DialogResult = DialogResult.Yes;
+            if (c is Button && c.Text.Replace("&", "") == button) { ((Button)c).PerformClick(); return true; }
+        return false;
     }
 
     /// <summary>
@@ -128,7 +124,7 @@ public class EditingTests
         t.Tick += delegate
         {
             foreach (Form d in Application.OpenForms)
-                if (d != f && d.Visible && d.Modal) { Console.WriteLine("dialog: " + d.Text); if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel; break; }
+                if (d != f && d.Visible && d.Modal) { if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel; break; }
         };
         t.Start();
         try { item.PerformClick(); }
@@ -171,7 +167,6 @@ public class EditingTests
         TUIMenuItem p = Mcxs.GetItemByName("pSet");
         Assert.IsNotNull(p);
         Assert.AreEqual(10, p.Max);
-        Dump(tv.Nodes);
         DataGridView g = Grid("dataGridViewParam");
         bool shown = false;
         foreach (DataGridViewRow r in g.Rows) if ("Setpoint".Equals(r.Cells[1].Value)) shown = true;
@@ -189,7 +184,6 @@ public class EditingTests
         Click("mnuTreeCopy_Click");
         tv.SelectedNode = tv.Nodes[0].Nodes[1];
         Click("mnuTreePaste_Click");
-        Dump(tv.Nodes);
         Assert.AreEqual(1, tv.Nodes[0].Nodes[1].Nodes.Count);
 
         tv.SelectedNode = tv.Nodes[0].Nodes[1];
@@ -326,6 +320,8 @@ public class EditingTests
         Assert.AreEqual(3, Data.AlarmList.Count);
 
         g.CurrentCell = g[1, 2];
+        Click("toolStripMenuAlarmsRemove_Click", d => Answer(d, "No"));
+        Assert.AreEqual(3, Data.AlarmList.Count, "remove not confirmed");
         Click("toolStripMenuAlarmsRemove_Click", Yes);
         Assert.AreEqual(2, Data.AlarmList.Count);
 
@@ -362,6 +358,9 @@ public class EditingTests
         g[1, 0].Value = true;
         Call(f, "dataGridViewFunctionalities_CellContentClick", g, new DataGridViewCellEventArgs(1, 0));
         Assert.IsTrue(Data.DefineList[0].Enabled);
+        g[1, 1].Value = true;
+        Call(f, "dataGridViewFunctionalities_CellContentClick", g, new DataGridViewCellEventArgs(1, 1));
+        Assert.IsFalse(Data.DefineList[1].Enabled, "locked one ignores the click");
 
         g.CurrentCell = g[0, 0];
         Click("toolStripMenuFindFunct_Click", Find("Pump"));
@@ -408,7 +407,7 @@ public class EditingTests
         System.Drawing.Point pt = tv.PointToScreen(new System.Drawing.Point(target.Bounds.X + 5, target.Bounds.Y + target.Bounds.Height / 2));
         DataObject data = new DataObject(node);
         Timer t = new Timer() { Interval = 200 };
-        t.Tick += delegate { foreach (Form d in Application.OpenForms) if (d != f && d.Visible && d.Modal) { Console.WriteLine("dialog: " + d.Text); Yes(d); break; } };
+        t.Tick += delegate { foreach (Form d in Application.OpenForms) if (d != f && d.Visible && d.Modal) { Yes(d); break; } };
         t.Start();
         try { Call(Get(f, "tvMenuTree"), "lstMenuTree_DragDrop", tv, new DragEventArgs(data, keys, pt.X, pt.Y, DragDropEffects.All, DragDropEffects.Move)); }
         finally { t.Stop(); t.Dispose(); }
@@ -507,7 +506,6 @@ public class EditingTests
         Call(f, "DrawMcxData");
         ShowTab("tabPageEnums");
         TreeView tv = (TreeView)Get(Get(f, "tvEnums"), "lstMenuTree");
-        Dump(tv.Nodes);
 
         tv.SelectedNode = tv.Nodes[0];
         Click("mnuFindEnum_Click", Find("ENUM_FAN"));
@@ -522,14 +520,12 @@ public class EditingTests
         Edit(g, colValue, 2, "7");
         Assert.AreEqual(7, Data.Enums[0].EnumItems[2].Value);
         Edit(g, colValue, 1, "0");
-        object shown = g[colValue, 1].Value;
         Assert.AreEqual(TColorTheme.ColorTheme.InvalidValue, g[colValue, 1].Style.BackColor, "duplicate value marked");
 
         Click("mnuAutoAssignValue_Click", Yes);
         Assert.AreEqual(new[] { 0, 1, 2 }, Data.Enums[0].EnumItems.ConvertAll(x => x.Value).ToArray());
 
         tv.SelectedNode = FindNode(FindNode(tv.Nodes, "ENUM_MODE").Nodes, Data.Enums[0].EnumItems[0].Name ?? "");
-        Console.WriteLine("value node " + tv.SelectedNode);
         Click("mnuEnumsMoveDown_Click");
         Assert.AreEqual("On", Data.Enums[0].EnumItems[0].Description);
 
@@ -607,7 +603,6 @@ public class EditingTests
         ShowTab("tabPageAI");
         DataGridView io = Inner("grdVirtualAI");
         ClickOn(io, (ToolStripItem)Get(Get(f, "grdVirtualAI"), "mnuGrid_Add"));
-        Console.WriteLine("AI rows " + io.RowCount + " config " + Inner("grdAIConfig").RowCount);
         Edit(io, Col("grdVirtualAI", "colDescr"), 0, "Room probe");
         Assert.AreEqual("Room probe", AILast.FunctionDescription);
         int sup = Col("grdVirtualAI", "colSupportedIO");
@@ -628,7 +623,6 @@ public class EditingTests
         ((TextBox)Get(f, "textBoxAppVersion")).Text = "2.1.0";
         ((TextBox)Get(f, "textBoxAppDescription")).Text = "Test unit";
         ComboBox model = (ComboBox)Get(f, "comboBoxMcxModel");
-        Console.WriteLine("models " + model.Items.Count + " " + model.Text);
         model.SelectedIndex = model.Items.Count - 1;
         string picked = model.Text;
         string xml = Save();
@@ -638,13 +632,5 @@ public class EditingTests
         StringAssert.Contains("<MCXModel>" + picked + "</MCXModel>", xml);
         StringAssert.Contains("Hello world", xml);
         StringAssert.Contains("Room probe", xml);
-    }
-
-    [Test, Timeout(60000)]
-    public void Smoke()
-    {
-        string file = Path.Combine(Path.GetTempPath(), "ed_smoke.mcxs");
-        f.SaveProjectFile(file);
-        Assert.IsTrue(File.Exists(file));
     }
 }
