@@ -242,7 +242,7 @@ public class EditingTests
 
     /// <summary>
     /// Parameter grid: a default above the maximum is clamped to it; gateway select/unselect,
-    /// Modbus reset, find, copy to clipboard and the language combo.
+    /// Modbus reset, find, copy to clipboard, Select var... and the language combo.
     /// </summary>
     [Test, Timeout(60000)]
     public void ParameterGrid()
@@ -274,6 +274,11 @@ public class EditingTests
         ToolStripItem copy = (ToolStripItem)Get(f, "mnuCopyAllToClipboard");
         ClickOn(g, copy);
         StringAssert.Contains("Beta", Clipboard.GetText());
+
+        int colMin = ((DataGridViewColumn)Get(f, "ColumnParMin")).Index;
+        g.CurrentCell = g[colMin, ParamRow("Alpha")];
+        ClickOn(g, (ToolStripItem)Get(f, "mnuSelectVar"), Pick("pB"));
+        Assert.AreEqual("pB", pA.Min);
 
         ComboBox lang = (ComboBox)Get(f, "comboBoxLanguages");
         lang.SelectedIndex = 1;
@@ -581,7 +586,8 @@ public class EditingTests
 
     /// <summary>
     /// Application strings and I/O: string and I/O grid edits, a name already in use refused,
-    /// supported I/O types through frmSelectIOType, model, application name, version, description.
+    /// supported I/O types through frmSelectIOType, model and expansion, application name, version,
+    /// description.
     /// </summary>
     [Test, Timeout(60000)]
     public void StringsAndIO()
@@ -625,6 +631,9 @@ public class EditingTests
         ComboBox model = (ComboBox)Get(f, "comboBoxMcxModel");
         model.SelectedIndex = model.Items.Count - 1;
         string picked = model.Text;
+        ComboBox exp = (ComboBox)Get(f, "comboBoxMcxExpansion");
+        exp.SelectedIndex = exp.Items.Count - 1;
+        StringAssert.Contains("<MCXExpansion>" + exp.Text + "</MCXExpansion>", Save());
         string xml = Save();
         StringAssert.Contains("<AppName>Chiller</AppName>", xml);
         StringAssert.Contains("<AppVersion>2.1.0</AppVersion>", xml);
