@@ -663,6 +663,15 @@ namespace MCXShape
             if (File.Exists(filename)) LoadXmlFile(filename);
             else LoadNewEmptyProject();
 
+            // LoadXmlFile keeps its snapshot from before the load-time upgrades, which rewrite
+            // parts of every file (GatewayData.EDFGroups). Unless a conversion really rewrote the
+            // data, the snapshot is taken again, so an unchanged file is not offered for saving.
+            if (File.Exists(filename) && !Program.EnableSaveAfterConversion)
+            {
+                mcxMemoryLast = new MemoryStream();
+                new XmlSerializer(typeof(MCXShapeData)).Serialize(mcxMemoryLast, mcxData);
+            }
+
             // On every rejection path the project is reset and the file and compile path are
             // cleared, so a later Save cannot overwrite the rejected file. -1 is returned.
             if (CheckMcxShapeVersion(mcxData.McxShapeVersion))
@@ -797,11 +806,12 @@ namespace MCXShape
         /// <summary>
         /// Compares the current data, serialized to XML, byte by byte with the last stored snapshot
         /// in mcxMemoryLast. Any difference means there are unsaved changes. With no valid project
-        /// it returns false.
+        /// it returns false; a valid project never loaded or saved (no snapshot) needs saving.
         /// </summary>
         public virtual bool CheckIfYouNeedToSaveMcxs()
         {
             if (mcxData.MenuList.Count <= 1) return false;
+            if (mcxMemoryLast == null) return true;
 
             bool newToSave = false;
             // Pulls the values from the controls into mcxData first, so edits not yet copied back
