@@ -256,18 +256,56 @@ namespace MCXShape.Tests
             Assert.AreEqual("P1", ParamRow(f, 1).Cells[0].Value);
         }
 
-        [Test]
-        public void CommandLine_OpensTheProjectAtStart()
+        [Test, Timeout(60000)]
+        public void Start_OpensTheCommandLineProjectWithTheUsersSettings()
         {
-            string file = MakeProject("a.mcxs");
-            frmOne f = NewForm();
-            f.args = new string[] { file };
+            string older = MakeProject("a.mcxs");
+            string file = MakeProject("b.mcxs");
+            string oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_Dir);
+            string configFile = Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Program.ProgramName), "MCXShapeGlobalConfig.xml");
+            TGlobalConfig config = new TGlobalConfig();
+            config.MRUFiles.AddFile(older);
+            config.ShowMLColumn = false;
+            LandeTec.Utils.EnsureFilePathExist(configFile);
+            LandeTec.Utils.SaveXMLParams(configFile, config);
 
-            Click(f, "frmOne_Load");
+            string opened = null, recent = null;
+            bool mlShown = true;
+            Timer t = new Timer();
+            m_Timers.Add(t);
+            t.Interval = 100;
+            t.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                    if (form is frmOne && form.Visible)
+                    {
+                        t.Stop();
+                        frmOne f = (frmOne)form;
+                        opened = f.CurrentMCXSFile;
+                        Get<ToolStripMenuItem>(f, "MenuFile").ShowDropDown();
+                        ToolStripMenuItem menu = Get<ToolStripMenuItem>(f, "mnuRecentFiles");
+                        recent = string.Join(";", menu.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                        mlShown = f.dataGridViewParam.Columns[Get<int>(f, "m_ParamFirstLanguageCol")].Visible;
+                        Get<ToolStripMenuItem>(f, "MenuFile").HideDropDown();
+                        Click(f, "exitToolStripMenuItem_Click");
+                        return;
+                    }
+            };
+            t.Start();
+            try
+            {
+                Assert.AreEqual(0, typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[] { file } }));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfigHome);
+            }
 
-            Assert.AreEqual(0, f.RetCode);
-            Assert.AreEqual(file, f.CurrentMCXSFile);
-            Assert.AreEqual(file, Program.GlobalConfig.MRUFiles.Files[0]);
+            Assert.AreEqual(file, opened);
+            Assert.AreEqual(file + ";" + older, recent);
+            Assert.IsFalse(mlShown, "the user's View choice applies");
+            CollectionAssert.AreEqual(new[] { file, older }, LandeTec.Utils.LoadXMLParams<TGlobalConfig>(configFile).MRUFiles.Files, "settings saved at the end");
         }
 
         [Test, Timeout(60000)]
