@@ -365,6 +365,10 @@ namespace MCXShape.Tests
         {
             frmOne f = NewForm();
             f.LoadProjectFile(MakeProject("a.mcxs"));
+            f.Show();
+            TabControl tabs = Get<TabControl>(f, "tabControlMcx");
+            tabs.SelectedTab = Get<TabPage>(f, "tabPageMenu");
+            Application.DoEvents();
 
             Get<ToolStripMenuItem>(f, "mnuShowUnusedParamsGrayed").PerformClick();
             Assert.AreEqual(TColorTheme.ColorTheme.DisabledParamStyle.ForeColor, ParamRow(f, 2).DefaultCellStyle.ForeColor);

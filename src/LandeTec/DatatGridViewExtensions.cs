@@ -237,10 +237,12 @@ namespace LandeTec
 				int HiddenRow = TargetRow;
 				TargetRow = -1;
 				// The target row is hidden again only when an edit recorded a cell to revert to;
-				// otherwise it stays visible.
-				if(RevertToCell != null ) {
-					grd.CurrentCell = RevertToCell;
-					RevertToCell = null;
+				// otherwise it stays visible. The cell is forgotten before it is made current, as
+				// that raises this event again, and a cell whose row a redraw removed is skipped.
+				DataGridViewCell cell = RevertToCell;
+				RevertToCell = null;
+				if( cell != null && cell.DataGridView == grd ) {
+					grd.CurrentCell = cell;
 				}else {
 					HiddenRow = -1;
 				}
