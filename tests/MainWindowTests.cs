@@ -154,17 +154,26 @@ namespace MCXShape.Tests
             return null;
         }
 
-        [Test]
+        /// <summary>
+        /// New Project is offered on a developer's project (a .cbp file beside it); it asks first.
+        /// </summary>
+        [Test, Timeout(60000)]
         public void NewProject_ReplacesTheOpenProject()
         {
+            string file = MakeProject("a.mcxs");
+            File.WriteAllText(Path.Combine(m_Dir, "a.cbp"), "");
             frmOne f = NewForm();
-            Assert.AreEqual(0, f.LoadProjectFile(MakeProject("a.mcxs")));
+            Assert.AreEqual(0, f.LoadProjectFile(file));
+            ToolStripMenuItem item = Get<ToolStripMenuItem>(f, "newProjectToolStripMenuItem");
+            Assert.IsTrue(item.Enabled);
 
-            f.LoadNewEmptyProject();
+            List<string> answered = Answer(form => { form.DialogResult = DialogResult.Yes; return true; });
+            item.PerformClick();
 
+            Assert.AreEqual(1, answered.Count);
             Assert.AreEqual("", f.CurrentMCXSFile);
             Assert.IsNull(Data(f).ParamList.Find(p => p.Label == "P1"));
-            Assert.IsNull(ParamRow(f, 1));
+            Assert.IsFalse(f.dataGridViewParam.Rows.Cast<DataGridViewRow>().Any(r => "P1".Equals(r.Cells[0].Value)));
         }
 
         [Test]
