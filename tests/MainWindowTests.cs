@@ -59,11 +59,6 @@ namespace MCXShape.Tests
             return (T)typeof(frmOne).GetField(field, Any).GetValue(f);
         }
 
-        static void Set(frmOne f, string field, object value)
-        {
-            typeof(frmOne).GetField(field, Any).SetValue(f, value);
-        }
-
         static MCXShapeData Data(frmOne f) { return Get<MCXShapeData>(f, "mcxData"); }
 
         /// <summary>
