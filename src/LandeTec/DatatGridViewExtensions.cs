@@ -236,12 +236,13 @@ namespace LandeTec
 
 				int HiddenRow = TargetRow;
 				TargetRow = -1;
-				// The target row is hidden again only when an edit recorded a cell to revert to
-				// that is still in the grid (a redraw removes the old rows); otherwise it stays
-				// visible.
-				if(RevertToCell != null && RevertToCell.DataGridView == grd ) {
-					grd.CurrentCell = RevertToCell;
-					RevertToCell = null;
+				// The target row is hidden again only when an edit recorded a cell to revert to;
+				// otherwise it stays visible. The cell is forgotten before it is made current, as
+				// that raises this event again, and a cell whose row a redraw removed is skipped.
+				DataGridViewCell cell = RevertToCell;
+				RevertToCell = null;
+				if( cell != null && cell.DataGridView == grd ) {
+					grd.CurrentCell = cell;
 				}else {
 					HiddenRow = -1;
 				}
