@@ -747,15 +747,15 @@ namespace MCXShape
         
         /// <summary>
         /// Walks the tag tree depth first and replaces only an exact, whole VarList match; a name
-        /// inside a ';'-separated list is not replaced. SubTags must not be null on any visited
-        /// tag.
+        /// inside a ';'-separated list is not replaced.
         /// </summary>
         internal static void UpdateVariableNameInTags(EDFTagListItem EDFTag, string cOldName, string cNewName)
         {
             if (EDFTag == null) return;
             if (EDFTag.VarList == cOldName) EDFTag.VarList = cNewName;
-            foreach(EDFTagListItem sTag in EDFTag.SubTags)
-                UpdateVariableNameInTags(sTag, cOldName, cNewName);
+            if (EDFTag.SubTags != null)
+                foreach(EDFTagListItem sTag in EDFTag.SubTags)
+                    UpdateVariableNameInTags(sTag, cOldName, cNewName);
         }
 
         /// <summary>
@@ -1360,7 +1360,7 @@ namespace MCXShape
                 }
 
                 //remove tags that are not defined for the current class or duplicated
-                for (int i = tags.Count - 1; i >= 1; i--)
+                for (int i = tags.Count - 1; i >= 0; i--)
                 {
                     if (tags[i].TagName == "TO_BE_DELETED")
                     {
