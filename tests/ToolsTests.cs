@@ -116,7 +116,7 @@ public class ToolsTests
         t.Start();
         try { run(); }
         finally { t.Stop(); }
-        if (failure != null) throw failure;
+        if (failure != null) Assert.Fail(failure.ToString());
     }
 
     static void Click(Form g, string button)
@@ -177,7 +177,11 @@ public class ToolsTests
     {
         // The project the window starts with has no EDF tag list yet.
         typeof(frmOne).GetMethod("InitializeNewProject", All).Invoke(f, null);
-        Drive("mnuEditEDFSettings_Click", g =>
+        Drive("mnuEditEDFSettings_Click",
+            g => Click(g, "btnEditEDFTags"), h => Click(h, "btnOk"),
+            g => Click(g, "btnEditGroups"), h => Click(h, "btnOk"),
+            g => Click(g, "btnNormalizedDevice"), h => h.Close(),
+            g =>
         {
             ((TextBox)Get(g, "txtFamilyName")).Text = "FAM1";
             ((TextBox)Get(g, "txtModel")).Text = "MC071234";

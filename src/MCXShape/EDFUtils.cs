@@ -131,14 +131,11 @@ namespace MCXShape
         }
         /// <summary>
         /// A null value removes the tag, and any other value creates or overwrites it, so at most
-        /// one entry per name is kept. The gateway data must already exist; a project that was never
-        /// loaded from a file has no list yet, and gets one here.
+        /// one entry per name is kept. The gateway data and its list must already exist.
         /// </summary>
         public static void SetEDFDeviceSpecificTag(MCXShapeData mcxdata, string cTagName, string cValue)
         {
             List<EDFTagListItem> tagList = mcxdata.GatewayData.EDFDeviceSpecificTagList;
-            if (tagList == null)
-                tagList = mcxdata.GatewayData.EDFDeviceSpecificTagList = new List<EDFTagListItem>();
             EDFTagListItem foundItem = null;
             for (int i = 0; i < tagList.Count; i++)
             {

@@ -894,8 +894,8 @@ namespace MCXShape
       public string LonWorksUnitList = string.Empty;
 
 
-      public List<EDFTagListItem> EDFDeviceSpecificTagList;      // Tag List at Device Level Lonwork interface
-      public List<EDFTagListItem> EDFXMLTagList;                 // Tag List at XML Packet level (Lonworks Interface)
+      public List<EDFTagListItem> EDFDeviceSpecificTagList = new List<EDFTagListItem>();    // Tag List at Device Level Lonwork interface
+      public List<EDFTagListItem> EDFXMLTagList = new List<EDFTagListItem>();               // Tag List at XML Packet level (Lonworks Interface)
       public string EDFMenuName;                                 // Modbus Standard Menu Name
       public string ED3MenuName;                                 // Modbus Standard Menu Name
       public string ED4MenuName;                                 // Modbus Standard Menu Name
