@@ -124,7 +124,7 @@ public class ToolsTests
         ((Button)Get(g, button)).PerformClick();
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void ProjectOptionsKeepTheirValues()
     {
         Drive("ProjectOptionsToolStripMenuItem_Click", g =>
@@ -146,7 +146,7 @@ public class ToolsTests
         Assert.AreEqual("make.bat", Get(f, "m_OptionsCompileBatchFileName"));
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void GatewayRefusesLetterSerialAndKeepsEWonVersion()
     {
         Drive("GatewayConfigtoolStripMenuItem_Click", g =>
@@ -172,7 +172,7 @@ public class ToolsTests
         Assert.AreEqual(1, s.SWeWonSelection);
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void EDFSettingsOnTheStartProjectStoreModelAndFamily()
     {
         // The project the window starts with has no EDF tag list yet.
@@ -193,7 +193,7 @@ public class ToolsTests
         Assert.AreEqual("7", s.AppID);
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void EditLanguagesAddsALanguage()
     {
         Drive("mnuEditLanguages_Click",
@@ -210,7 +210,7 @@ public class ToolsTests
         Assert.AreEqual(2, s.ParamList[0].LanguageDescriptionList.Count);
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void EditMUnitAddsTheUnitAParameterUses()
     {
         int before = f.mcxData.PreassignedMUnit.Count;
@@ -227,7 +227,7 @@ public class ToolsTests
         Assert.AreEqual("m3/h", s.PreassignedMUnit[before].Descr);
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void EditVRFunctionsKeepsTheText()
     {
         Drive("mnuEditVRFunctions_Click", g =>
@@ -239,7 +239,7 @@ public class ToolsTests
         Assert.AreEqual("int vr1(void) { return 1; }", Saved().CustomVRFunctions);
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void EditIOTypesRebuildsTheTypeLists()
     {
         f.mcxData.AvailableAITypeList.Clear();
@@ -247,7 +247,7 @@ public class ToolsTests
         Assert.Greater(Saved().AvailableAITypeList.Count, 0);
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void EditProductCodesAddsACode()
     {
         Drive("mnuEditProductCodes_Click", g =>
@@ -260,7 +260,7 @@ public class ToolsTests
         Assert.AreEqual("PC-1", Saved().ProductCodes[0].ProductCode);
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void MergeTakesLabelsAndDescriptions()
     {
         MCXShapeData other = LandeTec.Utils.LoadXMLParams<MCXShapeData>(Path.Combine(dir, "p.mcxs"), null);
@@ -282,14 +282,14 @@ public class ToolsTests
         Assert.AreEqual(1, Directory.GetFiles(dir, "Merge_*.log").Length);
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void ImportExternalDataSaysItIsNotAvailable()
     {
         Drive("mnuImportAK2project_Click");
         Assert.AreEqual(new[] { "Import of external data is not available." }, messages.ToArray());
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void AboutShowsVersionAndLatest()
     {
         string ver = null, latest = null;
@@ -305,7 +305,7 @@ public class ToolsTests
         Assert.IsFalse(((ToolStripMenuItem)Get(f, "MenuItemVersionHistory")).Available);
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void HelpReportsAMissingFile()
     {
         typeof(frmOne).GetField("m_CurrentWorkDirectory", All).SetValue(f, dir);
@@ -313,7 +313,7 @@ public class ToolsTests
         Assert.AreEqual(1, messages.Count);
     }
 
-    [Test]
+    [Test, Timeout(60000)]
     public void DeveloperModeAfterConfirmation()
     {
         typeof(frmOne).GetField("m_PermissionLevel", All).SetValue(f, 0);
