@@ -127,6 +127,8 @@ public class ToolsTests
     [Test, Timeout(60000)]
     public void ProjectOptionsKeepTheirValues()
     {
+        // The advanced options are enabled for the developer level.
+        typeof(frmOne).GetField("m_PermissionLevel", All).SetValue(f, 4);
         Drive("ProjectOptionsToolStripMenuItem_Click", g =>
         {
             ((RadioButton)Get(g, "radioButtonDisk1")).Checked = true;
