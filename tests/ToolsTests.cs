@@ -235,7 +235,6 @@ public class ToolsTests
         Drive("mnuEditVRFunctions_Click", g =>
         {
             foreach (Control c in g.Controls) if (c is TextBox) c.Text = "int vr1(void) { return 1; }";
-            g.AcceptButton = null;
             foreach (Control c in g.Controls) foreach (Control b in c.Controls) if (b.Text == "OK") ((Button)b).PerformClick();
         });
         Assert.AreEqual("int vr1(void) { return 1; }", Saved().CustomVRFunctions);
