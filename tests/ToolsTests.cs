@@ -78,6 +78,9 @@ public class ToolsTests
     void Drive(Action run, params Action<Form>[] steps)
     {
         HashSet<Form> seen = new HashSet<Form>();
+        // Windows other tests left open are not this handler's.
+        HashSet<Form> before = new HashSet<Form>();
+        foreach (Form g in Application.OpenForms) before.Add(g);
         int i = 0;
         Form last = null;
         Exception failure = null;
@@ -86,11 +89,11 @@ public class ToolsTests
         {
             Form top = null;
             foreach (Form g in Application.OpenForms)
-                if (g != f && g.Visible && !seen.Contains(g)) top = g;
+                if (g != f && g.Visible && !seen.Contains(g) && !before.Contains(g)) top = g;
             // Back to a window seen before, once the window of the last step has closed.
             if (top == null && last != null && !last.Visible && i < steps.Length)
                 foreach (Form g in Application.OpenForms)
-                    if (g != f && g.Visible) top = g;
+                    if (g != f && g.Visible && !before.Contains(g)) top = g;
             if (top == null) return;
             seen.Add(top);
             last = top;
