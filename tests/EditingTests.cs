@@ -48,19 +48,20 @@ public class EditingTests
 
     /// <summary>
     /// Runs a handler; every modal dialog it opens is handed to answer (which closes it) from a
-    /// timer.
+    /// timer, the topmost first.
     /// </summary>
     void Click(string handler, Action<Form> answer = null)
     {
         Timer t = new Timer() { Interval = 200 };
         t.Tick += delegate
         {
+            Form top = null;
             foreach (Form d in Application.OpenForms)
-                if (d != f && d.Visible && d.Modal)
-                {
-                    if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel;
-                    break;
-                }
+                if (d != f && d.Visible && d.Modal) top = d;
+            if (top != null)
+            {
+                if (answer != null) answer(top); else top.DialogResult = DialogResult.Cancel;
+            }
         };
         t.Start();
         try { Call(f, handler, null, EventArgs.Empty); }
@@ -111,15 +112,16 @@ public class EditingTests
     }
 
     /// <summary>
-    /// Clicks a context-menu item with its menu opened on target.
+    /// Clicks a context-menu item with its menu opened on target; opened runs once the menu is open.
     /// </summary>
-    void ClickOn(Control target, ToolStripItem item, Action<Form> answer = null)
+    void ClickOn(Control target, ToolStripItem item, Action<Form> answer = null, Action opened = null)
     {
         ContextMenuStrip menu = (ContextMenuStrip)item.Owner;
         // Under Mono only a right click sets SourceControl; Show does not.
         MethodInfo source = typeof(ContextMenuStrip).GetMethod("SetSourceControl", BindingFlags.NonPublic | BindingFlags.Instance);
         if (source != null) source.Invoke(menu, new object[] { target });
         menu.Show(target, new System.Drawing.Point(5, 5));
+        if (opened != null) opened();
         Timer t = new Timer() { Interval = 200 };
         t.Tick += delegate
         {
@@ -127,8 +129,8 @@ public class EditingTests
                 if (d != f && d.Visible && d.Modal) { if (answer != null) answer(d); else d.DialogResult = DialogResult.Cancel; break; }
         };
         t.Start();
-        try { item.PerformClick(); }
-        finally { t.Stop(); t.Dispose(); menu.Close(); }
+        try { item.PerformClick(); menu.Close(); }
+        finally { t.Stop(); t.Dispose(); }
         Application.DoEvents();
     }
 
@@ -460,11 +462,49 @@ public class EditingTests
         Assert.IsNull(empty.GetSubItem("pA"));
         Assert.IsTrue(Clipboard.ContainsData("MCXShapeData"));
 
+        // Cut of a parameter's last reference, pasted into another menu: it is in the file again.
+        tv.SelectedNode = FindNode(FindNode(tv.Nodes, empty.VariableName).Nodes, "pB");
+        Click("mnuTreeCut_Click", Yes);
+        tv.SelectedNode = FindNode(tv.Nodes, "MNU_SETUP");
+        Click("mnuTreePaste_Click");
+
         Click("mnuShowEDF_Click");
         Assert.IsTrue(((ToolStripMenuItem)Get(f, "mnuShowEDF")).Checked);
 
-        string xml = Save();
-        StringAssert.Contains("pB", xml);
+        Save();
+        f.LoadProjectFile(Path.Combine(Path.GetTempPath(), "editing_MenuTreePickDragCut.mcxs"));
+        Parameter pB = Data.ParamList.Find(x => x.VariableName == "pB");
+        Assert.IsNotNull(pB, "pasted parameter saved");
+        Assert.AreEqual("100", pB.Max);
+        Assert.IsNotNull(Mcxs.GetItemByName("MNU_SETUP").GetSubItem("pB"));
+    }
+
+    /// <summary>
+    /// The Edit parameter dialog stays open while "..." edits its list of texts, and takes the list.
+    /// </summary>
+    [Test, Timeout(60000)]
+    public void ParameterDialogEditsItsEnumList()
+    {
+        TreeView tv = Tree;
+        tv.SelectedNode = tv.Nodes[0];
+        Click("mnuCreateNewMenu_Click");
+        tv.SelectedNode = tv.Nodes[0].Nodes[0];
+        bool edited = false;
+        string list = null;
+        Click("mnuCreateNewParameter_Click", d =>
+        {
+            if (d is frmEditList) { Press(d, "btnAdd"); Press(d, "btnAdd"); Press(d, "btnOk"); edited = true; return; }
+            if (!edited)
+            {
+                // Out of the timer's tick, so that the tick answers the list editor.
+                if (list == null) { list = ""; SetText(d, "txtVariableName", "pMode"); d.BeginInvoke(new Action(() => Press(d, "btnEditEnum"))); }
+                return;
+            }
+            list = ((Control)Get(d, "txtEnum")).Text;
+            Press(d, "bntOk");
+        });
+        Assert.AreEqual("0=#0;1=#1", list, "dialog open after the list editor, with its list");
+        Assert.AreEqual("0=#0;1=#1", Mcxs.GetEnumDescr(Mcxs.GetItemByName("pMode"), "EN"));
     }
 
     DataGridView Inner(string name) { return (DataGridView)Get(Get(f, name), "grd"); }
@@ -541,15 +581,31 @@ public class EditingTests
             e[e.Columns.Count - 1, 0].Value = "Acceso";
             Press(d, "btnOk");
         });
-        StringAssert.Contains("Acceso", Mcxs.GetEnumDescr(Mcxs.GetItemByName("ENUM_MODE"), "IT", false));
+        TUIMenuItem mode = Mcxs.GetItemByName("ENUM_MODE");
+        StringAssert.Contains("Acceso", Mcxs.GetEnumDescr(mode, "IT", false));
+        // Only Italian changed: the English texts (the grid's English column) and the values stay.
+        Assert.AreEqual(new[] { "On", "Off", "Auto" }, mode.SubItems.ConvertAll(x => Mcxs.GetDescr(x, "EN", false)).ToArray());
+        Assert.AreEqual(new[] { 1, 0, 2 }, Data.Enums[0].EnumItems.ConvertAll(x => x.Value).ToArray());
 
-        tv.SelectedNode = FindNode(tv.Nodes, "ENUM_FAN");
+        // A command from the context menu opened on a list, in the order of a right click under Mono:
+        // nothing selected while the menu opens, the clicked list selected after. No rename follows.
+        MenuHierarchyTreeView tve = (MenuHierarchyTreeView)Get(f, "tvEnums");
+        System.Collections.Generic.List<string> boxes = new System.Collections.Generic.List<string>();
+        tv.SelectedNode = null;
+        ClickOn(tve, (ToolStripItem)Get(f, "mnuAutoAssignValue"), d => { boxes.Add((string)Get(d, "msgbox_text")); if (!Answer(d, "No")) Yes(d); },
+            () => tv.SelectedNode = FindNode(tv.Nodes, "ENUM_FAN"));
+        Assert.AreEqual(new[] { "Reset value for this enum list?" }, boxes.ToArray());
+        // A name typed into the rename box renames the list.
+        ClickOn(tve, (ToolStripItem)Get(f, "mnuEnumsMoveUp"), null, () => ((ToolStripTextBox)Get(f, "mnuRenameEnumText")).Text = "ENUM_SPEED");
+        Assert.AreEqual("ENUM_SPEED", Data.Enums[1].Name);
+
+        tv.SelectedNode = FindNode(tv.Nodes, "ENUM_SPEED");
         Click("mnuRemoveEnum_Click", Yes);
-        Assert.IsNull(FindNode(tv.Nodes, "ENUM_FAN"));
+        Assert.IsNull(FindNode(tv.Nodes, "ENUM_SPEED"));
 
         string xml = Save();
         StringAssert.Contains("Acceso", xml);
-        StringAssert.DoesNotContain("ENUM_FAN", xml);
+        StringAssert.DoesNotContain("ENUM_SPEED", xml);
     }
 
     /// <summary>
@@ -642,4 +698,5 @@ public class EditingTests
         StringAssert.Contains("Hello world", xml);
         StringAssert.Contains("Room probe", xml);
     }
+
 }

@@ -558,15 +558,16 @@ namespace MCXShape
 					if (cLangCode == "EN")
 					{
 						// Translations are captured before the items are rebuilt from English,
-						// then reapplied by value. Values that no longer exist lose their
-						// translation.
+						// then reapplied by value; English itself takes cText. Values that no
+						// longer exist lose their translation.
 						var llOldLangValues = new List<string>();
 						foreach (var l in mcxData.LanguageList)
-							llOldLangValues.Add(GetEnumDescr(xx, l.Code, true));
+							llOldLangValues.Add(l.Code == cLangCode ? cText : GetEnumDescr(xx, l.Code, true));
 						xx.SetItemsFromString(cText);
 
-						// Starts at 1 because language 0 is the one just rewritten from cText.
-						for (int nLang = 1; nLang < llOldLangValues.Count; nLang++)
+						// The rebuild writes only the base descriptions, so English is reapplied
+						// too, into its translation slot.
+						for (int nLang = 0; nLang < llOldLangValues.Count; nLang++)
 						{
 							var llOld = Conversion.SplitEnumList(llOldLangValues[nLang]);
 							if (llOld != null)
@@ -896,6 +897,8 @@ namespace MCXShape
 					if (Usage.Count == 1)
 					{
 						mcxData.ParamList.Remove(x.Param);
+						ParamListByID.Remove(x.Param.ParamID);
+						ItemsListByName.Remove(x.VariableName);
 					}
 				}
 

@@ -501,8 +501,7 @@ namespace MCXShape
             {
                 if (LangIndex == -1 || string.IsNullOrEmpty(ML_EnumText[LangIndex])) txtEnum.Text = ML_EnumText[0]; else txtEnum.Text = ML_EnumText[LangIndex];
             }
-            // btnEditEnum has DialogResult.OK in the designer, so without resetting it here a
-            // click on "..." would close the dialog and run the save branch in EditSingleParam.
+            // btnEditEnum carries no dialog result, so a click on "..." leaves this dialog open.
             this.DialogResult = DialogResult.None; //don't close the dialog
         }
 
@@ -1144,7 +1143,6 @@ namespace MCXShape
             // btnEditEnum
             // 
             this.btnEditEnum.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            this.btnEditEnum.DialogResult = DialogResult.OK;
             this.btnEditEnum.Location = new Point(370, 191);
             this.btnEditEnum.Name = "btnEditEnum";
             this.btnEditEnum.Size = new Size(31, 26);

@@ -285,24 +285,23 @@ namespace MCXShape
 
         private void mnuEnumsTree_Opening(object sender, CancelEventArgs e)
         {
-            // The rename box in the context menu gets the parent list's name only when a value
-            // node is selected; otherwise it is cleared. mnuEnumsTree_Closed compares against this
-            // text.
+            // The rename box in the context menu gets the selected list's name (the parent list's
+            // for a value node); with nothing selected it is cleared. mnuEnumsTree_Closed compares
+            // against this text. Under Mono a right click clears the selection (lstMenuTree_MouseDown)
+            // and the clicked node is selected again only after the menu has opened, so the box is
+            // empty here and the node is selected at Closed.
             TUIMenuItemEnum tp = (TUIMenuItemEnum)tvEnums.SelectedItem;
 
             if ((tp != null) && tp.IsEnumValue)
-            {
                 tp = (TUIMenuItemEnum)tp.Parent;
-                mnuRenameEnumText.Text = tp.VariableName;
-            }
-            else
-                mnuRenameEnumText.Text = "";
+            mnuRenameEnumText.Text = (tp != null) ? tp.VariableName : "";
         }
 
         private void mnuEnumsTree_Closed(object sender, ToolStripDropDownClosedEventArgs e)
         {
             TUIMenuItemEnum tp = (TUIMenuItemEnum)tvEnums.SelectedItem;
-            if (tp == null) return;
+            // An empty box means no new name was typed.
+            if (tp == null || string.IsNullOrEmpty(mnuRenameEnumText.Text)) return;
             if (tp.IsEnumValue) tp = (TUIMenuItemEnum)tp.Parent;
 
             // A rename is tried only when the box text differs from the current name. On success,
