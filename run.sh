@@ -8,7 +8,7 @@ if ! command -v mono >/dev/null 2>&1; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel
 fi
-if [ ! -f "$exe" ] || [ -n "$(find "$here/src" -newer "$exe" -type f ! -path '*/bin/*' ! -path '*/obj/*' | head -n 1)" ]; then
+if [ ! -f "$exe" ] || [ -n "$(find "$here/src" "$here/stubs" -newer "$exe" -type f ! -path '*/bin/*' ! -path '*/obj/*' | head -n 1)" ]; then
     dotnet build "$here/src/MCXShape.csproj" -c Release
 fi
 MONO_IOMAP=all exec mono "$exe" "$@"

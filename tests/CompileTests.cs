@@ -207,10 +207,12 @@ public class CompileTests
     [Test, Timeout(120000)]
     public void CopyApplicationToMyKRunsMyKManagerImport()
     {
-        Directory.CreateDirectory(dir + "/MyKFiles");
-        File.WriteAllText(dir + "/MyKFiles/app.pk", "package");
+        // The package that Generate and Compile left goes onto the key.
+        CopyStandIn("Compile.bat");
+        Set(f, "m_OptionsCompileBatchFileName", "Compile.bat");
+        Click("btnSaveToC_Click", dlg => dlg.DialogResult = DialogResult.OK);
         CollectionAssert.IsEmpty(Click("btn_Myk_Click"));
-        Assert.AreEqual("package", File.ReadAllText(dir + "/MyK/0/MyKFiles/app.pk"));
+        CollectionAssert.AreEqual(File.ReadAllBytes(dir + "/app.pk"), File.ReadAllBytes(dir + "/MyK/0/MyKFiles/app.pk"));
 
         // The tool's error code is reported.
         Directory.Delete(dir + "/MyKFiles", true);

@@ -308,6 +308,24 @@ namespace MCXShape.Tests
             Assert.AreEqual("Servus", f.mcxData.GeneralStringsInstance.AppStringList[0].LanguageDescriptionList[1].Description);
         }
 
+        /// <summary>
+        /// A text file named .xls opens as text, as in Excel, and the program's own check reports it;
+        /// no language is offered for the import.
+        /// </summary>
+        [Test]
+        public void LanguageFile_ImportTextFile_ReportsInvalidFormat()
+        {
+            frmOne f = MakeMainWindow();
+            string file = Path.Combine(m_Dir, "x.xls");
+            File.WriteAllText(file, "not a workbook\nsecond line\n");
+            using (DialogDriver d = new DialogDriver { FileName = file, Languages = new string[0] })
+            {
+                Click(f, "ImportFiletoolStripMenuItem_Click");
+                Assert.AreEqual("Import error. Invalid file format!", d.Messages[0]);
+                CollectionAssert.IsEmpty(d.OfferedLanguages);
+            }
+        }
+
         // ---- menu structure ------------------------------------------------------------------
 
         /// <summary>

@@ -210,6 +210,14 @@ namespace MCXShape.Tests
             Assert.IsNotNull(converted, "status var turned into a parameter");
             Assert.IsTrue(converted.StatusVarSelected);
             Assert.IsTrue(f2.CheckIfYouNeedToSaveMcxs(), "the converted project is offered for saving");
+
+            // Saved as a new file, it opens again without being offered for conversion.
+            string saved = Path.Combine(m_Dir, "converted.mcxs");
+            f2.SaveProjectFile(saved);
+            List<string> asked = Answer(form => { form.DialogResult = DialogResult.Cancel; return true; });
+            Assert.AreEqual(0, NewForm().LoadProjectFile(saved));
+            CollectionAssert.IsEmpty(asked, "no conversion question");
+            Assert.IsFalse(File.Exists(Path.Combine(m_Dir, "converted_V2.mcxs")));
         }
 
         [Test]

@@ -199,6 +199,22 @@ public class ToolsTests
     }
 
     [Test, Timeout(60000)]
+    public void DeviceSpecificListsThePredefinedTagsOnFirstOpening()
+    {
+        // A fresh start: no EDF tag has been looked up yet.
+        EDFUtils.PredefinedEDFTagList = new TOpenXmlTagList();
+        EDFUtils.OpenXmlTagList = new TOpenXmlTagList();
+        List<string> tags = new List<string>();
+        Drive(() => typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] }),
+            main => typeof(frmOne).GetMethod("mnuEditEDFSettings_Click", All).Invoke(main, new object[] { null, EventArgs.Empty }),
+            g => Click(g, "btnEditEDFTags"),
+            h => { foreach (DataGridViewRow r in ((DataGridView)Get(h, "grd1")).Rows) tags.Add((string)r.Cells[0].Value); h.Close(); },
+            g => g.Close(),
+            main => main.Close());
+        CollectionAssert.Contains(tags, "0000_MAIN_SWITCH");
+    }
+
+    [Test, Timeout(60000)]
     public void EditLanguagesAddsALanguage()
     {
         Drive("mnuEditLanguages_Click",

@@ -47,6 +47,8 @@ namespace MCXShape
             OriginalCurrentCulture = Thread.CurrentThread.CurrentCulture;
 
             GlobalConfig = Utils.LoadXMLParams<TGlobalConfig>(GlobalConfigFile, new TGlobalConfig());
+            // The EDF tag lists, for the dialogs that list them before any tag is looked up.
+            EDFUtils.LoadOpenXmlTagList();
 
             frmOne f = new frmOne();
             f.args = args;

@@ -845,6 +845,8 @@ namespace MCXShape
             System.Threading.Thread.CurrentThread.CurrentCulture = Program.OriginalCurrentCulture;
 
             GetMcxDataClass();
+            // The file is written in this version's format, converted projects included.
+            mcxData.McxShapeVersion = Program.ProgramVer;
             // Descriptions are filled in before writing, so the saved file never has empty
             // description entries.
             ConvertFromOlderFormat.FixMissingDescriptions(mcxData);

@@ -4,7 +4,9 @@
 # Generate and Compile runs it there after writing the C sources, with one argument, MCXShape's
 # own folder. It cannot compile for a controller: it packs the generated sources (AGF_*, found in
 # App, BIN or the project folder, where AGF_SetEnv.bat is) into app.pk in the project folder and
-# writes app.pk.sym with the sizes in bytes measured from those sources:
+# writes app.pk.sym with the sizes in bytes measured from those sources; app.pk is also put into
+# MyKFiles/ in the project folder, the folder that Copy Application To MyK imports onto the key.
+# The sizes:
 #   PKSize = app.pk; RomSize = Rom0Size = the AGF_*.c files; PersistentSize = AGF_Params*.c;
 #   RamSize = AGF_StatusVar.c; UI_RomSize = the *.rc files; UI_PersistentSize = AGF_Params_UI.c;
 #   UI_RamSize = AGF_MenuDef*.c.
@@ -46,4 +48,5 @@ cat > app.pk.sym <<SYM
   </bininfo>
 </mcxpackage>
 SYM
+mkdir -p MyKFiles && cp app.pk MyKFiles/ || exit 1
 echo "app.pk: $(wc -c < app.pk) bytes from $src"
