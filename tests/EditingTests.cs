@@ -698,5 +698,4 @@ public class EditingTests
         StringAssert.Contains("Hello world", xml);
         StringAssert.Contains("Room probe", xml);
     }
-
 }

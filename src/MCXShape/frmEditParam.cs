@@ -501,8 +501,6 @@ namespace MCXShape
             {
                 if (LangIndex == -1 || string.IsNullOrEmpty(ML_EnumText[LangIndex])) txtEnum.Text = ML_EnumText[0]; else txtEnum.Text = ML_EnumText[LangIndex];
             }
-            // btnEditEnum carries no dialog result, so a click on "..." leaves this dialog open.
-            this.DialogResult = DialogResult.None; //don't close the dialog
         }
 
 
