@@ -20,7 +20,7 @@ namespace BACnetDriver
 
         public void Serialize()
 		{
-			Table table = new Table("Connections", new string[] { "Port", "Baud", "Parity", "Data_Bits", "Stop_Bits", "Poll_Delay" }, ostream);
+			Table table = new Table("Connections", new string[] { "Port", "Baud", "Parity", "Data_Bits", "Stop_Bits", "Protocol", "Poll_Delay" }, ostream);
             table.Add(new string[] { "S1", "19200", "None", "8", "1", "Modbus_RTU", "0.200s" });
             table.Serialize();
         }
