@@ -21,6 +21,7 @@ namespace BACnetDriver.Test
 
 
 
+		[Test]
 		public void ArrayName()
 		{
 			DeviceName deviceName = new DeviceName();
