@@ -177,9 +177,14 @@ namespace MCXShape
                     string readExcepValues = string.Empty;
                     List<MCXShape.TEnumItem> tValues = UsefulFunctions.GetSplitListEnum(m.Param.TextValues, mcxDataReport,out readExcepValues );
                     // DefaultValue is parsed as a float and truncated toward zero, so "2.7"
-                    // matches the enum value 2. A non-numeric default throws here.
-                    int defPar = (int)Convert.ToSingle(m.Param.DefaultValue);
-                    int ind = tValues.FindIndex(itemEnum => itemEnum.Value == defPar);
+                    // matches the enum value 2. A non-numeric default matches no enum entry.
+                    float defParValue;
+                    int ind = -1;
+                    if (float.TryParse(m.Param.DefaultValue, out defParValue))
+                    {
+                        int defPar = (int)defParValue;
+                        ind = tValues.FindIndex(itemEnum => itemEnum.Value == defPar);
+                    }
                     // When no enum entry matches, the raw DefaultValue is kept. The resulting
                     // defaultvalue is not passed into the report row below.
                     if (ind >= 0)
