@@ -18,6 +18,7 @@ namespace MCXShape
 		class AppModeRange
 		{
 			public long v;
+			public bool exact = true;
 
 			public AppModeRange(long x) {
 				v = x;
@@ -119,8 +120,10 @@ namespace MCXShape
 									TranslateToStandardType(ref p[i]);
 
 							if (tk.s == "!" && p.Length >= 1) {
-								if (p[0] is AppModeRange) {
+								if (p[0] is AppModeRange && ((AppModeRange) p[0]).exact) {
 									v = new AppModeRange(~((AppModeRange) p[0]).v);
+								} else if (p[0] is AppModeRange) {
+									v = new AppModeRange(-1) { exact = false };
 								} else {
 									v = base.EvaluateAll(ref tk);
 								}
@@ -128,21 +131,30 @@ namespace MCXShape
 								// -1 (all modes) stands for an operand that is not known. Only a
 								// constant 0 forces the result to no modes.
 								long x = -1;
+								bool ex = true;
 								if (p[0] is AppModeRange) {
 									x = ((AppModeRange) p[0]).v;
+									ex = ((AppModeRange) p[0]).exact;
 								} else if (c[0] && GetInt(p[0]) == 0) {
 									x = 0;
+								} else if (!c[0]) {
+									ex = false;
 								}
 								if (p[1] is AppModeRange) {
 									x &= ((AppModeRange) p[1]).v;
+									ex &= ((AppModeRange) p[1]).exact;
 								} else if (c[1] && GetInt(p[1]) == 0) {
 									x = 0;
+								} else if (!c[1]) {
+									ex = false;
 								}
-								v = new AppModeRange(x);
+								v = new AppModeRange(x) { exact = ex };
 							} else if (tk.s == "||" && p.Length >= 2) {
 								long x = 0;
+								bool ex = true;
 								if (p[0] is AppModeRange) {
 									x = ((AppModeRange) p[0]).v;
+									ex = ((AppModeRange) p[0]).exact;
 								} else {
 									// A constant true operand makes the whole OR visible in every
 									// mode. The plain 1 it returns is not a range, so
@@ -156,10 +168,12 @@ namespace MCXShape
 										x = 0;
 									} else {
 										x = -1;
+										ex = false;
 									}
 								}
 								if (p[1] is AppModeRange) {
 									x |= ((AppModeRange) p[1]).v;
+									ex &= ((AppModeRange) p[1]).exact;
 								} else {
 									if (c[1] && GetInt(p[1]) == 1) {
 										ConstantExpr = true;
@@ -168,9 +182,10 @@ namespace MCXShape
 									}
 									if (!(c[1] && GetInt(p[1]) == 0)) {
 										x = -1;
+										ex = false;
 									}
 								}
-								v = new AppModeRange(x);
+								v = new AppModeRange(x) { exact = ex };
 							} else if (tk.s == ">" && p.Length >= 2) {
 								if (p[0] == AppMode && c[1]) {
 									// AppMode > n covers modes n+1 and up, which are bits n..63.
