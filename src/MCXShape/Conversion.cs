@@ -489,7 +489,7 @@ namespace MCXShape
         
         SW.WriteLine("  long           RW() {");
         SW.WriteLine("      // RW: 0=R/W, 1=R/O, 2=Writable when unit is off");
-        SW.WriteLine("      if (WriteLevel() > 3)");
+        SW.WriteLine("      if (Writeable() == 0)");
         SW.WriteLine("        return 1;");
         SW.WriteLine("      else if (WritableInOn())");
         SW.WriteLine("        return 2;");
