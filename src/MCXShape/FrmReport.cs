@@ -233,7 +233,8 @@ namespace MCXShape
         /// </summary>
         private void PrintPage(object sender, PrintPageEventArgs ev)
         {
-            Metafile pageImage = new Metafile(m_streams[m_currentPageIndex]);
+            using (Metafile pageImage = new Metafile(m_streams[m_currentPageIndex]))
+            {
             Rectangle adjustedRect = new Rectangle(
                ev.PageBounds.Left - (int)ev.PageSettings.HardMarginX,
                ev.PageBounds.Top - (int)ev.PageSettings.HardMarginY,
@@ -241,6 +242,7 @@ namespace MCXShape
                ev.PageBounds.Height);
             ev.Graphics.FillRectangle(Brushes.White, adjustedRect);
             ev.Graphics.DrawImage(pageImage, adjustedRect);
+            }
             m_currentPageIndex++;
             // With 3 streams the index becomes 1, 2, 3 over three calls, and HasMorePages turns
             // false on the third.
