@@ -595,8 +595,9 @@ namespace MCXShape
           else BitData += "0";
           int RLevel, WLevel;
           LevelEnum.GetReadAndWriteLevelFromCode(mcxData.ApplicationTypeE, item.Level, out RLevel, out WLevel);
-          // Write level is clamped to 3 because only two bits are reserved for it in Opt; a larger
-          // value would widen BitData and shift every other field.
+          // Read and write levels are clamped to 3 because only two bits are reserved for each in
+          // Opt; a larger value would widen BitData and shift every other field.
+          if (RLevel > 3) RLevel = 3;
           if (WLevel > 3) WLevel = 3;
           // The Opt word is packed most-significant bit first: decimals in bits 15-14, read-only
           // flag bit 13, writable-in-on bit 12, VMin bit 11, VMax bit 10, read level bits 9-8,

@@ -767,20 +767,21 @@ namespace MCXShape  {
 
         // Limits are scaled by 10^Decimals like the default; for example, Min 0.5 with Decimals 2
         // becomes 50. For enums, Min and Max are the EnumList row range instead.
-        if (Vmin != null) output.Append(Vmin.VariableName + "_ID"); else output.Append((actMin * Math.Pow(10, p.Decimals)).ToString().PadLeft(7));
+        if (Vmin != null) output.Append(Vmin.VariableName + "_ID"); else output.Append((actMin * Math.Pow(10, p.Decimals)).ToString("F0", CultureInfo.InvariantCulture).PadLeft(7));
         output.Append(", ");
-        if (Vmax != null) output.Append(Vmax.VariableName + "_ID"); else output.Append((actMax * Math.Pow(10, p.Decimals)).ToString().PadLeft(7));
+        if (Vmax != null) output.Append(Vmax.VariableName + "_ID"); else output.Append((actMax * Math.Pow(10, p.Decimals)).ToString("F0", CultureInfo.InvariantCulture).PadLeft(7));
         output.Append(", ");
         if (p.VarType == "STR") {
           output.Append((0.0 * Math.Pow(10, p.Decimals)).ToString().PadLeft(7));
         }
         else {
-          output.Append((p.Default * Math.Pow(10, p.Decimals)).ToString().PadLeft(7));
+          output.Append((p.Default * Math.Pow(10, p.Decimals)).ToString("F0", CultureInfo.InvariantCulture).PadLeft(7));
         }
         output.Append(", ");
         int Rlevel = p.AccLevelR;
         int Wlevel = p.AccLevelW;
-        // Write levels above 3 are capped at 3 so they fit in their two bits of Opt.
+        // Read and write levels above 3 are capped at 3 so they fit in their two bits of Opt.
+        if (Rlevel > 3) Rlevel = 3;
         if (Wlevel > 3) Wlevel = 3;
         string cLevels = "Dec:" + p.Decimals + ", " + (p.IsReadOnly ? "R " : "RW") + (p.ConfigLock ? "C" : " ") + ", L:R" + Rlevel + "W" + Wlevel;
         string strBin = "";
