@@ -167,7 +167,7 @@ namespace MCXShape
                 foreach (TProductCodeInfo pc in mcxs.mcxData.ProductCodes)
                 {
                     if (File.Exists(pc.ProductImage))
-                        File.Copy(pc.ProductImage, Path.Combine(cOutputPath, Path.GetFileName(pc.ProductImage)));
+                        File.Copy(pc.ProductImage, Path.Combine(cOutputPath, Path.GetFileName(pc.ProductImage)), true);
                 }
             }
         }
@@ -361,7 +361,7 @@ namespace MCXShape
             AllEngUnits.Add(CreateUM("DataType_DateTime", "s"));
 
 
-            AllEngUnits.Add(CreateUM("DataType_Voltage_mV", "mV", "DataType_Voltage", 1000.0));
+            AllEngUnits.Add(CreateUM("DataType_Voltage_mV", "mV", "DataType_voltage", 1000.0));
             AllEngUnits.Add(CreateUM("DataType_current_uA", "µA", "DataType_current", 1e6));
             AllEngUnits.Add(CreateUM("DataType_resistance_OHM", "Ω", "DataType_resistance"));
             AllEngUnits.Add(CreateUM("DataType_resistance_mOHM", "mΩ", "DataType_resistance", 1000));
@@ -958,10 +958,10 @@ namespace MCXShape
                     if (nIdx == 0)
                     {
                         cExpr = a.Expr;
-                        nIdx++;
                     }
                     else if (cExpr != a.Expr)
                         return false;
+                    nIdx++;
                 }
             }
 
@@ -1234,8 +1234,9 @@ namespace MCXShape
            {
                // Safe to remove by index only because every group added under this one by the
                // recursion was added after nGroupIdx and, with Items empty, none was added. Its
-               // OtherItems entry still points at this index, though.
+               // OtherItems entry is removed as well.
                cdf.Groups.RemoveAt(nGroupIdx);
+               OtherItems.Remove(mnu.VariableName);
                return -1;
            }
                     
