@@ -406,9 +406,10 @@ namespace MCXShape
 
             // Estimates how many function blocks the bridge title needs. Each parameter and status
             // variable counts twice because it yields both an nvo and an nvi. Example: 10
-            // variables, 30 alarms or I/O points, 2 devices gives (10*2*2 + 30*2) / 200 + 1 = 1.
-            // Integer division truncates, and the +1 keeps the result at least 1.
-            numOfFB = (variables * 2 * NumberOfDevices + alarmCount * NumberOfDevices) / lLonFB.GetDefaultFB_Entry() + 1;
+            // variables, 30 alarms or I/O points, 2 devices gives ((10*2 + 30) / 200 + 1) * 2 = 2.
+            // Integer division truncates, and the +1 keeps at least 1 block per device, since each
+            // device starts a new block.
+            numOfFB = ((variables * 2 + alarmCount) / lLonFB.GetDefaultFB_Entry() + 1) * NumberOfDevices;
 
             return numOfFB;
         }
@@ -811,12 +812,12 @@ namespace MCXShape
                         int row = 0;
                         // Parameters are read in blocks of up to numParmToRead registers. Example:
                         // PACount 70 gives blocks at nIndex 1, 33 and 65 with lengths 32, 32 and
-                        // 5. Data offsets are nIndex-1 and addresses are StartPMBAddr-1+nIndex.
-                        for (int nIndex = 1; nIndex < PACount; nIndex += numParmToRead)
+                        // 6. Data offsets are nIndex-1 and addresses are StartPMBAddr-1+nIndex.
+                        for (int nIndex = 1; nIndex <= PACount; nIndex += numParmToRead)
                         {
                             row++;
                             curAddr = nIndex;
-                            nRegNum = (PACount - nIndex) < numParmToRead ? (PACount - nIndex) : numParmToRead;
+                            nRegNum = (PACount - nIndex + 1) < numParmToRead ? (PACount - nIndex + 1) : numParmToRead;
                             sw.WriteLine(sStr1 + ("Prm_M_IN_BLK" + row.ToString("00")).PadRight(pad) + sb + "DA_M_IO_W_PA_" + DeviceIndex.ToString("00").PadRight(pad) + sb + (curAddr - 1).ToString("00").PadRight(pad) + sb + "RDBC".PadRight(pad) + sb + NodeName.PadRight(pad) + sb + "Holding_Register".PadRight(pad) + sb + (StartPMBAddr - 1 + curAddr).ToString("00").PadRight(pad) + sb + nRegNum.ToString("00").PadRight(pad) + sb + AI_LonMarkSlots.ToString("00").PadRight(pad));
                         }
 
@@ -845,16 +846,18 @@ namespace MCXShape
                         }
                         else
                         {
+                            int aaOffset = -1;
                             for (ix = 1; ix <= mcxdata.AlarmList.Count; ix++)
                             {
                                 Alarm p = mcxdata.AlarmList[ix - 1];
+                                if (UsefulFunctions.IsValidForDependence(mcxdata, p.Dependence)) aaOffset++;
                                 if ((UsefulFunctions.IsValidForDependence(mcxdata, p.Dependence))
                                     && p.AlarmEnabled == "1" && !isHiddenVar(p))
                                 {
-                                    // The data offset is the alarm's position in the whole list,
-                                    // including alarms that are skipped, so it lines up with the
-                                    // LonWorks offsets written later.
-                                    sw.WriteLine(sStr2 + ("CMD_AA_" + DeviceIndex.ToString("00").PadRight(pad) + "_" + p.Label).PadRight(pad) + sb + "DA_M_IO_W_AA_" + DeviceIndex.ToString("00").PadRight(pad).PadRight(pad) + sb + (ix - 1).ToString("00").PadRight(pad) + sb + "RDBC".PadRight(pad) + sb + NodeName.PadRight(pad) + sb + "Holding_Register".PadRight(pad) + sb + p.ModbusIndex.ToString("00").PadRight(pad) + sb + "01".PadRight(pad) + sb + DI_LonMarkSlots.ToString("00").PadRight(pad));
+                                    // The data offset is the alarm's position among dependence-valid
+                                    // alarms, including disabled or hidden ones, so it lines up with
+                                    // the LonWorks offsets written later.
+                                    sw.WriteLine(sStr2 + ("CMD_AA_" + DeviceIndex.ToString("00").PadRight(pad) + "_" + p.Label).PadRight(pad) + sb + "DA_M_IO_W_AA_" + DeviceIndex.ToString("00").PadRight(pad).PadRight(pad) + sb + aaOffset.ToString("00").PadRight(pad) + sb + "RDBC".PadRight(pad) + sb + NodeName.PadRight(pad) + sb + "Holding_Register".PadRight(pad) + sb + p.ModbusIndex.ToString("00").PadRight(pad) + sb + "01".PadRight(pad) + sb + DI_LonMarkSlots.ToString("00").PadRight(pad));
                                 }
                             }
                         }
@@ -972,7 +975,13 @@ namespace MCXShape
                             int currentOffset = 0;
                             int currentSetSize = 0;
                             int currentIndex = 1;
-                            int totalValidSA = 0;
+                            int lastSAIx = 0;
+                            for (ix = 1; ix <= mcxdata.ParamList.Count; ix++)
+                            {
+                                Parameter q = mcxdata.ParamList[ix - 1];
+                                if (q.Link < 0 && q.StatusVarSelected && q.Enabled && isExportedParam(q) && !ConversionBasic.Is32bitIntVarType(q) && UsefulFunctions.IsValidForDependence(mcxdata, q.Dependence))
+                                    lastSAIx = ix;
+                            }
                             for (ix = 1; ix <= mcxdata.ParamList.Count; ix++)
                             {
                                 Parameter p = mcxdata.ParamList[ix - 1];
@@ -982,15 +991,14 @@ namespace MCXShape
                                     continue;
                                 if (UsefulFunctions.IsValidForDependence(mcxdata, p.Dependence))
                                 {
-                                    totalValidSA++;
                                     if (mcxdata.ParamList[ix - 1].Enabled == true && isExportedParam(p))
                                     {
                                         if (!ConversionBasic.Is32bitIntVarType(p))
                                         {
-                                            // The last dependence-valid status variable closes the
-                                            // current group, so the remaining run is still
-                                            // written.
-                                            if (totalValidSA == SACount)
+                                            // The last enabled, exported 16-bit status variable
+                                            // closes the current group, so the remaining run is
+                                            // still written.
+                                            if (ix == lastSAIx)
                                             {
                                                 totalSA++;
                                                 sw.WriteLine(sStr7 + ("CMD_SA_" + DeviceIndex.ToString("00") + "_" + totalSA.ToString("00")).PadRight(pad) + sb + "DA_M_IO_W_SA_" + DeviceIndex.ToString("00").PadRight(pad) + sb + currentOffset.ToString("00").PadRight(pad) + sb + "RDBC".PadRight(pad) + sb + NodeName.PadRight(pad) + sb + "Holding_Register".PadRight(pad) + sb + (mcxdata.ParamList[ix - currentIndex].ModbusIndex).ToString("00").PadRight(pad) + sb + (currentIndex + currentSetSize).ToString("00").PadRight(pad));
@@ -1048,7 +1056,13 @@ namespace MCXShape
                             int currentOffset = 0;
                             int currentSetSize = 0;
                             int currentIndex = 1;
-                            int totalSAParsed = 0;
+                            int lastSBIx = 0;
+                            for (ix = 1; ix <= mcxdata.ParamList.Count; ix++)
+                            {
+                                Parameter q = mcxdata.ParamList[ix - 1];
+                                if (q.Link < 0 && q.StatusVarSelected && q.Enabled && isExportedParam(q) && ConversionBasic.Is32bitIntVarType(q) && UsefulFunctions.IsValidForDependence(mcxdata, q.Dependence))
+                                    lastSBIx = ix;
+                            }
                             for (ix = 1; ix <= mcxdata.ParamList.Count; ix++)
                             {
                                 Parameter p = mcxdata.ParamList[ix - 1];
@@ -1058,12 +1072,11 @@ namespace MCXShape
                                     continue;
                                 if (UsefulFunctions.IsValidForDependence(mcxdata, p.Dependence))
                                 {
-                                    totalSAParsed++;
                                     if (p.Enabled == true && isExportedParam(p))
                                     {
                                         if (ConversionBasic.Is32bitIntVarType(p))
                                         {
-                                            if (totalSAParsed == SACount)
+                                            if (ix == lastSBIx)
                                             {
                                                 totalSA++;
                                                 currentSetSize++;
@@ -1257,7 +1270,7 @@ namespace MCXShape
                                         if (s.Length > 38) s = s.Substring(0, 38);
 
                                         // The alarm offset here is a bit position within
-                                        // DA_L_IO_W_AA. In unpacked mode the register index ix is
+                                        // DA_L_IO_W_AA. In unpacked mode the register index ixA is
                                         // used instead.
                                         sw.WriteLine(sStr2 + ("nvoalrm_" + (1 + ixA).ToString("00")).PadRight(pad) + "_" + DeviceIndex.ToString("00").PadRight(pad) + sb +
                                             "DA_L_IO_W_AA_" + DeviceIndex.ToString("00").PadRight(pad) + sb + bit.ToString("00").PadRight(pad) + sb + "NVUOIMX".PadRight(pad) + sb + "WRBX".PadRight(pad) + sb + NodeCode.PadRight(pad) + sb + "-".PadRight(pad)
@@ -1287,7 +1300,7 @@ namespace MCXShape
                                         if (s.Length > 38) s = s.Substring(0, 38);
 
                                         sw.WriteLine(sStr2 + ("nvoalrm_" + (1 + ixA).ToString("00")).PadRight(pad) + "_" + DeviceIndex.ToString("00").PadRight(pad) + sb + "DA_L_IO_W_AA_" + DeviceIndex.ToString("00").PadRight(pad) +
-                                            sb + ix.ToString("00").PadRight(pad) + sb + "NVUOIMX".PadRight(pad) + sb + "WRBX".PadRight(pad) + sb + NodeCode.PadRight(pad) + sb + "-".PadRight(pad) + sb + "SNVT_switch".PadRight(pad)
+                                            sb + ixA.ToString("00").PadRight(pad) + sb + "NVUOIMX".PadRight(pad) + sb + "WRBX".PadRight(pad) + sb + NodeCode.PadRight(pad) + sb + "-".PadRight(pad) + sb + "SNVT_switch".PadRight(pad)
                                             + sb + "State".PadRight(pad) + sb + ("\"" + s + "\"").PadLeft(pad));
                                     }
                                 }
@@ -1357,9 +1370,9 @@ namespace MCXShape
                         for (ix = 0; ix < AOcount; ix++)
                         {
                             AnalogOutputConfig x = mcxdata.AnalogOutputInstance.AOConfigList[ix];
-                            // The outputs filtered here differ from the count in getNumOfFB, which
-                            // also checks TypeCode.
-                            if (x.VariableName != "" && x.VariableName != "AO_Not_Used")
+                            // The outputs filtered here match the count in getNumOfFB, except that
+                            // AO_Not_Used is also skipped.
+                            if (!string.IsNullOrEmpty(x.VariableName) && x.VariableName != "AO_Not_Used" && !string.IsNullOrEmpty(x.TypeCode) && x.TypeCode != "NO")
                             {
                                 // Analog outputs always use a fixed scale, 0..100 on the network
                                 // to 0..1000 in the array.
@@ -1569,6 +1582,13 @@ namespace MCXShape
                                         cntOffsetSA++;
                                     }
                                     cnt++;
+                                }
+                                else if ((p.Enabled == true) && isExportedParam(p))
+                                {
+                                    if (ConversionBasic.Is32bitIntVarType(p))
+                                        cntOffsetSB++;
+                                    else
+                                        cntOffsetSA++;
                                 }
                             }
                         }
