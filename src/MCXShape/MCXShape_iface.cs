@@ -917,10 +917,10 @@ namespace MCXShape
       public int ParamsUpdatedCmd;
       public bool ShouldSerializeParamsUpdatedVar() {return ParamsUpdatedVar>0; }
       /// <summary>
-      /// Tied to ParamsUpdatedVar, not to ParamsUpdatedCmd: a command value is lost on save
-      /// whenever the variable value is 0 or less.
+      /// Tied to ParamsUpdatedCmd itself: the command value is written whenever it is above 0,
+      /// whatever the variable value.
       /// </summary>
-      public bool ShouldSerializeParamsUpdatedCmd() {return ParamsUpdatedVar>0; }
+      public bool ShouldSerializeParamsUpdatedCmd() {return ParamsUpdatedCmd>0; }
       public List<string> CommandList;
       public bool ShouldSerializeCommandList() {return CommandList!=null && CommandList.Count>0; }
 
