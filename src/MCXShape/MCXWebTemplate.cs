@@ -67,9 +67,9 @@ namespace MCXShape {
                 sw.Write("<VarEnumList>");
                 for (int i = 0; i < values.Length; i++) {
                     if (i == (values.Length - 1))
-                        sw.Write("<VarEnum>" + values[i] + "</VarEnum>");
+                        sw.Write("<VarEnum>" + HttpUtility.HtmlEncode(values[i]) + "</VarEnum>");
                     else
-                        sw.Write("<VarEnum>" + values[i] + "</VarEnum>");
+                        sw.Write("<VarEnum>" + HttpUtility.HtmlEncode(values[i]) + "</VarEnum>");
                 }
                 sw.Write("</VarEnumList>");
             } else {
@@ -127,17 +127,17 @@ namespace MCXShape {
 
             sw.Write("<Var>"); sw.ChangeIndentLevel(+1);
 
-            sw.Write("<VarName>" + VariableName + "</VarName>");
+            sw.Write("<VarName>" + HttpUtility.HtmlEncode(VariableName) + "</VarName>");
             sw.Write("<VarCat>" + ((int)VarTypeInformation).ToString() + "</VarCat>");
             sw.Write("<VarAddr>" + ModbusIndex + "</VarAddr>");
             if (isTagEnhanced(Unit))
-                sw.Write("<VarUnit>" + Unit + "</VarUnit>");
+                sw.Write("<VarUnit>" + HttpUtility.HtmlEncode(Unit) + "</VarUnit>");
             if (isTagEnhanced(vType))
-                sw.Write("<VarType>" + vType + "</VarType>");
+                sw.Write("<VarType>" + HttpUtility.HtmlEncode(vType) + "</VarType>");
             if (isTagEnhanced(label))
-                sw.Write("<VarLabel>" + label + "</VarLabel>");
+                sw.Write("<VarLabel>" + HttpUtility.HtmlEncode(label) + "</VarLabel>");
             if (isTagEnhanced(Description))
-                sw.Write("<VarDescr>" + Description + "</VarDescr>");
+                sw.Write("<VarDescr>" + HttpUtility.HtmlEncode(Description) + "</VarDescr>");
             if (bitmask != 0xFFFFFFFF) {
                 sw.Write("<VarBitMask>" + bitmask.ToString("0") + "</VarBitMask>");
                 sw.Write("<VarShift>" + bitmaskBits + "</VarShift>");
@@ -175,9 +175,9 @@ namespace MCXShape {
                 sw.Write("<VarGroupList>");
                 for (int i = 0; i < vGroup.Count; i++) {
                     if (i == (vGroup.Count - 1))
-                        sw.Write("<VarGroup>" + vGroup[i] + "</VarGroup>");
+                        sw.Write("<VarGroup>" + HttpUtility.HtmlEncode(vGroup[i]) + "</VarGroup>");
                     else
-                        sw.Write("<VarGroup>" + vGroup[i] + "</VarGroup>");
+                        sw.Write("<VarGroup>" + HttpUtility.HtmlEncode(vGroup[i]) + "</VarGroup>");
                 }
                 sw.Write("</VarGroupList>");
             } else {
@@ -268,8 +268,8 @@ namespace MCXShape {
                     sw.WriteLine("<Template>");
                     sw.ChangeIndentLevel(+1);
                     sw.Write("<AppInfo>"); sw.ChangeIndentLevel(+1);
-                    sw.Write("<AppName>" + mcxData.AppName + "</AppName>");
-                    sw.Write("<AppDescr>" + mcxData.AppDescription + "</AppDescr>");
+                    sw.Write("<AppName>" + HttpUtility.HtmlEncode(mcxData.AppName) + "</AppName>");
+                    sw.Write("<AppDescr>" + HttpUtility.HtmlEncode(mcxData.AppDescription) + "</AppDescr>");
                     if (mcxData.AppID != null && mcxData.AppID != "")
                         sw.Write("<AppID>" + mcxData.AppID + "</AppID>");
                     else
