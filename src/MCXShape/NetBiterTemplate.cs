@@ -173,15 +173,15 @@ namespace MCXShape
                 path = bin_path + "\\" + path;
             }
 
+            StreamWriter txt_Gateway_sub_folder = null;
+            StreamWriter txt_Gateway = null;
             try
             {
                 using (var sw = new Utils1.StreamWriterIndented(path_xml))
                 {
-                    StreamWriter txt_Gateway_sub_folder = null;
-
                     if (path_txt_CanRs485 != "")
                         txt_Gateway_sub_folder = File.CreateText(path_txt_CanRs485);
-                    StreamWriter txt_Gateway = File.CreateText(path);
+                    txt_Gateway = File.CreateText(path);
 
                     if (txt_Gateway == null)
                     {
@@ -534,6 +534,7 @@ namespace MCXShape
                     int maxRegister = paramGroupId;
 
                     int parametersAlarmsProcessed = 0;
+                    Dictionary<int, int> alarmGroups = new Dictionary<int, int>();
                     groupId++;
                     CacheEntry = new TCacheEntry();
                     if (Config.ExportAlarmsAsCoil)
@@ -563,7 +564,8 @@ namespace MCXShape
                                         CacheEntry = new TCacheEntry();
                                     }
 
-                                    sw.Write("<Point id=\"" + (ii) + "\" name=\"" + Translate2NetBiter(a.Description) + "\"");
+                                    alarmGroups[ii] = groupId;
+                                    sw.Write("<Point id=\"" + (parametersAlarmsProcessed) + "\" name=\"" + Translate2NetBiter(a.Description) + "\"");
                                     sw.WriteLine(" cache=\"" + (CacheEntries.Count + 1) + "\">");
                                     sw.ChangeIndentLevel(1);
                                     sw.WriteLine("<Type>ShowEnum</Type>");
@@ -709,6 +711,7 @@ namespace MCXShape
                                     CacheEntry = new TCacheEntry();
                                 }
 
+                                alarmGroups[ii] = groupId;
                                 sw.Write("<Point id=\"" + (parametersAlarmsProcessed) + "\" name=\"" + Translate2NetBiter(a.Description) + "\"");
 
                                 sw.WriteLine(" cache=\"" + (CacheEntries.Count + 1) + "\">");
@@ -774,7 +777,7 @@ namespace MCXShape
                         }
 
 
-                        sw.WriteLine("<Group id=\"" + (groupId) + "\" uid=\"" + UID + "\" name=\"" + CacheEntry.GroupDescription + "\">");
+                        sw.WriteLine("<Group id=\"" + (groupId) + "\" uid=\"" + UID + "\" name=\"" + Translate2NetBiter(CacheEntry.GroupDescription) + "\">");
                         sw.ChangeIndentLevel(1);
                         int subgroupIndex = 0;
                         for (int ii = statusVarIndex; ii < scd.ParamList.Count; ii++)
@@ -826,9 +829,9 @@ namespace MCXShape
                                     // Example: the first group of a menu has no suffix and its
                                     // second split is named " - G2".
                                     if ((groupId - alarmGroup) > 0)
-                                        sw.WriteLine("<Group id=\"" + (groupId) + "\" uid=\"" + UID + "\" name=\"" + menuDescription + " - G" + ((groupId - alarmGroup) + 1) + "\">");
+                                        sw.WriteLine("<Group id=\"" + (groupId) + "\" uid=\"" + UID + "\" name=\"" + Translate2NetBiter(menuDescription) + " - G" + ((groupId - alarmGroup) + 1) + "\">");
                                     else
-                                        sw.WriteLine("<Group id=\"" + (groupId) + "\" uid=\"" + UID + "\" name=\"" + menuDescription + "\">");
+                                        sw.WriteLine("<Group id=\"" + (groupId) + "\" uid=\"" + UID + "\" name=\"" + Translate2NetBiter(menuDescription) + "\">");
                                     sw.ChangeIndentLevel(1);
                                     CacheEntry = new TCacheEntry();
                                 }
@@ -934,7 +937,7 @@ namespace MCXShape
                     sw.ChangeIndentLevel(-1);
                     sw.WriteLine("</Cache>");
 
-                    // The event DSPoint group is taken as the group right after the last parameter
+                    // The event DSPoint group defaults to the group right after the last parameter
                     // group. That is the first alarms group.
                     groupId = paramGroupId;
 
@@ -970,9 +973,9 @@ namespace MCXShape
                         if (UsefulFunctions.IsValidForDependence(scd, a.Dependence) == true) //* check for dependence *//
                         {
                             parametersAlarmsProcessed++;
-                            // Opens a second event group at list position 89. This matches the
-                            // 88-alarm split used for packed alarms.
-                            if (ii == 89)
+                            // Opens a second event group at the first valid alarm from list
+                            // position 89. This matches the 88-alarm split used for packed alarms.
+                            if (ii >= 89 && groupId == paramGroupId + 1)
                             {
                                 sw.ChangeIndentLevel(-1);
                                 sw.WriteLine("</EventGroup>");
@@ -984,11 +987,10 @@ namespace MCXShape
                             {
                                 sw.Write("<Event id=\"" + (parametersAlarmsProcessed) + "\" name=\"" + Translate2NetBiter(a.Description) + "\"");
                                 sw.Write(" output=\"TRMGR\" class=\"1\" type=\"class1\" severity=\"");
-                                // When both relays are set, "1" and then "2" are written, so the
-                                // severity comes out as "12".
+                                // When both relays are set, the severity is "1".
                                 if (a.AlarmRele && a.WarningRele)
                                     sw.Write("1");
-                                if (a.AlarmRele)
+                                else if (a.AlarmRele)
                                     sw.Write("2");
                                 else
                                     if (a.WarningRele)
@@ -1000,9 +1002,8 @@ namespace MCXShape
                                 sw.WriteLine("<TrigCondition type=\"Register\" interval=\"10\">");
                                 sw.ChangeIndentLevel(1);
                                 // Points are linked by the running count of valid alarms. This
-                                // matches the point ids in the packed and plain alarm groups, but
-                                // not the coil ids, which use the list position.
-                                sw.WriteLine("<DSPoint group=\"" + groupId + "\" point=\"" + (parametersAlarmsProcessed) + "\" />");
+                                // matches the point ids in the coil, packed and plain alarm groups.
+                                sw.WriteLine("<DSPoint group=\"" + (alarmGroups.ContainsKey(ii) ? alarmGroups[ii] : groupId) + "\" point=\"" + (parametersAlarmsProcessed) + "\" />");
                                 sw.WriteLine("<Operator>Over</Operator>");
                                 // Coil and packed alarms read 0 or 1, so "Over 0" means active.
                                 // The plain holding form uses 1=INACTIVE and 2=ACTIVE, so it needs
@@ -1035,8 +1036,8 @@ namespace MCXShape
                     saveGWData(null, txt_Gateway, "};");
                     saveGWData(txt_Gateway_sub_folder, null, ",-1};");
 
-                    // The writers are closed only on the success path. If an exception is thrown,
-                    // the C files stay open until they are collected.
+                    // The writers are closed here on the success path. If an exception is thrown,
+                    // the finally block releases them.
                     txt_Gateway.Close();
                     if (txt_Gateway_sub_folder != null)
                         txt_Gateway_sub_folder.Close();
@@ -1048,6 +1049,10 @@ namespace MCXShape
             }
             finally
             {
+                if (txt_Gateway != null)
+                    txt_Gateway.Dispose();
+                if (txt_Gateway_sub_folder != null)
+                    txt_Gateway_sub_folder.Dispose();
                 Thread.CurrentThread.CurrentCulture = OrigCultureInfo;
             }
             return 1;
