@@ -274,6 +274,7 @@ namespace MCXShape {
 					// The path recorded here is the one the row had when it was loaded or added. A
 					// row moved earlier is still removed under that original path.
 					RemoveTagsList.Add(Tag.TagValuePath);
+					RemoveTagsList.Add(((TagDefAndValue)parent.Tag).TagValuePath + "." + parent.Nodes.Count);
 					lstNormalizedDevice.SelectedNode.Remove();
 					RefreshText(parent);
 				}
@@ -287,9 +288,10 @@ namespace MCXShape {
 				if (TagDefAndValue.TagDef.IsArray) {
 					NormalizedDeviceServices.TNormalizedDeviceTagDef Class = NormalizedDeviceServices.GetClassDefinition(TagDefAndValue.TagDef.TagClassType);
 					if (Class != null) {
-						// The new row's path uses count+1 from before it is added. Example: with 3
+						// The new row's path lies past both the current and the stored rows. Example: with 3
 						// rows, the new row is "4" at Path.4.
-						LoadTree(node.Nodes, (node.Nodes.Count + 1).ToString(), Class, TagDefAndValue.TagValuePath + "." + (node.Nodes.Count + 1));
+						int NewRow = Math.Max(node.Nodes.Count, GetArrayMax(TagDefAndValue.TagValuePath)) + 1;
+						LoadTree(node.Nodes, (node.Nodes.Count + 1).ToString(), Class, TagDefAndValue.TagValuePath + "." + NewRow);
 						node.Expand();
 					}
 				}
@@ -363,7 +365,7 @@ namespace MCXShape {
 				foreach (TreeNode childnode in node.Nodes) {
 					ClearTree(childnode);
 				}
-				RefreshText(node);
+				if (item.Editable || item.TagDef.IsArray) RefreshText(node);
 			}
 		}
 
