@@ -53,7 +53,7 @@ namespace MCXShape {
 					// Each step looks up the class of the current tag, so children come from the
 					// class definition rather than the node itself.
 					x=GetClassDefinition(x.TagClassType);
-					if (x.SubTags==null) return null;
+					if (x==null || x.SubTags==null) return null;
 					TNormalizedDeviceTagDef search=x.SubTags.Find(delegate(TNormalizedDeviceTagDef A) {
 						return A.TagName==path[i];
 					} );
