@@ -25,7 +25,7 @@ namespace MCXShape.OEMTool.Utilities
         public static byte getBitValue(Int64 value, int iPinNo)
         {
             Int32 iTempValue = 1 << findBitPosition(iPinNo);
-            Int64 uiBitValue = value & iTempValue;
+            Int64 uiBitValue = value & (UInt32)iTempValue;
             if (uiBitValue > 0)
             {
                 return 1;
