@@ -186,8 +186,9 @@ namespace MCXShape
 
         /// <summary>
         /// Returns false when the project has no language list or the language is unknown. When
-        /// MLText is null or lacks the language, it is replaced by a new list with one slot per
-        /// project language, so the caller's ref argument now points to that new list.
+        /// MLText is null or empty, it is replaced by a new list with one slot per project
+        /// language, so the caller's ref argument now points to that new list. When a non-empty
+        /// MLText lacks the language, it is rebuilt in LanguageList order with its translations.
         /// </summary>
         public static bool SetMLDescr(MCXShapeData mcxData, string cLangCode, string cText, ref List<LanguageDescription> MLText)
         {
@@ -205,7 +206,14 @@ namespace MCXShape
 
             int iDesc = -1;
             if (MLText != null) iDesc = MLText.FindIndex(delegate(LanguageDescription e) { return e.LanguageID == cLangCode; });
-            if (iDesc < 0)
+            if (iDesc < 0 && MLText != null && MLText.Count > 0)
+            {
+                // Rebuilt in LanguageList order, keeping the existing translations, so the
+                // language index is the slot index.
+                ConvertFromOlderFormat.FixLanguageList(mcxData, null, ref MLText);
+                iDesc = iLang;
+            }
+            else if (iDesc < 0)
             {
                 MLText = new List<LanguageDescription>();
                 for (int i = 0; i < mcxData.LanguageList.Count; i++)
