@@ -952,6 +952,7 @@ namespace MCXShape
 			List<TUIMenuItem> lst = new List<TUIMenuItem>();
 			if (Root.VariableName == cName)
 				lst.Add(Root);
+			if (Root.SubItems != null)
 			foreach (var x in Root.SubItems)
 			{
 				List<TUIMenuItem> lst_x = GetAllReferences(x, cName);
@@ -1930,8 +1931,8 @@ namespace MCXShape
 					else if (i == 4)
 						lst = mcxData.AnalogOutputInstance.AOFunctionList;
 
-					// Starts at 1, so the first function in each IO list is never indexed or
-					// exposed.
+					// Index 0 of each IO list is the "not used" placeholder (AI_Not_Used, ...), so
+					// indexing starts at 1.
 					for (int j = 1; j < lst.Count; j++)
 					{
 						TUIMenuItemIO xx = new TUIMenuItemIO(lst[j]);
