@@ -109,6 +109,7 @@ namespace MCXShape
         public int Save(MCXShapeData mcxdata, string cDestPath)
         {
             Init(mcxdata);
+            Ranges.Clear();
             // A dummy file name is appended so that the helper creates cDestPath itself as the
             // folder.
             Utils.EnsureFilePathExist(cDestPath + "\\dummy.txt");
@@ -124,7 +125,12 @@ namespace MCXShape
             List<Parameter> IOconfigParamList = GetIOParameterList(this.mcxData, OEMTool.Utilities.UtilityIOParam.IOConfigParamString);
             foreach (Parameter pStatusVar in IOconfigParamList)
             {
-                AddVar (pStatusVar);
+                // The project's own parameter covers its whole array; a per-element copy made by
+                // ListGen_GetIOParameters covers a single address.
+                if (ReferenceEquals(pStatusVar, GetParamByName(pStatusVar.VariableName)))
+                    AddVar (pStatusVar);
+                else
+                    Ranges.Add(new TAddressRange(pStatusVar.ModbusIndex, 1, McxTypeToSimpleType(pStatusVar.VarType)));
             }
             Parameter pAICalibStatusVar = GetParamByName("AICalibration");
             MergeAddress();
