@@ -227,7 +227,10 @@ namespace MCXShape
             {
                 // Definitions that produced no value write no file.
                 if (md.Name.StartsWith("FILE:") && AllMacros.ContainsKey(md.Name))
+                {
                     File.WriteAllText(Path.Combine(OutputPath, md.Name.Substring(5)), AllMacros[md.Name]);
+                    if (md.Scope > 0) AllMacros.Remove(md.Name);
+                }
             }
         }
 
@@ -237,7 +240,7 @@ namespace MCXShape
             // Scope 0 macros keep their value and counter so they can still be emitted later.
             if (!AllMacros.TryGetValue(md.Name, out value)) value = ""; //Then join "$(ItemName)" and value - "definiceMacroBighouse = $(ItemName)" ---> "definiceMacroBighouse = 1 2 3 4 5" ( or definiceMacroBighouse = Bighouse CA 1 Bighouse CA 2 Bighouse CA 3 Bighouse CA 4 Bighouse CA 5)               
             //this also removes the macro from AllMacros, only if it's not a macro to output when it closes
-            else if (md.Scope > 0) AllMacros.Remove(md.Name);
+            else if (md.Scope > 0 && !md.Name.StartsWith("FILE:")) AllMacros.Remove(md.Name);
 
             int c;
             if (!ClassInstances.TryGetValue(md.Name, out c)) c = 0; //in config files NUM_APPS is the number of apps (Applications);
