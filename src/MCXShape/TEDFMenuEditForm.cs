@@ -365,7 +365,7 @@ namespace MCXShape
         {
             // The ALL group of an EDF or ED3 menu cannot be removed. This check runs before the
             // null check so that the message appears even for that group.
-            if(ED3Mode && (SelectedItem != null) && (SelectedItem.VariableName == "MNU_EDF_ALL"))
+            if(ED3Mode && (SelectedItem != null) && ((SelectedItem.VariableName == "MNU_EDF_ALL") || (SelectedItem.VariableName == "MNU_ED3_ALL")))
             {
                 MessageBox.Show("Can't remove this group");
                 return;
@@ -467,6 +467,21 @@ namespace MCXShape
 
                     // Adds a deep copy of the menu, not a shared reference, so edits under the
                     // export menu leave the source menu unchanged.
+                    if (ED3Mode)
+                    {
+                        if ((EDFMenu.SubItems != null) && (EDFMenu.SubItems.Count >= MaxGroups))
+                        {
+                            MessageBox.Show("Can't create more than " + MaxGroups + " groups");
+                            return;
+                        }
+                        TUIMenuItem src = mcxs.GetItemByName(cVariableName);
+                        if ((src != null) && (src.SubItems != null) && src.SubItems.Exists(x => x.IsMenu))
+                        {
+                            MessageBox.Show("Can't create sub-groups");
+                            return;
+                        }
+                    }
+
                     TUIMenuItem NewItemRef = CloneMenu(cVariableName, SelectedItem);
                     if (NewItemRef != null)
                     {
@@ -514,7 +529,16 @@ namespace MCXShape
                             }
                             else if ((theSource.SubItems[i].IsParam))
                             {
-                                mcxs.AddParameterReference(theNewMenu, mcxs.GetItemByName(theSource.SubItems[i].VariableName));
+                                // In ED3Mode a parameter already used under the export menu is
+                                // skipped with a message, as when parameters are added one by one.
+                                string varName = theSource.SubItems[i].VariableName;
+                                if (ED3Mode && UniqueVars.Contains(varName))
+                                {
+                                    MessageBox.Show("This parameter is already included in another menu: " + varName);
+                                    continue;
+                                }
+                                mcxs.AddParameterReference(theNewMenu, mcxs.GetItemByName(varName));
+                                if (ED3Mode) UniqueVars.Add(varName);
                             }
                         }
                     }
@@ -646,6 +670,7 @@ namespace MCXShape
                     mcxs.RefreshSubMenuOrder(SelectedItem);
                     RefreshNumVars(EDFMenu);
                 }
+                f.Dispose();
             }
             else if (SelectedItem.IsParam)
             {
