@@ -270,7 +270,6 @@ public override string EvaluateExpr(string template, object x, string cTypeName,
 			// stood, so block output lines up under the expression.
 			if (p1>0) {
 				int rs=template.LastIndexOf('\n', p1);
-				if (rs<0) rs=0;
 				s=s.Replace("\n", "\n"+"".PadRight(p1-rs-1));
 			}
 			sb.Append(s);
