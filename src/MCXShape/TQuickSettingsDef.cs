@@ -56,7 +56,7 @@ namespace MCXShape
                     if (!string.IsNullOrEmpty(p.EnumItemName) && p.EnumItemName == cEnumItemName)
                         pRes.Add(p);
                     else //it is a default assignment
-                    if (p.Value == int.MaxValue)
+                    if (string.IsNullOrEmpty(p.EnumItemName) && p.Value == int.MaxValue)
                         pRes.Add(p);
                 }
             }
