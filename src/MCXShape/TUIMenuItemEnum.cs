@@ -237,6 +237,8 @@ namespace MCXShape
             // same order.
             if (Enum == null || !(x is TUIMenuItemEnum))
                 return null;
+            if (Enum.EnumItems == null)
+                Enum.EnumItems = new List<TPAC8.TEnumItem>();
             TUIMenuItem a = base.AddSubItem(x);
             if (a == null)
                 return null;
