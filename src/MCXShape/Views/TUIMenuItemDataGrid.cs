@@ -518,11 +518,14 @@ namespace MCXShape.Views
                                                                         // 9-character default is flagged.
                                                                         if ((data.Max > 0) && (data.DefaultStr.Length > data.Max))
                                                                             Error = "Text is too long. Max is " + data.Max;
+                                                                        else
+                                                                            Error = null;
                                                                         return data.DefaultStr;
                                                                     }
                                                                     else
                                                                         if (data.HasEnum)
                                                                         {
+                                                                            Error = null;
                                                                         }
                                                                         else
                                                                         {
@@ -1108,7 +1111,10 @@ namespace MCXShape.Views
                         // The supported-type picker runs modally here and commits straight to the
                         // model. The value is stored only when the dialog reports a change.
                         if (f.UpdateIOTypeSelection(mcxs.SupportedIOTypes.SubItems, p.IOCategory, ref s))
+                        {
                             p.SupportedIOTypes = s;
+                            LandeTec.Utils.CallDelegateThreadSafe(frm.OnUpdatedItem, new object[] { frm, data });
+                        }
                         return TEditMode.Custom;
                     }
                     else
@@ -1184,6 +1190,8 @@ namespace MCXShape.Views
                                                     else
                                                         Error = "Invalid type";
                                                 }
+                                                else
+                                                    Error = null;
                                                 return (itm == null) ? "" : itm.Description;
                                             }
                                             else
@@ -1511,7 +1519,7 @@ namespace MCXShape.Views
                                     if (cValue == "N.O.")
                                         p.DefaultPolarity = 1;
                                     else
-                                        p.PolarityVar = cValue;
+                                        p.PolarityVar = GetUnsimplifyedVarName(cValue);
                             }
                             else
                             {
@@ -1522,7 +1530,7 @@ namespace MCXShape.Views
                                     if (cValue == "N.O.")
                                         p.DefaultPolarity = 0;
                                     else
-                                        p.PolarityVar = cValue;
+                                        p.PolarityVar = GetUnsimplifyedVarName(cValue);
                                 
                             }
                         }
