@@ -123,10 +123,12 @@ namespace MCXShape.Views
                     Filename = System.IO.Path.GetFullPath(dlg.FileName);
                     // Strips the folder and its separator so the stored path is relative, e.g.
                     // "C:\Proj\img\a.png" becomes "img\a.png". A path elsewhere stays absolute.
-                    if (Filename.StartsWith(ProjectPath))
-                        Filename = Filename.Substring(ProjectPath.Length + 1);
+                    string BasePath = ProjectPath.TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar;
+                    if (Filename.StartsWith(BasePath))
+                        Filename = Filename.Substring(BasePath.Length);
                     lst[e.RowIndex].ProductImage = Filename;
                 }
+                dlg.Dispose();
 
                 e.Cancel = true;
             }
