@@ -320,6 +320,7 @@ namespace MCXShape
 			config_file = dirPath + "\\" + config_file;
 			program_file = dirPath + "\\" + program_file;
 		}
+		StreamWriter sw_C = null;
 
 		try 
 		{
@@ -327,7 +328,7 @@ namespace MCXShape
 			{
 
 				// Write basic header for C 
-				StreamWriter sw_C = File.CreateText(program_file);
+				sw_C = File.CreateText(program_file);
 				if (sw_C == null)
 				{
 				    return -1;
@@ -339,11 +340,6 @@ namespace MCXShape
 				sw_C.WriteLine("ewon_init_section:");
 				sw_C.WriteLine("Rem --- eWON user (start)");
 				sw_C.WriteLine("Rem file to split the inforamtion");
-				sw_C.WriteLine("ewon_init_section:");
-                sw_C.WriteLine("Rem --- eWON user (start)");
-                sw_C.WriteLine("Rem --- eWON start section: Init Section");
-                sw_C.WriteLine("ewon_init_section:");
-                sw_C.WriteLine("Rem --- eWON user (start)");
                 sw_C.WriteLine("TSET 2, 5");
 				// Setting upload_start triggers command_ex, which enters upgrade_sec when
 				// upload_start is 1.
@@ -351,6 +347,7 @@ namespace MCXShape
                 // One packed alarm word is made per 16 alarms, plus one: 20 alarms give 2 words,
                 // 16 give 2, 0 give 1. The same bound is used for the MonitorTimer gosubs and for
                 // the MonitorActiveAlarmNN labels, so the three must stay in step.
+                if (Config.ExportAlarmsAsPackedArray)
                 for (i=1; i<=1 + N_Al/array_index_DI ; i++)
                   sw_C.WriteLine("ONCHANGE \"" + ncActiveAlarm + "_" + i.ToString("00") + "\", \"gosub MonitorActiveAlarm" + i.ToString("00") + "\"");
                 sw_C.WriteLine("Onchange \"DigitalOutput_01\", \"gosub MonitorDigitalOutput_01\"");
@@ -531,6 +528,7 @@ namespace MCXShape
                 // change event fires. The subroutines it calls are written later, in the tag
                 // sections.
                 sw_C.WriteLine("MonitorTimer:");
+                if (Config.ExportAlarmsAsPackedArray)
                 for (i=1; i<=1 + N_Al/array_index_DI ; i++)
                   sw_C.WriteLine("gosub MonitorActiveAlarm" + i.ToString("00"));
  
@@ -1301,8 +1299,6 @@ namespace MCXShape
                         float tag_hi1_val = 0f;
                         if (io.VariableName != "" && io.TypeCode != "NO" && io.VariableName != "AI_Not_Used")
                         {
-							if (i == N_AI)
-								break;
 
                             string nome_tmp = Utils1.GetIODescr(mcxdata.AnalogInputInstance.AIFunctionList, io.VariableName);
 
@@ -1615,6 +1611,8 @@ namespace MCXShape
 		}
 	catch (Exception)
 	{
+		if (sw_C != null)
+			sw_C.Close();
 		return FAIL;
 	}
 
