@@ -100,6 +100,8 @@ namespace MCXShape
 
             cboVarType.Text = p.VarType;
             cboVarType.Enabled = this.mcxs.ApplicationType >= TApplicationType.RX3;
+            cboVarType.SelectedIndexChanged += new EventHandler(cboVarType_SelectedIndexChanged);
+            string OrigVarType = p.VarType;
             txtLabel.Text = p.Label;
             txtDescrEN.Text = this.mcxs.GetDescr(p, "EN", true);
             txtDescription.Text = this.mcxs.GetDescr(p, EditLang, true);
@@ -366,6 +368,7 @@ namespace MCXShape
                 }
                 else
                 {
+                    p.VarType = OrigVarType;
                     return false;
                 }
             }//for(;;)       
@@ -384,7 +387,7 @@ namespace MCXShape
             bool hasenum = !string.IsNullOrEmpty(ee);
 
 
-            if (p.VarType == "STR")
+            if ((string.IsNullOrEmpty(cboVarType.Text) ? p.VarType : cboVarType.Text) == "STR")
             {
                 hasenum = false;
                 txtEnum.Enabled = false;
@@ -407,8 +410,9 @@ namespace MCXShape
             if (hasenum)
             {
                 cboDefault.Items.Clear();
-                string s = this.mcxs.GetEnumDescr(p, EditLang, true);
-                TUIMenuItemEnum enm = new TUIMenuItemEnum(s);
+                string s = Conversion.NormalizeEnumList(ee, true);
+                TUIMenuItemEnum enm = this.mcxs.GetItemByName(ee) as TUIMenuItemEnum;
+                if (enm == null) enm = new TUIMenuItemEnum(s);
                 foreach (TUIMenuItem items in enm.SubItems)
                 {
                     // Items are shown as "value=description"; cboDefault_SelectedIndexChanged
@@ -501,6 +505,7 @@ namespace MCXShape
             {
                 if (LangIndex == -1 || string.IsNullOrEmpty(ML_EnumText[LangIndex])) txtEnum.Text = ML_EnumText[0]; else txtEnum.Text = ML_EnumText[LangIndex];
             }
+            frm.Dispose();
         }
 
 
@@ -686,6 +691,11 @@ namespace MCXShape
                 txtDefault.Text = ss[0];
             }
         }//cboDefault_SelectedIndexChanged
+
+        private void cboVarType_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            RefreshEnableDisable();
+        }
 
         #region Windows Form Designer generated code
 
