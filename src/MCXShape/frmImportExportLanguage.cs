@@ -79,6 +79,7 @@ namespace MCXShape
         /// </summary>
         private bool ImportMode;
         private string ExcelTemplateFile;
+        private bool ExportFailed = false;
 
         private MCXShapeData mcxData
         {
@@ -621,6 +622,7 @@ namespace MCXShape
             }
             catch (Exception Ex)
             {
+                ExportFailed = true;
                 Cursor.Current = Cursors.Default;
                 MessageBox.Show(Ex.Message);
             }
@@ -1218,8 +1220,8 @@ namespace MCXShape
                 if (!bSelectedLang[iLang])
                     ImportLang.RemoveAt(iLang);
 
-            // Import reports failure when any sheet returned false. Export always reports
-            // completion, because its own errors are shown inside ExportLanguage2.
+            // Import reports failure when any sheet returned false. Export reports completion
+            // only when ExportLanguage2 did not fail; its own errors are shown inside it.
             if (ImportMode)
             {
                 bool ret = ImportLanguage2(mcxs, ImportExportFile);
@@ -1230,7 +1232,8 @@ namespace MCXShape
             else
             {
                 ExportLanguage2();
-                MessageBox.Show("Export completed!", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if (!ExportFailed)
+                    MessageBox.Show("Export completed!", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             Close();
         }
