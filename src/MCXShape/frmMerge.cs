@@ -212,6 +212,21 @@ namespace MCXShape
                     textBoxMergeFile.Text = String.Empty;
                     MessageBox.Show("File not found", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
+                catch (XmlException)
+                {
+                    textBoxMergeFile.Text = String.Empty;
+                    MessageBox.Show("File name is not compatible!", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
+                catch (IOException)
+                {
+                    textBoxMergeFile.Text = String.Empty;
+                    MessageBox.Show("File cannot be read", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    textBoxMergeFile.Text = String.Empty;
+                    MessageBox.Show("File cannot be read", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
                 finally
                 {
                     XmlTextReaderObj.Close();
