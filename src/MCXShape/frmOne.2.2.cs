@@ -206,7 +206,15 @@ namespace MCXShape
                     res = 0;
                 }
             }
-            catch (FileNotFoundException)
+            catch (IOException)
+            {
+                res = 0;
+            }
+            catch (XmlException)
+            {
+                res = 0;
+            }
+            catch (InvalidOperationException)
             {
                 res = 0;
             }
@@ -398,6 +406,7 @@ namespace MCXShape
             if (!(UsefulFunctions.FileExist(m_CurrentCompilePath + "\\" + m_OptionsCompileBatchFileName)))
             {
                 MessageBox.Show("The file " + m_CurrentCompilePath + "\\" + m_OptionsCompileBatchFileName + " does not exist!", "Attention", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                CompileProcess.Dispose();
                 return;
             }
             CompileProcess.StartInfo.UseShellExecute = false;
@@ -443,6 +452,10 @@ namespace MCXShape
             catch (Exception exc)
             {
                 MessageBox.Show(exc.Message, "Attention", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            finally
+            {
+                CompileProcess.Dispose();
             }
         }
 
