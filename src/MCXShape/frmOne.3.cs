@@ -634,6 +634,8 @@ namespace MCXShape
         // -1.
         range = worksheet.Cells[1, 12] as Excel.Range;
         int VariableNameCol = FindColByDescr(range, "Variable name");
+        if (VariableNameCol > 0)
+          VariableNameCol += range.Column - 1;
 
         NumRow = 2; // Start From Row 3
         while (true)

@@ -97,6 +97,14 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
+        /// The number (1-based) of the range's first column.
+        /// </summary>
+        public int Column
+        {
+            get { return m_Column; }
+        }
+
+        /// <summary>
         /// The number of cells, or of rows (for Rows) or columns (for Columns).
         /// </summary>
         public int Count
