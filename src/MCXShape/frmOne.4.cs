@@ -69,6 +69,7 @@ namespace MCXShape
                 m_MergeOverwriteModbusAddress = frm.OverwriteModbusAddress;
 
                 XmlTextReader xmlReader = null;
+                bool bLoaded = false;
                 try
                 {
                     xmlReader = new XmlTextReader(m_MergeXmlFile);
@@ -82,7 +83,7 @@ namespace MCXShape
                     if (mySerializer.CanDeserialize(xmlReader))
                     {
                         mcxMerge = (MCXShapeData)mySerializer.Deserialize(xmlReader);
-                        MergeProcedure();
+                        bLoaded = true;
                     }
                     else
                         MessageBox.Show("File not found or not compatible", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -91,10 +92,29 @@ namespace MCXShape
                 {
                     MessageBox.Show("File not found", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
+                catch (System.IO.IOException)
+                {
+                    MessageBox.Show("File not found or not compatible", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
+                catch (System.UnauthorizedAccessException)
+                {
+                    MessageBox.Show("File not found or not compatible", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
+                catch (XmlException)
+                {
+                    MessageBox.Show("File not found or not compatible", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
+                catch (System.InvalidOperationException)
+                {
+                    MessageBox.Show("File not found or not compatible", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
                 finally
                 {
-                    xmlReader.Close();
+                    if (xmlReader != null) xmlReader.Close();
                 }
+                // Only the reading is guarded above; the merge itself runs once the file is read.
+                if (bLoaded)
+                    MergeProcedure();
             }
         }
 
