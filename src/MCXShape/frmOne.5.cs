@@ -633,7 +633,7 @@ namespace MCXShape
             if (OpenFile.ShowDialog() == DialogResult.OK)
             {
                 string fileName = OpenFile.FileName;
-                LoadProjectFile(fileName);
+                if (LoadProjectFile(fileName) != 0) return;
                 // The process working directory follows the opened file, so relative paths resolve
                 // against the project folder.
                 System.Environment.CurrentDirectory = Path.GetDirectoryName(Path.GetFullPath(fileName));
