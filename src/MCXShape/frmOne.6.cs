@@ -375,6 +375,7 @@ namespace MCXShape
             foreach (var item in MyIOlist) if (item.IOCategory == IOCategoryEnum.AI) IOList.Add(item);
 
             grdVirtualAI.SetupVIOGrid(mcxs_v2, IOCategoryEnum.AI, IOList, (m_PermissionLevel == PermissionLevelEnum.Developer));
+            grdVirtualAI.OnUpdatedItem -= grdVirtualIO_OnUpdatedItem;
             grdVirtualAI.OnUpdatedItem += grdVirtualIO_OnUpdatedItem;
 
             grdAIConfig.BackgroundColor = TColorTheme.ColorTheme.GridBackColor;
@@ -402,6 +403,7 @@ namespace MCXShape
             foreach (var item in MyIOlist) if (item.IOCategory == IOCategoryEnum.AO) IOList.Add(item);
 
             grdVirtualAO.SetupVIOGrid(mcxs_v2, IOCategoryEnum.AO, IOList, (m_PermissionLevel == PermissionLevelEnum.Developer));
+            grdVirtualAO.OnUpdatedItem -= grdVirtualIO_OnUpdatedItem;
             grdVirtualAO.OnUpdatedItem += grdVirtualIO_OnUpdatedItem;
 
             grdAOConfig.BackgroundColor = TColorTheme.ColorTheme.GridBackColor;
@@ -418,6 +420,7 @@ namespace MCXShape
             foreach (var item in MyIOlist) if (item.IOCategory == IOCategoryEnum.DI) IOList.Add(item);
 
             grdVirtualDI.SetupVIOGrid(mcxs_v2, IOCategoryEnum.DI, IOList, (m_PermissionLevel == PermissionLevelEnum.Developer));
+            grdVirtualDI.OnUpdatedItem -= grdVirtualIO_OnUpdatedItem;
             grdVirtualDI.OnUpdatedItem += grdVirtualIO_OnUpdatedItem;
 
             grdDIConfig.BackgroundColor = TColorTheme.ColorTheme.GridBackColor;
@@ -434,6 +437,7 @@ namespace MCXShape
             foreach (var item in MyIOlist) if (item.IOCategory == IOCategoryEnum.DO) IOList.Add(item);
 
             grdVirtualDO.SetupVIOGrid(mcxs_v2, IOCategoryEnum.DO, IOList, (m_PermissionLevel == PermissionLevelEnum.Developer));
+            grdVirtualDO.OnUpdatedItem -= grdVirtualIO_OnUpdatedItem;
             grdVirtualDO.OnUpdatedItem += grdVirtualIO_OnUpdatedItem;
 
             grdDOConfig.BackgroundColor = TColorTheme.ColorTheme.GridBackColor;
