@@ -51,16 +51,15 @@ namespace MCXShape
             else
                 p.Max = string.Empty;
 
-            // A value shown as "3 = Auto" keeps only the text before the "=". Substring(0, index -
-            // 1) also drops the character just before it, so "3 = Auto" gives "3" and "3=Auto"
-            // gives "".
+            // A value shown as "3 = Auto" keeps only the text before the "=", trimmed, so both
+            // "3 = Auto" and "3=Auto" give "3".
             if (gridRow.Cells[ColumnValue.Index].Value != null)
             {
                 string sVal = string.Empty;
                 sVal = (string)gridRow.Cells[ColumnValue.Index].Value;
                 int index = sVal.IndexOf("=");
                 if (index > 0)
-                    p.DefaultValue = sVal.Substring(0, index - 1).Trim();
+                    p.DefaultValue = sVal.Substring(0, index).Trim();
                 else
                 {
                     // String defaults are kept as typed; only numeric defaults get the culture

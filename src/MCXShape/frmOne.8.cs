@@ -430,10 +430,10 @@ namespace MCXShape
                 actualStr = (string)dataGridViewParam[ColumnValue.Index, rowIndex].Value;
                 int separatorIdx = actualStr.IndexOf("=");
                 // The cell text has the form "N = text", the same form written at 440. For "3 =
-                // On", the text before the separator, minus the character just before it, gives
-                // "3", so entry 3 gets selected.
+                // On" or "3=On", the text before the separator, trimmed, gives "3", so entry 3
+                // gets selected.
                 if (separatorIdx > 0)
-                    refValue = (int)Convert.ToSingle(actualStr.Substring(0, separatorIdx - 1).Trim());
+                    refValue = (int)Convert.ToSingle(actualStr.Substring(0, separatorIdx).Trim());
                 else
                     refValue = 0;
             }
