@@ -193,6 +193,7 @@ namespace MCXShape
                 return;
             }
 
+            CultureInfo Old_ci = System.Threading.Thread.CurrentThread.CurrentCulture;
             try
             {
                 SaveFileDialog dlg = new SaveFileDialog();
@@ -218,10 +219,9 @@ namespace MCXShape
 
                 objExcelLanguage = new Excel.ApplicationClass();
 
-                CultureInfo Old_ci = System.Threading.Thread.CurrentThread.CurrentCulture;
                 // The thread culture is switched to en-US while Excel is driven, and the old
-                // culture is restored after Quit. If an exception is thrown, the catch does not
-                // restore the culture, and it does not close the workbook or quit Excel either.
+                // culture is restored after Quit. If an exception is thrown, the catch restores
+                // the culture and tries to close the workbook and quit Excel.
                 System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US", false);
 
                 theWorkbookLanguage = objExcelLanguage.Workbooks.Open(path2File,
@@ -255,6 +255,23 @@ namespace MCXShape
             }
             catch (Exception ex)
             {
+                try
+                {
+                    theWorkbookLanguage.Close(false, "", false);
+                }
+                catch (Exception)
+                {
+                }
+
+                try
+                {
+                    objExcelLanguage.Quit();
+                }
+                catch (Exception)
+                {
+                }
+
+                System.Threading.Thread.CurrentThread.CurrentCulture = Old_ci;
                 this.Cursor = Cursors.Default;
                 MessageBox.Show(ex.Message);
                 return;
@@ -303,7 +320,7 @@ namespace MCXShape
 
         private void dataGridViewParam_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            if (e.ColumnIndex > 1) return;
+            if (e.ColumnIndex > 1 || e.RowIndex < 0) return;
             // The row Tag holds a signed ID. A negative value is a menu whose ID is the absolute
             // value, a positive value is a parameter ID, and 0 means there is nothing to select.
             int idVar = (int)dataGridViewParam.Rows[e.RowIndex].Tag;
