@@ -671,7 +671,7 @@ namespace MCXShape
 
                     if (dValue < MinAbs) dValue = MinAbs;
                     if (dValue > MaxAbs) dValue = MaxAbs;
-                    p.DefaultValue = dValue.ToString();
+                    p.DefaultValue = dValue.ToString(CultureVar);
                 }
                 
 
