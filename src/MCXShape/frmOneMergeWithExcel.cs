@@ -17,8 +17,8 @@ namespace MCXShape
         /// analog inputs, analog outputs, digital inputs, digital outputs), redraws the view,
         /// writes a timestamped Merge_ log into m_CurrentCompilePath and opens it in Notepad. The
         /// workbook is opened read-only and is closed without saving on both the early return and
-        /// the normal path. An exception thrown while reading leaves Excel running, because nothing
-        /// here catches it.
+        /// the normal path. An exception thrown while reading, other than a failed byte conversion,
+        /// leaves Excel running, because nothing here catches it.
         /// </summary>
         private void MergeWithExcelFile(string filename)
         {
@@ -207,7 +207,7 @@ namespace MCXShape
                             if (strTemp.Trim() == string.Empty)
                                 parConf.Decimals = 0;
                             else
-                                parConf.Decimals = Convert.ToByte(strTemp.Trim());
+                                parConf.Decimals = ToByteOrCloseMerge(strTemp.Trim());
                             // Enumerated parameters are always forced to 0 decimals, whatever
                             // column K says.
                             if (parConf.TextValues != string.Empty)
@@ -221,7 +221,7 @@ namespace MCXShape
                             if (strTemp.Trim() == string.Empty)
                                 parConf.Level = 0;
                             else
-                                parConf.Level = Convert.ToByte(strTemp.Trim());
+                                parConf.Level = ToByteOrCloseMerge(strTemp.Trim());
 
                             if (bBroadcast)
                                 range = worksheetMerge.Cells[iRow, 13] as Range;
@@ -231,7 +231,7 @@ namespace MCXShape
                             if (strTemp.Trim() == string.Empty)
                                 parConf.RW = 0;
                             else
-                                parConf.RW = Convert.ToByte(strTemp.Trim());
+                                parConf.RW = ToByteOrCloseMerge(strTemp.Trim());
                             bFound = true;
                             break;
                         }
@@ -993,6 +993,20 @@ namespace MCXShape
                 MessageBox.Show(ex.Message);
             }
 
+        }
+
+        private byte ToByteOrCloseMerge(string text)
+        {
+            try
+            {
+                return Convert.ToByte(text);
+            }
+            catch
+            {
+                theWorkbookMerge.Close(false, "", false);
+                objExcelMerge.Quit();
+                throw;
+            }
         }
 
     }
