@@ -97,7 +97,7 @@ namespace MCXShape
 
 			if (textBoxPath.Text.Trim().Length > 0)
 			{
-				m_MyKFilesPath = m_MyKFilesPath + "/" + textBoxPath.Text;
+				m_MyKFilesPath = m_MyKFilesPath + "/" + textBoxPath.Text.Trim();
 			}
 			this.MyKFilesPath = m_MyKFilesPath;
 
