@@ -19,6 +19,7 @@ namespace ModbusDriver.Test
 
 
 
+		[Test]
 		public void ArrayName()
 		{
 			DeviceName deviceName = new DeviceName();
