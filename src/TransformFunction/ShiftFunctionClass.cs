@@ -60,10 +60,10 @@ namespace TransformFunction
         public DataArray Apply(DataArray source)
         {
 
-            // Target size is taken as the source element count, unchanged.
+            // Target size is half the source element count: two 16-bit elements per 32-bit element.
             DataArray move = new DataArray(
                                                 new DataType(DataType.Types.Sint32),
-                                                source.Size()
+                                                source.Size()/2
                                            );
             return move;
         }
