@@ -258,6 +258,9 @@ public class EditingTests
         Parameter pA = Data.ParamList.Find(x => x.VariableName == "pA");
         Assert.AreEqual("10", pA.DefaultValue);
         Assert.AreEqual("10", g[colValue, ParamRow("Alpha")].Value);
+        // A value typed as "value=text" keeps the whole value.
+        g[colValue, ParamRow("Beta")].Value = "12=Auto";
+        Assert.AreEqual("12", Data.ParamList.Find(x => x.VariableName == "pB").DefaultValue);
 
         Click("toolStripMenuItemSelectAllParam_Click");
         Assert.IsTrue(Data.ParamList.TrueForAll(x => x.GatewaySelected));

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using LandeTec;
 using MCXShape;
 using NUnit.Framework;
@@ -175,6 +176,8 @@ namespace MCXShape.Tests
             foreach (string t in new[] { ">Punto di lavoro<", ">Caldo<", ">Temperatura ambiente<", ">Alta temperatura<" })
                 StringAssert.Contains(t, cIT);
             StringAssert.Contains("\"A01\"", Read(m_Dir + "/AGF_Alarm.c"));
+            // RW() tells a read-only parameter by its Writeable() bit.
+            StringAssert.Contains("if (Writeable() == 0)", Read(m_Dir + "/AGF_Params_UI.c"));
 
             // The tables number the functions in use (AI_AUX is left out) without renumbering the
             // project's own functions; a function allowing every I/O type allows them all.
@@ -189,6 +192,11 @@ namespace MCXShape.Tests
             MCXShapeData d = BuildProject(ConversionTypeEnum.AK2PC);
             // A delay naming no item (a parameter deleted since) counts as 0.
             d.AlarmList[0].StartupDelay = "PAR_REMOVED";
+            // A read level above 3 is written as 3; a default of 1.15 with two decimals as 115.
+            Parameter set = d.ParamList.Find(x => x.VariableName == "PAR_SETPOINT");
+            set.Level = LevelEnum.GetLevelCodeFromReadAndWrite(4, 0);
+            set.Decimals = 2;
+            set.DefaultValue = "1.15";
             Convert(new GenerateAGF(), d);
 
             string cDefine = Read(m_Dir + "/AGF_Define.c");
@@ -196,7 +204,7 @@ namespace MCXShape.Tests
             StringAssert.IsMatch(@"#define PAR_SETPOINT_MBAddr +" + (addr - 1) + " // SEt - Setpoint", cDefine);
             addr = d.ParamList.Find(x => x.VariableName == "STS_ROOM").ModbusIndex;
             StringAssert.IsMatch(@"#define STS_ROOM_MBAddr +" + (addr - 1) + " // tr - Room temperature", cDefine);
-            StringAssert.IsMatch(@"\{ PAR_SETPOINT_MBAddr +, ""SEt"" +, +\d+, +-50, +50, +4,", Read(m_Dir + "/AGF_Params_UI.c"));
+            StringAssert.IsMatch(@"\{ PAR_SETPOINT_MBAddr +, ""SEt"" +, +\d+, +-5000, +5000, +115, 0x[0-9A-F]{4} /\* Dec:2, R[W ][C ], L:R3W0 \*/", Read(m_Dir + "/AGF_Params_UI.c"));
             StringAssert.IsMatch(@"\{ ""A01"" +, +0, +0, +0,", Read(m_Dir + "/AGF_Alarm.c"));
             string cIT = Read(m_Dir + "/AGF_text_IT.rc");
             foreach (string t in new[] { ">Impostazioni<", ">Punto di lavoro<", ">Spento<", ">Alta temperatura<" })
@@ -214,6 +222,9 @@ namespace MCXShape.Tests
             frmOne f = new frmOne();
             typeof(frmOne).GetField("mcxData", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(f, d);
             f.GenerateTouchConfigFile = true;
+            // An alarm on both relays, and a description with an ampersand.
+            d.AlarmList[0].AlarmRele = d.AlarmList[0].WarningRele = true;
+            d.ParamList.Find(x => x.VariableName == "PAR_MODE").Description = "Mode & state";
             // The device description files the ED4 package is built around.
             string edf = m_Dir + "/ADAP-KOOL/edf/";
             Directory.CreateDirectory(edf);
@@ -226,15 +237,21 @@ namespace MCXShape.Tests
             string cNetBiter = Read(m_Dir + "/NetBiter/GenTest.xml");
             StringAssert.Contains("name=\"fan\" cache=\"4\"><Type>ShowValue</Type><Address index=\"202\"", cNetBiter);
             StringAssert.Contains("name=\"Room temperature\" cache=\"7\"><Type>SetValue</Type><Address index=\"2001\"", cNetBiter);
-            StringAssert.Contains("name=\"High temperature\"", cNetBiter);
+            StringAssert.Contains("name=\"High temperature\" output=\"TRMGR\" class=\"1\" type=\"class1\" severity=\"1\">", cNetBiter);
             Assert.IsTrue(File.Exists(m_Dir + "/AGF_GWAddress.c") && File.Exists(m_Dir + "/CAN_RS485/AGF_ADDRESS.c"));
             StringAssert.Contains("\"P001_SEt\";\"Setpoint\";\"MODBUS\";\"C\";\"43001I\"", Read(m_Dir + "/eWON/config.txt"));
-            Assert.IsTrue(File.Exists(m_Dir + "/eWON/program.bas"));
+            // One init section; alarms not packed, so no packed-alarm handlers are called.
+            string cBas = Read(m_Dir + "/eWON/program.bas");
+            Assert.AreEqual(1, Regex.Matches(cBas, "^ewon_init_section:", RegexOptions.Multiline).Count);
+            StringAssert.DoesNotContain("MonitorActiveAlarm", cBas);
             string cLon = Read(m_Dir + "/LonWorks/config.csv");
-            StringAssert.Contains("DA_M_IO_W_PA_01, 00, RDBC, MOD_DEV_01, Holding_Register, 3001,", cLon);
+            // Both parameters are read.
+            StringAssert.Contains("DA_M_IO_W_PA_01, 00, RDBC, MOD_DEV_01, Holding_Register, 3001, 02,", cLon);
             StringAssert.Contains("DA_M_IO_W_AO_01, 01, RDBC, MOD_DEV_01, Holding_Register, 202,", cLon);
             StringAssert.Contains("\"@1|01;High temperature\"", cLon);
-            StringAssert.Contains("<VarName>PAR_SETPOINT</VarName><VarCat>1</VarCat><VarAddr>3000</VarAddr>", Read(m_Dir + "/Web/GenTest.xml"));
+            string cWeb = Read(m_Dir + "/Web/GenTest.xml");
+            StringAssert.Contains("<VarName>PAR_SETPOINT</VarName><VarCat>1</VarCat><VarAddr>3000</VarAddr>", cWeb);
+            StringAssert.Contains("<VarDescr>Mode &amp; state</VarDescr>", cWeb);
             StringAssert.Contains(";PAR_SETPOINT;SEt;", Read(m_Dir + "/Touch/Params.csv"));
             StringAssert.Contains("Punto di lavoro", Read(m_Dir + "/Touch/Lang_1.csv"));
             StringAssert.Contains("AppID=42", Read(m_Dir + "/AppModel/A042_010.AM"));

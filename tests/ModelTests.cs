@@ -180,6 +180,18 @@ public class ModelTests
     }
 
     [Test]
+    public void HelpText_InAnAddedLanguage_KeepsTheOthers()
+    {
+        ShapeInterface_v2 si = SmallProject();
+        TUIMenuItem p = si.GetItemByName("P_MODE");
+        si.SetHelpDescr(p, "EN", "Help");
+        si.mcxData.LanguageList.Add(new LanguageElement() { Code = "IT", Name = "Italiano" });
+        si.SetHelpDescr(p, "IT", "Aiuto");
+        Assert.AreEqual("Help", si.GetHelpDescr(p, "EN", false));
+        Assert.AreEqual("Aiuto", si.GetHelpDescr(p, "IT", false));
+    }
+
+    [Test]
     public void ReadApi_AnswersForProject()
     {
         ShapeInterface_v2 si = SmallProject();

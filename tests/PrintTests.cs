@@ -163,6 +163,22 @@ public class PrintTests
     }
 
     [Test, Timeout(60000)]
+    public void PrintVariableListWithATextDefault()
+    {
+        // An enum parameter whose default was typed as text.
+        Parameter p2 = m_Form.mcxData.ParamList.Find(x => x.Label == "P2");
+        string def = p2.DefaultValue;
+        p2.DefaultValue = "Auto";
+        try
+        {
+            List<string> r = RunHandler(m_Form, "PrintV_toolStripMenu_Click");
+            Assert.AreEqual("VARIABLE LIST", r[2]);
+            CollectionAssert.Contains(r, "P1|Setpoint|-5|40|RW||8193");
+        }
+        finally { p2.DefaultValue = def; }
+    }
+
+    [Test, Timeout(60000)]
     public void PrintParameterList()
     {
         List<string> r = RunHandler(m_Form, "PrintD_toolStripMenu_Click");

@@ -303,6 +303,20 @@ public class ToolsTests
     }
 
     [Test, Timeout(60000)]
+    public void MergeOfABrokenFileIsRefused()
+    {
+        string m = Path.Combine(dir, "other.mcxs");
+        File.WriteAllText(m, "<MCXShapeData><AppName>");
+        Drive("mergeToolStripMenuItem_Click", g =>
+        {
+            ((TextBox)Get(g, "textBoxMergeFile")).Text = m;
+            Click(g, "buttonApply");
+        });
+        CollectionAssert.Contains(messages, "File not found or not compatible");
+        Assert.AreEqual(0, Directory.GetFiles(dir, "Merge_*.log").Length);
+    }
+
+    [Test, Timeout(60000)]
     public void ImportExternalDataSaysItIsNotAvailable()
     {
         Drive("mnuImportAK2project_Click");
