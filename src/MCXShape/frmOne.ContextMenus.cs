@@ -87,7 +87,7 @@ namespace MCXShape
             // Level 4 is the same value tvEnums_NodeMouseClick tests to make the enum value grid
             // editable; ApplyUserPermissions and DrawMcxData then redraw the form under the new
             // level.
-            m_PermissionLevel = 4;
+            m_PermissionLevel = PermissionLevelEnum.Developer;
             ApplyUserPermissions();
             DrawMcxData();
         }
@@ -222,7 +222,7 @@ namespace MCXShape
             // Clicking a single value shows its parent list, so the grid always shows a whole
             // list's values. Editing is enabled only at permission level 4.
             if (s.IsEnumValue) s = (TUIMenuItemEnum)s.Parent;
-            grdEnumItems.SetupEnumGrid(mcxs_v2, s.SubItems, (m_PermissionLevel == 4) );
+            grdEnumItems.SetupEnumGrid(mcxs_v2, s.SubItems, (m_PermissionLevel == PermissionLevelEnum.Developer) );
         }
 
         private void mnuFindEnum_Click(object sender, EventArgs e)

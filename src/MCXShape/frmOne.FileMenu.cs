@@ -559,7 +559,7 @@ namespace MCXShape
 
                 // A new empty project is opened at permission level 4, whatever level was computed
                 // before.
-                m_PermissionLevel = 4;
+                m_PermissionLevel = PermissionLevelEnum.Developer;
                 ApplyUserPermissions();
             }
 

@@ -61,7 +61,7 @@ namespace MCXShape
         {
             // Level 4 is the only level the rest of the form checks for. Every other session gets
             // level 0.
-            if (Program.IsRunningIntoDesign || Program.RunningAsDeveloper) m_PermissionLevel = 4;
+            if (Program.IsRunningIntoDesign || Program.RunningAsDeveloper) m_PermissionLevel = PermissionLevelEnum.Developer;
             else m_PermissionLevel = 0;
 
         }
@@ -73,17 +73,17 @@ namespace MCXShape
         /// </summary>
         private void ApplyUserPermissions()
         {
-            newProjectToolStripMenuItem.Enabled = m_PermissionLevel == 4;
-            textBoxAppName.ReadOnly = (m_PermissionLevel != 4);
-            tvMenuTree.ReadOnly = (m_PermissionLevel != 4);
+            newProjectToolStripMenuItem.Enabled = m_PermissionLevel == PermissionLevelEnum.Developer;
+            textBoxAppName.ReadOnly = (m_PermissionLevel != PermissionLevelEnum.Developer);
+            tvMenuTree.ReadOnly = (m_PermissionLevel != PermissionLevelEnum.Developer);
 
             if (mcxData.ApplicationTypeE >= ApplicationType.BOARD_V1)
             {
-                Utils.SetMenuVisibility(mnuAddParam, m_PermissionLevel == 4);
-                Utils.SetMenuVisibility(mnuCreateNewMenu, m_PermissionLevel == 4);
-                Utils.SetMenuVisibility(mnuCreateNewParameter, m_PermissionLevel == 4);
-                Utils.SetMenuVisibility(mnuEdit, m_PermissionLevel == 4);
-                Utils.SetMenuVisibility(mnuRemove, m_PermissionLevel == 4);
+                Utils.SetMenuVisibility(mnuAddParam, m_PermissionLevel == PermissionLevelEnum.Developer);
+                Utils.SetMenuVisibility(mnuCreateNewMenu, m_PermissionLevel == PermissionLevelEnum.Developer);
+                Utils.SetMenuVisibility(mnuCreateNewParameter, m_PermissionLevel == PermissionLevelEnum.Developer);
+                Utils.SetMenuVisibility(mnuEdit, m_PermissionLevel == PermissionLevelEnum.Developer);
+                Utils.SetMenuVisibility(mnuRemove, m_PermissionLevel == PermissionLevelEnum.Developer);
             }
             else
             {
@@ -96,35 +96,35 @@ namespace MCXShape
 
             // This runs after the block above and sets the visibility of mnuAddParam again. Below
             // BOARD_V1 it ends up hidden, even though the block above showed it.
-            if (mcxData.ApplicationTypeE >= ApplicationType.BOARD_V1) Utils.SetMenuVisibility(mnuAddParam, m_PermissionLevel == 4);
+            if (mcxData.ApplicationTypeE >= ApplicationType.BOARD_V1) Utils.SetMenuVisibility(mnuAddParam, m_PermissionLevel == PermissionLevelEnum.Developer);
             else Utils.SetMenuVisibility(mnuAddParam, false);
 
             Utils.SetMenuVisibility(ImportToolStripMenuItem, false);
             Utils.SetMenuVisibility(mergeXLStoolStripMenuItem, false);
 
-            Utils.SetMenuVisibility(toolStripMenuItemResetModbusAddressForParameters, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(toolStripMenuItemResetModbusAddressForAlarms, m_PermissionLevel == 4);
+            Utils.SetMenuVisibility(toolStripMenuItemResetModbusAddressForParameters, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(toolStripMenuItemResetModbusAddressForAlarms, m_PermissionLevel == PermissionLevelEnum.Developer);
 
-            Utils.SetMenuVisibility(toolStripMenuAlarmsAdd, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(toolStripMenuAlarmsInsert, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(toolStripMenuAlarmsCopy, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(toolStripMenuAlarmsPaste, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(toolStripMenuAlarmsRemove, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(toolStripMenuAlarmsCopyDesc, m_PermissionLevel == 4);
+            Utils.SetMenuVisibility(toolStripMenuAlarmsAdd, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(toolStripMenuAlarmsInsert, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(toolStripMenuAlarmsCopy, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(toolStripMenuAlarmsPaste, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(toolStripMenuAlarmsRemove, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(toolStripMenuAlarmsCopyDesc, m_PermissionLevel == PermissionLevelEnum.Developer);
             // toolStripMenuItemResetModbusAddressForAlarms is set here a second time with the same
             // condition, so the result does not change.
-            Utils.SetMenuVisibility(toolStripMenuItemResetModbusAddressForAlarms, m_PermissionLevel == 4);
+            Utils.SetMenuVisibility(toolStripMenuItemResetModbusAddressForAlarms, m_PermissionLevel == PermissionLevelEnum.Developer);
 
-            Utils.SetMenuVisibility(mnuEditEDFSettings, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(mnuEditMUnit, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(mnuEditLanguages, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(mnuEditVRFunctions, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(mnuEditIOTypes, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(mnuEditProductCodes, m_PermissionLevel == 4);
-            Utils.SetMenuVisibility(mnuShowEDF, m_PermissionLevel == 4);
+            Utils.SetMenuVisibility(mnuEditEDFSettings, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(mnuEditMUnit, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(mnuEditLanguages, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(mnuEditVRFunctions, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(mnuEditIOTypes, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(mnuEditProductCodes, m_PermissionLevel == PermissionLevelEnum.Developer);
+            Utils.SetMenuVisibility(mnuShowEDF, m_PermissionLevel == PermissionLevelEnum.Developer);
 
             // The developer-mode command is shown only to users who are not already at level 4.
-            Utils.SetMenuVisibility(mnuEnableDevMode, m_PermissionLevel != 4);
+            Utils.SetMenuVisibility(mnuEnableDevMode, m_PermissionLevel != PermissionLevelEnum.Developer);
             // Showing this command needs both level 4 and a true result from
             // Dorrevia.IsDorreviaPC().
             Utils.SetMenuVisibility(mnuImportAK2project, (m_PermissionLevel == 4 && Dorrevia.IsDorreviaPC()));

@@ -226,8 +226,8 @@ namespace MCXShape
 
             // Modbus address, variable name and functionality can be edited only at the EDServices
             // permission level.
-            ColumnModbusAddr.ReadOnly = (m_PermissionLevel != (int)FormsAuthenticationLevel.EDServices || !mcxData.ParameterModbusAddressEditable);
-            ColumnVarName.ReadOnly = ColumnFunctionality.ReadOnly = !(m_PermissionLevel == (int)FormsAuthenticationLevel.EDServices);
+            ColumnModbusAddr.ReadOnly = (m_PermissionLevel != PermissionLevelEnum.Developer || !mcxData.ParameterModbusAddressEditable);
+            ColumnVarName.ReadOnly = ColumnFunctionality.ReadOnly = !(m_PermissionLevel == PermissionLevelEnum.Developer);
             DataGridViewComboBoxColumn column1 = (DataGridViewComboBoxColumn)dataGridViewParam.Columns[7];
             LevelEnum.SetComboBoxColumn(column1, mcxData.ApplicationType);
 
@@ -240,7 +240,7 @@ namespace MCXShape
             // EDF app mode is locked whenever an application mode variable is defined.
             ColumnEDFAppMode.ReadOnly = !string.IsNullOrEmpty(mcxs_v2.ApplicationModeVariable);
 
-            if (mcxData.ApplicationTypeE >= ApplicationTypeEnum.MCX16 && m_PermissionLevel == (int)FormsAuthenticationLevel.EDServices)
+            if (mcxData.ApplicationTypeE >= ApplicationTypeEnum.MCX16 && m_PermissionLevel == PermissionLevelEnum.Developer)
             {
                 colNormalizedDataType.DisplayIndex = 18;
                 colNormalizedDataType.Visible = true;
@@ -623,7 +623,7 @@ namespace MCXShape
                 menuItemsList.Add(msm);
 
 
-            grdStrings.SetupStringGrid(mcxs_v2, menuItemsList, m_PermissionLevel == (int)FormsAuthenticationLevel.EDServices);
+            grdStrings.SetupStringGrid(mcxs_v2, menuItemsList, m_PermissionLevel == PermissionLevelEnum.Developer);
         }
         #endregion
 
