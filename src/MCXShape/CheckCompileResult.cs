@@ -56,7 +56,7 @@ namespace MCXShape
         private void Get_Flash_E2prom_Ram_FromPackage(string curCompilePath, out int valPKSize, out int valRom, out int valRom0, out int valE2prom, out int valRam, out int valRomMMI, out int valE2promMMI, out int valRamMMI)
         {
             string sxmlPath = String.Empty; 
-            mcxpackage    ppxxxx = new mcxpackage();
+            mcxpackage    packageInfo = new mcxpackage();
             
             valPKSize = 0;
 			valRom = 0;
@@ -90,7 +90,7 @@ namespace MCXShape
                 // keep their zero values.
                 if (serializer.CanDeserialize(xD))
                 {
-                    ppxxxx = ( mcxpackage) serializer.Deserialize(xD);
+                    packageInfo = ( mcxpackage) serializer.Deserialize(xD);
                 }
                 else
                 {
@@ -111,14 +111,14 @@ namespace MCXShape
             }
 
             // Fields absent from the XML keep their int default of zero after deserialization.
-            valPKSize = ppxxxx.bininfo.PKSize;
-			valRom = ppxxxx.bininfo.RomSize;
-			valRom0 = ppxxxx.bininfo.Rom0Size;
-			valE2prom = ppxxxx.bininfo.PersistentSize;
-			valRam = ppxxxx.bininfo.RamSize;
-			valRomMMI = ppxxxx.bininfo.UI_RomSize;
-			valE2promMMI = ppxxxx.bininfo.UI_PersistentSize;
-			valRamMMI = ppxxxx.bininfo.UI_RamSize;
+            valPKSize = packageInfo.bininfo.PKSize;
+			valRom = packageInfo.bininfo.RomSize;
+			valRom0 = packageInfo.bininfo.Rom0Size;
+			valE2prom = packageInfo.bininfo.PersistentSize;
+			valRam = packageInfo.bininfo.RamSize;
+			valRomMMI = packageInfo.bininfo.UI_RomSize;
+			valE2promMMI = packageInfo.bininfo.UI_PersistentSize;
+			valRamMMI = packageInfo.bininfo.UI_RamSize;
 
         }
 

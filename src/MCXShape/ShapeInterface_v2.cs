@@ -2014,13 +2014,13 @@ namespace MCXShape
 					if (x.ParentID > 0 && MenuList.TryGetValue(x.ParentID, out xParent))
 					{
 						TUIMenuItem xLink = null;
-						Parameter xxp = GetParamFromLink(x);
-						if (xxp != null && !string.IsNullOrEmpty(xxp.VariableName))
+						Parameter linkedParam = GetParamFromLink(x);
+						if (linkedParam != null && !string.IsNullOrEmpty(linkedParam.VariableName))
 						{
-							if (ItemsListByName.TryGetValue(xxp.VariableName, out xLink))
+							if (ItemsListByName.TryGetValue(linkedParam.VariableName, out xLink))
 							{
 								// se il riferimento é giá stato assegnato non faccio niente
-								if (xParent.GetSubItem(xxp.VariableName) == null)
+								if (xParent.GetSubItem(linkedParam.VariableName) == null)
 								{
 									xParent.AddSubItem(xLink.Param);
 								}

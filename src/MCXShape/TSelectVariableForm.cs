@@ -439,8 +439,8 @@ namespace MCXShape
 
             foreach (TUIMenuItemAlarm par in allAlarms)
             {
-                var xxx = x.Nodes.Add(par.Label + " - " + par.Description);
-                xxx.Tag = par;
+                var node = x.Nodes.Add(par.Label + " - " + par.Description);
+                node.Tag = par;
             }
         }
 
@@ -457,8 +457,8 @@ namespace MCXShape
 
             foreach (TUIMenuItem par in allPars)
             {
-                var xxx = x.Nodes.Add(par.Label + " - " + par.Description);
-                xxx.Tag = par;
+                var node = x.Nodes.Add(par.Label + " - " + par.Description);
+                node.Tag = par;
             }
         }
         /// <summary>
@@ -800,7 +800,7 @@ namespace MCXShape
             uint SupportedOutputs;
             string cvar;
             string nv;
-            string xxx;
+            string normalizedPathPrefix;
             xls = "";
             // Function enum text in "ID=Description;" pairs covering every virtual I/O item
             // regardless of category, prefixed with "0=---;". It is rebuilt on each call, once per
@@ -843,7 +843,7 @@ namespace MCXShape
             // "MNU_PIO_CFG_AI2" becomes "VAR_PIO_CFG_AI2", the prefix shared by all of this pin's
             // parameters.
             nv = subRoot.VariableName.Replace("MNU_", "VAR_");
-            xxx = null;
+            normalizedPathPrefix = null;
             string s;
             s = null;
             // Normalized path prefix per category. AI pin 2 gives "PublicAnalogueSensor[2]/", and
@@ -853,7 +853,7 @@ namespace MCXShape
             else if (Cat == IOCategoryEnum.AO) s = "PublicActuatorLevel";
             else if (Cat == IOCategoryEnum.DO) s = "PublicOnOffRelay";
             if (s != null) s += "[" + Pin + "]/";
-            xxx = s;
+            normalizedPathPrefix = s;
 
 
             TUIMenuItem subItem;
@@ -869,7 +869,7 @@ namespace MCXShape
                 subItem.AccLevelW = 2;
                 subItem.IsPersistent = true;
                 subItem.ConfigLock = true;
-                subItem.NormalizedVarPath = xxx + "InputReference[1]";
+                subItem.NormalizedVarPath = normalizedPathPrefix + "InputReference[1]";
                 if (IOConfigBaseIndex_Fn > 0) subItem.ModbusAddress = IOConfigBaseIndex_Fn + Pin;
                 subRoot.AddSubItem(subItem);
             }
@@ -917,7 +917,7 @@ namespace MCXShape
 
                 // Only analogue pins store a normalized path for IOType; a digital pin's IOType
                 // has none.
-                if (Cat == IOCategoryEnum.AI || Cat == IOCategoryEnum.AO) subItem.NormalizedVarPath = xxx + "InputSignal[1]";
+                if (Cat == IOCategoryEnum.AI || Cat == IOCategoryEnum.AO) subItem.NormalizedVarPath = normalizedPathPrefix + "InputSignal[1]";
                 if (IOConfigBaseIndex_Type > 0) subItem.ModbusAddress = IOConfigBaseIndex_Type + Pin;
                 subRoot.AddSubItem(subItem);
             }
@@ -938,7 +938,7 @@ namespace MCXShape
                 subItem.AccLevelW = 2;
                 subItem.IsPersistent = true;
                 subItem.ConfigLock = true;
-                subItem.NormalizedVarPath = xxx + "SetValue[1]";
+                subItem.NormalizedVarPath = normalizedPathPrefix + "SetValue[1]";
                 
                 if (IOConfigBaseIndex_Override > 0)
                 {
@@ -964,7 +964,7 @@ namespace MCXShape
                 subItem.ConfigLock = true;
                 mcxs.SetEnumDescr(subItem, "EN", "0=OFF;1=ON");
 
-                subItem.NormalizedVarPath = xxx + "SetValue[1]";
+                subItem.NormalizedVarPath = normalizedPathPrefix + "SetValue[1]";
                 if (IOConfigBaseIndex_Override > 0)
                 {
                     subItem.ModbusAddress = IOConfigBaseIndex_Override + 1;
@@ -989,7 +989,7 @@ namespace MCXShape
                 subItem.AccLevelW = 2;
                 subItem.IsPersistent = true;
                 subItem.ConfigLock = true;
-                if (Cat == IOCategoryEnum.AI) subItem.NormalizedVarPath = xxx + "MinWorkValue[1]";
+                if (Cat == IOCategoryEnum.AI) subItem.NormalizedVarPath = normalizedPathPrefix + "MinWorkValue[1]";
                 if (IOConfigBaseIndex_Min > 0) subItem.ModbusAddress = IOConfigBaseIndex_Min + Pin;
                 subRoot.AddSubItem(subItem);
 
@@ -1004,7 +1004,7 @@ namespace MCXShape
                 subItem.AccLevelW = 2;
                 subItem.IsPersistent = true;
                 subItem.ConfigLock = true;
-                if (Cat == IOCategoryEnum.AI) subItem.NormalizedVarPath = xxx + "MaxWorkValue[1]";
+                if (Cat == IOCategoryEnum.AI) subItem.NormalizedVarPath = normalizedPathPrefix + "MaxWorkValue[1]";
                 if (IOConfigBaseIndex_Max > 0) subItem.ModbusAddress = IOConfigBaseIndex_Max + Pin;
                 subRoot.AddSubItem(subItem);
             }
@@ -1023,7 +1023,7 @@ namespace MCXShape
                 subItem.Max = float.MaxValue;
                 subItem.AccLevelW = 2;
                 subItem.IsPersistent = true;
-                subItem.NormalizedVarPath = xxx + "OffsetAdjustment[1]";
+                subItem.NormalizedVarPath = normalizedPathPrefix + "OffsetAdjustment[1]";
                 if (IOConfigBaseIndex_Cal > 0) subItem.ModbusAddress = IOConfigBaseIndex_Cal + Pin;
                 subRoot.AddSubItem(subItem);
             }
@@ -1041,7 +1041,7 @@ namespace MCXShape
                 subItem.IsPersistent = true;
                 subItem.ConfigLock = true;
                 mcxs.SetEnumDescr(subItem, "EN", "0=N.O.;1=N.C.");
-                subItem.NormalizedVarPath = xxx + "ActiveAt[1]";
+                subItem.NormalizedVarPath = normalizedPathPrefix + "ActiveAt[1]";
                 if (IOConfigBaseIndex_Pol > 0)
                 {
                     subItem.ModbusAddress = IOConfigBaseIndex_Pol + 1;
@@ -1060,7 +1060,7 @@ namespace MCXShape
                 subItem.IsPersistent = true;
                 subItem.ConfigLock = true;
                 mcxs.SetEnumDescr(subItem, "EN", "0=N.O.;1=N.C.");
-                subItem.NormalizedVarPath = xxx + "ActiveAt[1]";
+                subItem.NormalizedVarPath = normalizedPathPrefix + "ActiveAt[1]";
                 if (IOConfigBaseIndex_Pol > 0)
                 {
                     subItem.ModbusAddress = IOConfigBaseIndex_Pol + 1;
@@ -1082,7 +1082,7 @@ namespace MCXShape
                 subItem.Min = float.MinValue;
                 subItem.Max = float.MaxValue;
                 subItem.AccLevelW = 4;
-                subItem.NormalizedVarPath = xxx + "CurrentValue[1]";
+                subItem.NormalizedVarPath = normalizedPathPrefix + "CurrentValue[1]";
                 if (IOConfigBaseIndex_Status > 0) subItem.ModbusAddress = IOConfigBaseIndex_Status + Pin;
                 subRoot.AddSubItem(subItem);
             }
@@ -1100,7 +1100,7 @@ namespace MCXShape
                 subItem.Min = 0;
                 subItem.Max = 1;
                 subItem.AccLevelW = 4;
-                subItem.NormalizedVarPath = xxx + "CurrentValue[1]";
+                subItem.NormalizedVarPath = normalizedPathPrefix + "CurrentValue[1]";
                 if (Cat == IOCategoryEnum.DI) mcxs.SetEnumDescr(subItem, "EN", "0=INACTIVE;1=ACTIVE");
                 else mcxs.SetEnumDescr(subItem, "EN", "0=OFF;1=ON");
                 if (IOConfigBaseIndex_Status > 0)

@@ -605,42 +605,42 @@ namespace MCXShape
 				// new DateTime() is the minimum date, so this always gives "1/1/1 0.0.0".
 				string DT_DEFAULT_VALUE = "\"" + t2.Date.Day + "/" + t2.Date.Month + "/" + t2.Date.Year + " " + t2.Date.Hour + "."  + t2.Date.Minute + "." + t2.Date.Second + "\"";
 				// The trailing "" is the terminator that printHeader needs.
-				string[] ooo3 = { "Id", "Name", "Description", "ServerName", "TopicName", "Address", "Coef", "Offset", "LogEnabled", "AlEnabled", "Type", "AlBool", "MemTag",
+				string[] tagListHeader = { "Id", "Name", "Description", "ServerName", "TopicName", "Address", "Coef", "Offset", "LogEnabled", "AlEnabled", "Type", "AlBool", "MemTag",
 				"MbsTcpEnabled", "MbsTcpFloat", "SnmpEnabled", "RTLogEnabled", "AlAutoAck", "ForceRO", "SnmpOID", "AutoType", "AlHint", "AlHigh", "AlLow", "AlTimeDB", "AlLevelDB",
 				"IVGroupA", "IVGroupB", "IVGroupC", "IVGroupD", "PageId", "RTLogWindow", "RTLogTimer", "LogDB", "LogTimer", "AlLoLo", "AlHiHi", "MbsTcpRegister", "MbsTcpCoef",
 				"MbsTcpOffset", "EEN", "ETO", "ECC", "ESU", "EAT", "ESH", "SEN", "STO", "SSU", "TEN", "TSU", "FEN", "FFN", "FCO", "AlStat", "ChangeTime", "TagValue", "TagQuality",
 				"AlType", "DoDelete", "" };
-				printHeader(ooo3, sw, paramOnLine, sep);
+				printHeader(tagListHeader, sw, paramOnLine, sep);
 
 				string tag_id = "10";
 
 				// upload_start, ComSpeed and NodeID are memory tags read by the upgrade script.
 				// NodeID is preset to the node id of the controller.
-				string[] ooo2 = { ((row)).ToString("000").PadRight(paramOnLine), "\"upload_start\"", "", "\"MEM\"", "", "\"upload_start\"", "1.000000 ", "0.000000",
+				string[] uploadStartTag = { ((row)).ToString("000").PadRight(paramOnLine), "\"upload_start\"", "", "\"MEM\"", "", "\"upload_start\"", "1.000000 ", "0.000000",
 						"0", "0", "1", "0", "1", "0", "0", "0", "0", "0", "0", "1", "0", "", "0.000000", "0.000000", "0", "0.000000", "0", "0", "0", "0", tag_id, "600", "10", "-1.000000", "0", "", "", "1",
 						"1.000000", "0.000000", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "0", DT_DEFAULT_VALUE, "0", " 65472", "-1", tag_default };
-				sw.WriteLine(string.Join(sep, ooo2));
+				sw.WriteLine(string.Join(sep, uploadStartTag));
 				row++;
-				string[] ooo1 = { ((row)).ToString("000").PadRight(paramOnLine), "\"ComSpeed\"", "com Speed on MCX 0:no modify 0:1200 2:2400 6:19200 9:57600", "\"MEM\"", "", "\"ComSpeed\"", "1.000000 ", "0.000000",
+				string[] comSpeedTag = { ((row)).ToString("000").PadRight(paramOnLine), "\"ComSpeed\"", "com Speed on MCX 0:no modify 0:1200 2:2400 6:19200 9:57600", "\"MEM\"", "", "\"ComSpeed\"", "1.000000 ", "0.000000",
 						"0", "0", "1", "0", "1", "0", "0", "0", "0", "0", "0", "1", "0", "", "0.000000", "0.000000", "0", "0.000000", "0", "0", "0", "0", tag_id, "600", "10", "-1.000000", "0", "", "", "1",
 						"1.000000", "0.000000", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "0", DT_DEFAULT_VALUE, "0", " 65472", "-1", tag_default };
-				sw.WriteLine(string.Join(sep, ooo1));
+				sw.WriteLine(string.Join(sep, comSpeedTag));
 				row++;
-				string[] oooo = { ((row)).ToString("000").PadRight(paramOnLine), "\"NodeID\"", "MCX NodeID", "\"MEM\"", "", "\"NodeID\"", "1.000000 ", "\"" + getNodeIDFromMCXData(mcxdata) + "\"",
+				string[] nodeIdTag = { ((row)).ToString("000").PadRight(paramOnLine), "\"NodeID\"", "MCX NodeID", "\"MEM\"", "", "\"NodeID\"", "1.000000 ", "\"" + getNodeIDFromMCXData(mcxdata) + "\"",
 						"0", "0", "1", "0", "1", "0", "0", "0", "0", "0", "0", "1", "0", "", "0.000000", "0.000000", "0", "0.000000", "0", "0", "0", "0", tag_id, "600", "10", "-1.000000", "0", "", "", "1",
 						"1.000000", "0.000000", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "0", DT_DEFAULT_VALUE, "0", " 65472", "-1", tag_default };
-				sw.WriteLine(string.Join(sep, oooo));
+				sw.WriteLine(string.Join(sep, nodeIdTag));
 				row++;
 
 				k++;
 				// Communication status tag for the node on topic A. 0 means not initialised, 1
 				// means ok, 2 means error.
-				string[] oooo2 = { ((row)).ToString("000").PadRight(paramOnLine), "\"nodo10_status\"", "\"0=comunicazione non inizializzata "+
+				string[] nodeStatusTag = { ((row)).ToString("000").PadRight(paramOnLine), "\"nodo10_status\"", "\"0=comunicazione non inizializzata "+
 				"1=comunicazione ok 2=comunicazione errore\"", "\"MODBUS\"", nChanStatus, "\"status,"+getNodeIDFromMCXData(mcxdata)+"\"",
 						"1.000000", "0.000000", "0", "0", "1", "0", "0", "0", "0", "0", "0", "0", "0", "1", "0", "\"\"", "0.000000", "0.000000", "0", "0.000000", "0", "0", "0", "0", k.ToString("00"), "600", "10", "-1.000000",
 						"0", "\"\"", "\"\"", "1", "1.000000", "0.000000", "\"\"", "\"\"", "\"\"", "\"\"", "\"\"", "\"\"", "\"\"", "\"\"", "\"\"", "\"\"", "\"\"", "\"\"", "\"\"", "\"\"", "0",
 						DT_DEFAULT_VALUE, "1", "65472", "0", tag_default };
-				sw.WriteLine(string.Join(sep, oooo2));
+				sw.WriteLine(string.Join(sep, nodeStatusTag));
 				row++;
 
 				string TypeVarDefault = "\"MODBUS\"";

@@ -594,12 +594,12 @@ namespace MCXShape
                         return;
                     if (dr == DialogResult.OK)
                     {
-                        // Each selected name is checked against what the tag expects. zz keeps
-                        // only the last mismatch found, and the warning is advisory: the value is
+                        // Each selected name is checked against what the tag expects. mismatch keeps
+                        // only the last one found, and the warning is advisory: the value is
                         // stored anyway.
                         if (tag.TagName == "0003_SUMMARY_SET_LIST" || tag.TagName == "0004_SUMMARY_MSR_LIST")
                         {
-                            int zz = 0;
+                            int mismatch = 0;
                             // check tags_set are writable, tags-read read-only
                             string[] s = value.Split(';');
                             foreach (string s1 in s)
@@ -608,15 +608,15 @@ namespace MCXShape
                                 if (item != null)
                                 {
                                     if (tag.TagName == "0003_SUMMARY_SET_LIST" && (item.IsReadOnly || item.Param.EDFForceRO))
-                                        zz = 1;
+                                        mismatch = 1;
                                     else if (tag.TagName == "0004_SUMMARY_MSR_LIST" && (!item.IsReadOnly && !item.Param.EDFForceRO))
-                                        zz = 2;
+                                        mismatch = 2;
                                 }
                             }
-                            if (zz == 1)
+                            if (mismatch == 1)
                                 MessageBox.Show("This tag expects writable variables", Application.ProductName,
                                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                            else if (zz == 2)
+                            else if (mismatch == 2)
                                 MessageBox.Show("This tag expects read-only variables", Application.ProductName,
                                     MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         }

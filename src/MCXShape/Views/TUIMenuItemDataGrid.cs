@@ -815,14 +815,14 @@ namespace MCXShape.Views
 
                 TUIMenuItem itemfoundbylabel = null;
                 //search in variables
-                foreach (TUIMenuItem xit in mcxs.GetAllVars())
-                    if (xit.Label == cVarName)
+                foreach (TUIMenuItem candidate in mcxs.GetAllVars())
+                    if (candidate.Label == cVarName)
                     {
                         // A label shared by two variables is ambiguous, so the text is returned
                         // unchanged instead of picking one of them.
                         if (itemfoundbylabel != null)
                             return cVarName;
-                        itemfoundbylabel = xit;
+                        itemfoundbylabel = candidate;
                     }
 
                 if (itemfoundbylabel != null)
