@@ -644,7 +644,7 @@ namespace MCXShape
         #region IO DataMgmt for EDF groups
         /// <summary>
         /// In the problematic format using EDFGroups, variables could be contained in any Root submenu (external submenu).
-        /// As soon as #60 was active, that meads that ALL EDFGroups are translated into Root external submenus.
+        /// Once that format was in use, ALL EDFGroups are translated into Root external submenus.
         /// In the worse scenario (one variable assigned multiple times) we will have the corresponding variable in all
         /// Root submenus, like ALL other non-edf variables. Otherwise the variable will appear in its place.
         /// This code translates all EDFGroups defined in the MCX configuration into Root's external submenus to generate a new
