@@ -1179,7 +1179,7 @@ namespace MCXShape
                                 {
                                     string s = p.Description;
                                     s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                    s = CheckValidASCIIString(s, p.Label, "Parameter", (int)ix);
+                                    s = CheckValidASCIIString(s, p.Label, "Parameter", ix);
                                     // Self-doc text has the form "@block|entry;description". Each
                                     // call takes a new entry number, so the nvo and nvi of one
                                     // parameter get different entries.
@@ -1197,7 +1197,7 @@ namespace MCXShape
 
                                     s = p.Description;
                                     s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                    s = CheckValidASCIIString(s, p.Label, "Parameter", (int)ix);
+                                    s = CheckValidASCIIString(s, p.Label, "Parameter", ix);
                                     s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                     if (s.Length > 38) s = s.Substring(0, 38);
 
@@ -1265,7 +1265,7 @@ namespace MCXShape
                                         string s = p.Description;
                                         s = s.Replace("**", "");
                                         s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                        s = CheckValidASCIIString(s, p.Label, "Alarm", (int)ix + 1);
+                                        s = CheckValidASCIIString(s, p.Label, "Alarm", ix + 1);
                                         s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                         if (s.Length > 38) s = s.Substring(0, 38);
 
@@ -1295,7 +1295,7 @@ namespace MCXShape
                                         string s = p.Description;
                                         s = s.Replace("**", "");
                                         s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                        s = CheckValidASCIIString(s, p.Label, "Alarm", (int)ix + 1);
+                                        s = CheckValidASCIIString(s, p.Label, "Alarm", ix + 1);
                                         s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                         if (s.Length > 38) s = s.Substring(0, 38);
 
@@ -1337,7 +1337,7 @@ namespace MCXShape
                                 setAIRangeValues(x);
                                 string s = Utils1.GetIODescr(mcxdata.AnalogInputInstance.AIFunctionList, x.VariableName);
                                 s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                s = CheckValidASCIIString(s, "AI", "Analog Input", (int)ix + 1);
+                                s = CheckValidASCIIString(s, "AI", "Analog Input", ix + 1);
                                 s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                 if (s.Length > 38) s = s.Substring(0, 38);
 
@@ -1384,7 +1384,7 @@ namespace MCXShape
 
                                 string s = Utils1.GetIODescr(mcxdata.AnalogOutputInstance.AOFunctionList, x.VariableName);
                                 s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                s = CheckValidASCIIString(s, "AO", "Analog Output", (int)ix + 1);
+                                s = CheckValidASCIIString(s, "AO", "Analog Output", ix + 1);
                                 s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                 if (s.Length > 38) s = s.Substring(0, 38);
 
@@ -1420,7 +1420,7 @@ namespace MCXShape
                             {
                                 string s = Utils1.GetIODescr((DIOAList)mcxdata.DigitalInputInstance.DIFunctionList, x.VariableName);
                                 s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                s = CheckValidASCIIString(s, "DI", "Digital Input", (int)ix);
+                                s = CheckValidASCIIString(s, "DI", "Digital Input", ix);
                                 s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                 if (s.Length > 38) s = s.Substring(0, 38);
 
@@ -1463,7 +1463,7 @@ namespace MCXShape
                             {
                                 string s = Utils1.GetIODescr((DIOAList)mcxdata.DigitalOutputInstance.DOFunctionList, x.VariableName);
                                 s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                s = CheckValidASCIIString(s, "DO", "Digital Output", (int)ix);
+                                s = CheckValidASCIIString(s, "DO", "Digital Output", ix);
                                 s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                 if (s.Length > 38) s = s.Substring(0, 38);
 
@@ -1533,7 +1533,7 @@ namespace MCXShape
                                     {
                                         string s = p.Description;
                                         s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                        s = CheckValidASCIIString(s, p.Label, "Status Variable", (int)ix);
+                                        s = CheckValidASCIIString(s, p.Label, "Status Variable", ix);
                                         s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                         if (s.Length > 38) s = s.Substring(0, 38);
 
@@ -1544,7 +1544,7 @@ namespace MCXShape
 
                                         s = p.Description;
                                         s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                        s = CheckValidASCIIString(s, p.Label, "Status Variable", (int)ix);
+                                        s = CheckValidASCIIString(s, p.Label, "Status Variable", ix);
                                         s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                         if (s.Length > 38) s = s.Substring(0, 38);
 
@@ -1559,7 +1559,7 @@ namespace MCXShape
                                     {
                                         string s = p.Description;
                                         s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                        s = CheckValidASCIIString(s, p.Label, "Status Variable", (int)ix);
+                                        s = CheckValidASCIIString(s, p.Label, "Status Variable", ix);
                                         s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                         if (s.Length > 38) s = s.Substring(0, 38);
 
@@ -1570,7 +1570,7 @@ namespace MCXShape
 
                                         s = p.Description;
                                         s = UsefulFunctions.TrimMultipleBlankCharacters(s);
-                                        s = CheckValidASCIIString(s, p.Label, "Status Variable", (int)ix);
+                                        s = CheckValidASCIIString(s, p.Label, "Status Variable", ix);
                                         s = "@" + lLonFB.GetFB().ToString() + "|" + lLonFB.GetNewLonEntryFB().ToString("00") + ";" + s.Trim();
                                         if (s.Length > 38) s = s.Substring(0, 38);
 

@@ -700,7 +700,7 @@ namespace MCXShape
             {
               if(mcxAppCfg.LanguageInportList[iLang] == MyLanguageDescription.LanguageID)
               {
-                LangIndex = (int) iLang;
+                LangIndex = iLang;
                 break;
               }
             }
