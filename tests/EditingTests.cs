@@ -261,6 +261,14 @@ public class EditingTests
         // A value typed as "value=text" keeps the whole value.
         g[colValue, ParamRow("Beta")].Value = "12=Auto";
         Assert.AreEqual("12", Data.ParamList.Find(x => x.VariableName == "pB").DefaultValue);
+        // Under a culture with a decimal comma the default is still stored with a point.
+        System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { g[colValue, ParamRow("Alpha")].Value = "2,5"; }
+        finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+        Assert.AreEqual("2.5", pA.DefaultValue);
+        // A double click on a column header selects nothing.
+        Call(f, "dataGridViewParam_CellMouseDoubleClick", g, new DataGridViewCellMouseEventArgs(0, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0)));
 
         Click("toolStripMenuItemSelectAllParam_Click");
         Assert.IsTrue(Data.ParamList.TrueForAll(x => x.GatewaySelected));
