@@ -267,6 +267,23 @@ namespace MCXShape
         }
 
         /// <summary>
+        /// The 1-based list position of the last status variable that the Modbus status reads
+        /// request: selected, not linked, enabled, exported, dependence-valid and of the given
+        /// width; 0 when there is none. It closes the last read group.
+        /// </summary>
+        private int LastStatusVarIx(MCXShapeData mcxdata, bool b32bit)
+        {
+            int last = 0;
+            for (int ix = 1; ix <= mcxdata.ParamList.Count; ix++)
+            {
+                Parameter q = mcxdata.ParamList[ix - 1];
+                if (q.Link < 0 && q.StatusVarSelected && q.Enabled && isExportedParam(q) && ConversionBasic.Is32bitIntVarType(q) == b32bit && UsefulFunctions.IsValidForDependence(mcxdata, q.Dependence))
+                    last = ix;
+            }
+            return last;
+        }
+
+        /// <summary>
         /// Uses the default value of the first non-linked parameter labelled ssa or SEr, or named
         /// Params_Sys_NodeID. If none is found it uses "1". The caller converts the result with
         /// Convert.ToInt32, so a non-numeric default throws and ends in FAIL.
@@ -975,13 +992,7 @@ namespace MCXShape
                             int currentOffset = 0;
                             int currentSetSize = 0;
                             int currentIndex = 1;
-                            int lastSAIx = 0;
-                            for (ix = 1; ix <= mcxdata.ParamList.Count; ix++)
-                            {
-                                Parameter q = mcxdata.ParamList[ix - 1];
-                                if (q.Link < 0 && q.StatusVarSelected && q.Enabled && isExportedParam(q) && !ConversionBasic.Is32bitIntVarType(q) && UsefulFunctions.IsValidForDependence(mcxdata, q.Dependence))
-                                    lastSAIx = ix;
-                            }
+                            int lastSAIx = LastStatusVarIx(mcxdata, false);
                             for (ix = 1; ix <= mcxdata.ParamList.Count; ix++)
                             {
                                 Parameter p = mcxdata.ParamList[ix - 1];
@@ -1056,13 +1067,7 @@ namespace MCXShape
                             int currentOffset = 0;
                             int currentSetSize = 0;
                             int currentIndex = 1;
-                            int lastSBIx = 0;
-                            for (ix = 1; ix <= mcxdata.ParamList.Count; ix++)
-                            {
-                                Parameter q = mcxdata.ParamList[ix - 1];
-                                if (q.Link < 0 && q.StatusVarSelected && q.Enabled && isExportedParam(q) && ConversionBasic.Is32bitIntVarType(q) && UsefulFunctions.IsValidForDependence(mcxdata, q.Dependence))
-                                    lastSBIx = ix;
-                            }
+                            int lastSBIx = LastStatusVarIx(mcxdata, true);
                             for (ix = 1; ix <= mcxdata.ParamList.Count; ix++)
                             {
                                 Parameter p = mcxdata.ParamList[ix - 1];
