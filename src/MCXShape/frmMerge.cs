@@ -217,12 +217,7 @@ namespace MCXShape
                     textBoxMergeFile.Text = String.Empty;
                     MessageBox.Show("File name is not compatible!", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
-                catch (IOException)
-                {
-                    textBoxMergeFile.Text = String.Empty;
-                    MessageBox.Show("File cannot be read", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                }
-                catch (UnauthorizedAccessException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
                 {
                     textBoxMergeFile.Text = String.Empty;
                     MessageBox.Show("File cannot be read", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

@@ -92,19 +92,7 @@ namespace MCXShape
                 {
                     MessageBox.Show("File not found", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
-                catch (System.IO.IOException)
-                {
-                    MessageBox.Show("File not found or not compatible", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                }
-                catch (System.UnauthorizedAccessException)
-                {
-                    MessageBox.Show("File not found or not compatible", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                }
-                catch (XmlException)
-                {
-                    MessageBox.Show("File not found or not compatible", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                }
-                catch (System.InvalidOperationException)
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is XmlException || ex is InvalidOperationException)
                 {
                     MessageBox.Show("File not found or not compatible", "Attention!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
