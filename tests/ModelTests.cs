@@ -199,6 +199,10 @@ public class ModelTests
         si.SetDescr(si.GetItemByName("ALR_HI"), "EN", "High temperature");
         TUIMenuItem p3 = si.CreateParameter(si.GetItemByName("MNU_SET"), "P_LEVEL");
         p3.VisibilityRule = "HAS_FAN";
+        TUIMenuItem p4 = si.CreateParameter(si.GetItemByName("MNU_SET"), "P_ARR");
+        si.SetDescr(p4, "EN", "Item #");
+        Parameter arr = p4.Param;
+        arr.VarType = "S32"; arr.ArraySize = "3"; arr.ModbusIndex = 10;
         string f = TempFile("read.mcxs");
         Assert.IsTrue(si.SaveProject(f));
 
@@ -210,6 +214,8 @@ public class ModelTests
         List<Parameter> vars = shape.GetVariablesEx();
         Parameter mode = vars.Single(x => x.VariableName == "P_MODE");
         Parameter speed = vars.Single(x => x.VariableName == "P_SPEED");
+        // A 32-bit array takes two registers an element.
+        CollectionAssert.AreEqual(new[] { 10, 12, 14 }, vars.Where(x => x.VariableName == "P_ARR").Select(x => x.ModbusIndex));
         shape.CollectIndexes();
 
         List<TVisibilityRule> rules = shape.GetVisibilityRules();
@@ -227,6 +233,27 @@ public class ModelTests
         Assert.AreEqual(-1, shape.GetVariableEnumIndex(speed));
         Assert.AreEqual(2, shape.GetVariableDefaultValueI(mode));
         Assert.AreEqual("Speed", shape.GetText4Language(0)[shape.GetTextID(speed)]);
+    }
+
+    [Test]
+    public void ReadApi_OlderFileWithTheFirstLanguageOff()
+    {
+        ShapeInterface_v2 si = SmallProject();
+        si.mcxData.LanguageList.Add(new LanguageElement() { Code = "IT", Name = "Italiano", Checked = true });
+        si.SetDescr(si.GetItemByName("P_MODE"), "IT", "Modo");
+        si.mcxData.LanguageList[0].Checked = false;
+        string f = TempFile("older.mcxs");
+        Assert.IsTrue(si.SaveProject(f));
+        File.WriteAllText(f, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(f), "<GatewayData>.*</GatewayData>", "", System.Text.RegularExpressions.RegexOptions.Singleline));
+
+        ShapeInterface shape = new ShapeInterface();
+        Assert.IsTrue(shape.LoadFile(f));
+        // The enum list asked for first collects the texts, in the one checked language, where
+        // P_SPEED has none.
+        Assert.AreEqual(1, shape.GetEnumList().Count);
+        Assert.AreEqual(0, shape.GetText4Language(0).Count);
+        CollectionAssert.Contains(shape.GetText4Language(1), "Modo");
+        Assert.AreEqual("MNU_SET", shape.GetMenuHierarchy(true).SubItems[0].VariableName);
     }
 
     [Test]

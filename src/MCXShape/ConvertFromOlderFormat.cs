@@ -838,7 +838,7 @@ namespace MCXShape
 
 
             //From branch 2019 on, rebuild with ED4 settings
-            if (mcxData.GatewayData.EDFMenuName == null)
+            if (mcxData.GatewayData != null && mcxData.GatewayData.EDFMenuName == null)
             {
                 ShapeInterface_v2 vars = ShapeInterface_v2.LoadDataWithNoConversionFromOldFormat(mcxData);
                 if (mcxData.GatewayData.CustomEDFGroups)

@@ -476,8 +476,8 @@ namespace MCXShape
                 if (x.AlarmEnabled == "0") continue;//TARGET_4791_399: Skip alarm according to old .mcx flag
                 Result.Add(x);
             }
-            // This list becomes the alarm set used by text collection, so GetAlarms must run
-            // before CollectIndexes, or AllAlarms is null when texts are gathered.
+            // This list becomes the alarm set used by text collection; texts gathered before
+            // any GetAlarms call have no alarms.
             gen.AllAlarms = Result;
             return Result;
         }
@@ -742,12 +742,11 @@ namespace MCXShape
                         //Calculate new index
                         if (BitW > 0)// Bit don't use index
                             Index++;
-                        // Register step per element: one for bits and one-byte types; two when
-                        // BitW is 1 or 2; three when BitW is above 2. For example, with BitW = 4
-                        // an array starting at 100 uses 100, 103, 106.
+                        // Register step per element: none for bits; one when BitW is 1 or 2; two
+                        // when BitW is above 2. For example, with BitW = 4 an array starting at
+                        // 100 uses 100, 102, 104.
                         if (BitW > 2)// byte occupy 1 word
                             Index++;
-                        Index++; //next register
                         RetLst.Add(p);
                     }
                 }
@@ -975,11 +974,14 @@ namespace MCXShape
                         // Within a language, items are appended in the order menus, variables,
                         // enum items, alarms. This order is what GetTextID depends on.
                         if (AllTextString[iL] == null) AllTextString[iL] = new List<string>();
-                        foreach (TUIMenuItem x in AllMenus)
-                        {
-                            AllTextItem.Add(x);
-                            AllTextString[iL].Add(x.Menu.LanguageDescriptionList[iL].Description);
-                        }
+                        // Menus and alarms are left out until GetMenuHierarchy and GetAlarms have
+                        // collected them.
+                        if (AllMenus != null)
+                            foreach (TUIMenuItem x in AllMenus)
+                            {
+                                AllTextItem.Add(x);
+                                AllTextString[iL].Add(x.Menu.LanguageDescriptionList[iL].Description);
+                            }
                         foreach (Parameter x in ParamList)
                         {
                             AllTextItem.Add(x);
@@ -1000,16 +1002,17 @@ namespace MCXShape
                             }
                         }
 
-                        foreach (Alarm x in AllAlarms)
-                        {
-                            AllTextItem.Add(x);
-                            AllTextString[iL].Add(x.LanguageDescriptionList[iL].Description);
-                        }
+                        if (AllAlarms != null)
+                            foreach (Alarm x in AllAlarms)
+                            {
+                                AllTextItem.Add(x);
+                                AllTextString[iL].Add(x.LanguageDescriptionList[iL].Description);
+                            }
 
                         //empty sub items become string from primary language
                         for (int i = 0; i < AllTextString[iL].Count; i++)
                         {
-                            if (String.IsNullOrEmpty(AllTextString[iL][i])) AllTextString[iL][i] = AllTextString[0][i];
+                            if (String.IsNullOrEmpty(AllTextString[iL][i]) && AllTextString[0] != null) AllTextString[iL][i] = AllTextString[0][i];
                         }
                     }
                 }
