@@ -303,7 +303,7 @@ public class ToolsTests
     }
 
     [Test, Timeout(60000)]
-    public void MergeOfABrokenFileIsRefused()
+    public void BrokenFileIsRefusedByMergeAndOpen()
     {
         string m = Path.Combine(dir, "other.mcxs");
         File.WriteAllText(m, "<MCXShapeData><AppName>");
@@ -314,6 +314,10 @@ public class ToolsTests
         });
         CollectionAssert.Contains(messages, "File not found or not compatible");
         Assert.AreEqual(0, Directory.GetFiles(dir, "Merge_*.log").Length);
+
+        messages.Clear();
+        Drive(() => f.LoadProjectFile(m));
+        CollectionAssert.Contains(messages, "File not found or not compatible!");
     }
 
     [Test, Timeout(60000)]

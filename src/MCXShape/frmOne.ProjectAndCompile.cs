@@ -149,8 +149,8 @@ namespace MCXShape
                 XmlSerializer serializer = new XmlSerializer(typeof(MCXShapeData));
                 if (serializer.CanDeserialize(textReader))
                 {
-                    // Load errors are swallowed, so a failed read leaves mcxData as it was and
-                    // loading continues with it.
+                    // A failed read is reported as below and leaves mcxData as it was; loading
+                    // continues with it.
                     mcxData = (MCXShapeData)serializer.Deserialize(textReader);
 
                     // store latest sent values
@@ -163,6 +163,7 @@ namespace MCXShape
             }
             catch (Exception)
             {
+                MessageBox.Show("File not found or not compatible!");
             }
             finally
             {
