@@ -488,6 +488,13 @@ public class EditingTests
         Assert.IsNotNull(pB, "pasted parameter saved");
         Assert.AreEqual("100", pB.Max);
         Assert.IsNotNull(Mcxs.GetItemByName("MNU_SETUP").GetSubItem("pB"));
+
+        // With nothing selected, Add Menu puts the copy at the top level.
+        int tops = tv.Nodes.Count;
+        tv.SelectedNode = null;
+        Click("mnuAddMenu_Click", Pick("MNU_SETUP"));
+        Assert.AreEqual(tops + 1, tv.Nodes.Count);
+        Assert.AreSame(Mcxs.RootMenu.Parent, ((TUIMenuItem)tv.Nodes[tops].Tag).Parent);
     }
 
     /// <summary>

@@ -353,8 +353,8 @@ namespace MCXShape
         #endregion
         #region Add Menu button
         /// <summary>
-        /// The new menu is added under the selected menu. Only the top-level restriction is checked
-        /// when nothing is selected.
+        /// The new menu is added under the selected menu, or at the top level when nothing is
+        /// selected; then only the top-level restriction is checked.
         /// </summary>
         public void mnuAddMenu_Click(object sender, EventArgs e)
         {
@@ -376,12 +376,14 @@ namespace MCXShape
             List<TUIMenuItem> Items = new List<TUIMenuItem>();
             TSelectVariableForm f = new TSelectVariableForm();
             DialogResult dr = f.ShowMenuListSingleSelection(mcxs, null, Items, true);
+            // With nothing selected the target is the top level, the parent of the root menu.
+            TUIMenuItem Target = (SelectedItem != null) ? SelectedItem : mcxs.RootMenu.Parent;
             if ((dr == DialogResult.OK) && (Items.Count >= 1))
             {
                 // A menu already present by VariableName under the target is silently ignored.
-                if (SelectedItem.GetSubItem(Items[0].VariableName) == null)
+                if (Target.GetSubItem(Items[0].VariableName) == null)
                 {
-                    TUIMenuItem tmp = SelectedItem;
+                    TUIMenuItem tmp = Target;
                     // Walk up from the target to the root. Adding a menu under itself or one of
                     // its own descendants would create a cycle in the hierarchy.
                     while (tmp != null)
@@ -393,12 +395,14 @@ namespace MCXShape
                         }
                         tmp = tmp.Parent;
                     }
-                    TUIMenuItem Clone = CloneMenu(Items[0], SelectedItem);
+                    TUIMenuItem Clone = CloneMenu(Items[0], Target);
                     if (Clone != null)
                     {
                         // Only the new branch is added to the tree, instead of reloading
                         // everything, and it becomes the selection.
-                        TreeNode tn = LoadMenuIntoTree(lstMenuTree.SelectedNode.Nodes, Clone);
+                        if (SelectedItem == null)
+                            RootMenus.Add(Clone);
+                        TreeNode tn = LoadMenuIntoTree((SelectedItem != null) ? lstMenuTree.SelectedNode.Nodes : lstMenuTree.Nodes, Clone);
                         lstMenuTree.SelectedNode = tn;
                         if (DataChanged != null)
                             DataChanged(this, null);
