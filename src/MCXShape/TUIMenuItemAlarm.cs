@@ -52,8 +52,7 @@ namespace MCXShape
             {
                 return Alr.ModbusBit;
             }
-            // Writes go to the alarm's VarMask as text while reads come from ModbusBit, so a
-            // written value is not necessarily what the getter returns next.
+            // Writes go to the alarm's VarMask as text; ModbusBit reads the number back from it.
             set
             {
                 Alr.VarMask = value.ToString();
